@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameHint : MonoBehaviour {
+	public string desc;
+	public Color color;
+
+
+	/// <summary>
+	/// desc and color only reach the Text in Start, so they must be set before the hint's first
+	/// frame.
+	/// </summary>
+	public static GameHint create(string str,Color color){
+		GameObject res = (GameObject)Resources.Load<GameObject> ("ui/GameHint");
+		GameObject go = (GameObject)Instantiate (res);
+		go.GetComponent<GameHint> ().desc = str;
+		go.GetComponent<GameHint> ().color = color;
+		return go.GetComponent<GameHint> ();
+	}
+	void Start () {
+		GetComponentInChildren<Text> ().text = desc;
+		GetComponentInChildren<Text> ().color = color;
+	}
+
+}

@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+
+public class SuddenRotateAI : BaseAI
+{
+	public Vector3 newDir;
+	
+	public SuddenRotateAI()
+	{
+	}
+	
+	private void Start()
+	{
+		this._ani.playAni("suddenRotate", false, new Action(this.reset));
+		base.GetComponent<BasePlayer>().disableAni = true;
+	}
+	
+	private void reset()
+	{
+		base.GetComponent<BasePlayer>().disableAni = false;
+		this.setAI<EnemeyPlayerAI>();
+	}
+	
+	private void Update()
+	{
+		Vector3 a = this._ball.transform.position - base.transform.position;
+		a.y = 0f;
+		base.transform.rotation = Quaternion.LookRotation(a);
+		base.GetComponent<Rigidbody>().velocity *= 0.95f;
+	}
+}
