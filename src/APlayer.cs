@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class APlayer : MonoBehaviour {
 	
@@ -11,6 +12,8 @@ public class APlayer : MonoBehaviour {
 	protected SimpleAni _ani;
 	protected int groundLayer;
 	public bool canRotate = true;
+	/// <summary>The kit ids this player can wear (kits 1 to 20).</summary>
+	public List<int> idList = new List<int> { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20 };
 
 	public bool ground = true;
 

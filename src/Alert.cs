@@ -8,7 +8,7 @@ public partial class Alert : MonoBehaviour
 	public System.Action okHandler;
 	public System.Action cancelHandler;
 	
-	public static Alert create(string desc, System.Action okHandler, System.Action cancelHandler, bool haveCancelBtn)
+	public static Alert create(string desc, System.Action okHandler = null, System.Action cancelHandler = null, bool haveCancelBtn = false)
 	{
 		GameObject temp = Resources.Load<GameObject>("ui/Alert");
 		GameObject home = Instantiate(temp) as GameObject;
@@ -59,6 +59,11 @@ public partial class Alert : MonoBehaviour
 			_canvasGroup.alpha = 0f;
 			show();
 		}
+	}
+
+	void show()
+	{
+		_canvasGroup.DOFade(1f, 0.25f);
 	}
 
 	void Update()

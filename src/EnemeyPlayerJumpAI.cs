@@ -157,13 +157,13 @@ internal class EnemeyPlayerJumpAI : BaseAI
         float b = 8f * UnityEngine.Random.Range(1f, 3f);
         Debug.LogWarning(realForce + "   " + b);
         // The kick-out needs a bottom touch and more than 0.5 s since fromTime.
-        if (realForce < b && p.touchPoint == BallTrigger.TOUCH_POINT.BOTTOM && Time.time - fromTime > 0.5f)
+        if (realForce < b && p.touchPoint == TouchPoint.LOW && Time.time - fromTime > 0.5f)
         {
             KickBallOutAI kickOut = setAI<KickBallOutAI>();
             kickOut.touchPoint = p.touchPoint;
             _hitTrigger = true;
         }
-        else if (p.touchPoint == BallTrigger.TOUCH_POINT.BOTTOM)
+        else if (p.touchPoint == TouchPoint.LOW)
         {
             vel = this._ballRig.velocity;
             vel.y = 0;

@@ -114,4 +114,14 @@ public partial class ExpPanel : MonoBehaviour
 	{
 		this.slider.value = this._currentValue;
 	}
+
+	private void onLevelUp ()
+	{
+		skillPoint++;
+		SoundManager.playSound (SoundManager.instance.levelUp);
+		levelUpCanvasGroup.transform.localPosition = orgPos;
+		levelUpCanvasGroup.alpha = 1;
+		levelUpCanvasGroup.transform.DOLocalMoveY (orgPos.y + 50, 1f);
+		levelUpCanvasGroup.DOFade (0, 0.4f).SetDelay (0.6f);
+	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DG.Tweening;
 
 public class GoalEffect : MonoBehaviour
 {
@@ -38,6 +39,22 @@ public class GoalEffect : MonoBehaviour
 			_needUpdate = false;
 		}
 	}
+	void show ()
+	{
+		for (int i = 0; i < spriteArr.Length; i++) {
+			spriteArr [i].DOFade (1, 0.3f);
+			spriteArr [i].transform.DOLocalMoveY (spriteArr [i].transform.localPosition.y + 6.5f, 0.3f);
+		}
+	}
+
+	void hide ()
+	{
+		for (int i = 0; i < spriteArr.Length; i++) {
+			spriteArr [i].DOFade (0, 0.3f);
+			spriteArr [i].transform.DOLocalMoveY (spriteArr [i].transform.localPosition.y - 6.5f, 0.3f);
+		}
+	}
+
 	// Use this for initialization
 	void Start ()
 	{

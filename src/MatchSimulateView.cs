@@ -4,8 +4,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using System.Collections.Generic;
 using ProtoBuf;
-using Security;
-using App42Extend;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -296,7 +294,7 @@ public class MatchSimulateView : MonoBehaviour
         var slideEffs = GetComponentsInChildren<UISlideEffect>();
         for (int i = 0; i < slideEffs.Length; i++)
         {
-            slideEffs[i].hide();
+            slideEffs[i].hide(false);
         }
 
         var scoreEffs = GetComponentsInChildren<FBSocreRenderEffect>();

@@ -1,4 +1,3 @@
-using TFramework.Model;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;

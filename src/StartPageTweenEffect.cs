@@ -86,11 +86,10 @@ public class StartPageTweenEffect : MonoBehaviour
         }
         // Also waits one frame only.
         yield return 0.1f;
-        // Find returns null when the child is missing, so gameObject throws before the check.
-        GameObject go = transform.Find("Panel/NativeAD_FullPage(Clone)").gameObject;
+        Transform go = transform.Find("Panel/NativeAD_FullPage(Clone)");
         if (go != null)
         {
-            Destroy(go);
+            Destroy(go.gameObject);
         }
 
 

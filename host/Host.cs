@@ -1,0 +1,154 @@
+// The host plays Unity's part (see README): it loads the first scene, runs frames, and turns typed commands into taps,
+// drags and keys, printing what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Host
+{
+	public static int Main(string[] args)
+	{
+		string data = "data", user = "Player";
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--data") data = args[++i];
+			else if (args[i] == "--user") user = args[++i];
+		}
+		Boot(data, user);
+		Console.WriteLine("scene " + SceneManager.GetActiveScene().name + " (type show, click PATH, key NAME, touch X Y, drag X1 Y1 X2 Y2, wait SECONDS, quit)");
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			if (line == "quit") break;
+			Console.Write(Execute(line));
+			if (Application.quitRequested) { Console.WriteLine("the game quit"); break; }
+		}
+		return 0;
+	}
+
+	/// <summary>Starts the game afresh: data folder, scene table, first scene loaded and handed on.</summary>
+	public static void Boot(string dataDir, string user = "Player")
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Engine.Reset();
+		Application.quitRequested = false;
+		Application.SetPersistentDataPath(dataDir);
+		Facebook.Unity.FB.LocalUserName = user;
+		Scenes.Register();
+		SceneManager.LoadScene(Scenes.First);
+		Engine.Run(0.1f);
+	}
+
+	/// <summary>Runs one command and returns what it prints.</summary>
+	public static string Execute(string line)
+	{
+		var a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float F(int i) => float.Parse(a[i], CultureInfo.InvariantCulture);
+		try
+		{
+			switch (a[0])
+			{
+				case "show": return Show();
+				case "click": return Click(line.Substring(5).Trim());
+				case "key":
+					Input.PressKey(Enum.Parse<KeyCode>(a[1], true));
+					Engine.Step();
+					return "";
+				case "touch":
+					Pointer(new Vector3(F(1), F(2)), new Vector3(F(1), F(2)));
+					return "";
+				case "drag":
+					Pointer(new Vector3(F(1), F(2)), new Vector3(F(3), F(4)));
+					return "";
+				case "wait":
+					Engine.Run(F(1));
+					return "";
+				default: return "unknown command: " + a[0] + "\n";
+			}
+		}
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+		{
+			return "bad command: " + line + "\n";
+		}
+	}
+
+	static void Pointer(Vector3 from, Vector3 to)
+	{
+		Input.SetMouse(0, true, from);
+		Engine.Step();
+		for (int i = 1; i <= 4; i++) { Input.mousePosition = Vector3.Lerp(from, to, i / 4f); Engine.Step(); }
+		Input.SetMouse(0, false, to);
+		Engine.Step();
+	}
+
+	static IEnumerable<GameObject> Objects() =>
+		SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
+
+	public static string PathOf(GameObject go)
+	{
+		var parts = new List<string>();
+		for (var t = go.transform; t != null; t = t.parent) parts.Insert(0, t.name);
+		return string.Join("/", parts);
+	}
+
+	static bool Visible(GameObject go)
+	{
+		var canvas = go.GetComponentInParent<Canvas>();
+		return canvas == null || canvas.enabled;
+	}
+
+	/// <summary>Whether a tap reaches the object: its canvas takes input and no canvas group blocks it.</summary>
+	static bool Reachable(GameObject go)
+	{
+		if (!Visible(go)) return false;
+		var ray = go.GetComponentInParent<GraphicRaycaster>();
+		if (ray != null && !ray.enabled) return false;
+		foreach (var g in go.transform.GetComponentsInParent<CanvasGroup>()) if (!g.interactable || !g.blocksRaycasts) return false;
+		var sel = go.GetComponent<Selectable>();
+		return sel == null || sel.interactable;
+	}
+
+	static bool Clickable(GameObject go) => go.GetComponents<IPointerClickHandler>().Any() || go.GetComponents<IPointerDownHandler>().Any();
+
+	public static string Show()
+	{
+		var sb = new StringBuilder();
+		sb.AppendLine("scene " + SceneManager.GetActiveScene().name);
+		foreach (var go in Objects().Where(Visible))
+		{
+			var text = go.GetComponent<Text>();
+			if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine("text " + PathOf(go) + ": " + text.text.Replace("\n", " / "));
+			var tm = go.GetComponent<TextMesh>();
+			if (tm != null && !string.IsNullOrEmpty(tm.text)) sb.AppendLine("text " + PathOf(go) + ": " + tm.text);
+			var image = go.GetComponent<Image>();
+			if (image != null && image.sprite != null && !Clickable(go)) sb.AppendLine("image " + PathOf(go) + ": " + image.sprite.name);
+			if (Clickable(go) && Reachable(go)) sb.AppendLine("button " + PathOf(go));
+		}
+		return sb.ToString();
+	}
+
+	public static string Click(string path)
+	{
+		var found = Objects().Where(g => Clickable(g) && (PathOf(g) == path || PathOf(g).EndsWith("/" + path))).ToList();
+		if (found.Count == 0) return "nothing to click at " + path + "\n";
+		if (found.Count > 1) return "more than one " + path + ": " + string.Join(", ", found.Select(PathOf)) + "\n";
+		var go = found[0];
+		if (!Reachable(go)) return PathOf(go) + " does not take the tap now\n";
+		var e = new PointerEventData(null) { position = Input.mousePosition, pointerPress = go };
+		foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
+		foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
+		foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
+		Engine.Step();
+		return "clicked " + PathOf(go) + "\n";
+	}
+}

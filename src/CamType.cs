@@ -1,0 +1,10 @@
+public enum CamType
+{
+	FORWARD = 0,
+	LEFT_CORNOR,
+	RIGHT_CORNOR,
+	LEFT_SIDE,
+	RIGHT_SIDE,
+	TV,
+	FULL
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChooseMissionView : MonoBehaviour
+{
+	public static ChooseMissionView create()
+	{
+		throw new System.NotImplementedException();
+	}
+}

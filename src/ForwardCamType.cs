@@ -1,0 +1,6 @@
+public enum ForwardCamType
+{
+	LEFT = 0,
+	MIDDLE,
+	RIGHT
+}

@@ -1,0 +1,9 @@
+public enum GameMode
+{
+	CHALLANGE = 0,
+	CHALLENGE = CHALLANGE,
+	LEAGUE,
+	ACADEMY,
+	REPLAY,
+	COMPARE
+}

@@ -1,0 +1,5 @@
+public class LangVO
+{
+	public string key;
+	public string str;
+}

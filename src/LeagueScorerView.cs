@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LeagueScorerView : MonoBehaviour
+{
+	public static LeagueScorerView create()
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LeagueTutoView : MonoBehaviour
+{
+	public static LeagueTutoView create()
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NewRecordView : MonoBehaviour
+{
+	public static NewRecordView create()
+	{
+		throw new System.NotImplementedException();
+	}
+}

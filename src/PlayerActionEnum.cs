@@ -1,0 +1,7 @@
+public enum PlayerActionEnum
+{
+	NORMAL = 0,
+	PENALTY,
+	FREEKICK,
+	CORNOR
+}

@@ -1,0 +1,9 @@
+public class PlayerSkillVO
+{
+	public int power;
+	public int spin;
+	public int drop;
+	public int volly;
+	public int dribble;
+	public int leadership;
+}

@@ -1,0 +1,6 @@
+public enum SeasonEndEnum
+{
+	CHAMPION = 0,
+	TEAM = CHAMPION,
+	PLAYER
+}

@@ -1,0 +1,7 @@
+public enum SlideDirection
+{
+	leftToRight = 0,
+	rightToLeft,
+	topToBottom,
+	bottomToTop
+}

@@ -1,0 +1,7 @@
+public enum StrategeEnum
+{
+	MEDIUM = 0,
+	ATTACK,
+	DEFENSE,
+	DEFENCE = DEFENSE
+}

@@ -1,0 +1,275 @@
+// Stand-in for Unity's engine core (UnityEngine.Object, GameObject, Component, Behaviour, MonoBehaviour):
+// a real object hierarchy with components, messages by reflection, instantiate/destroy, as the game's scripts use it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		internal bool destroyed;
+		public virtual string name { get; set; }
+
+		public static bool operator ==(Object a, Object b)
+		{
+			bool an = a is null || a.destroyed, bn = b is null || b.destroyed;
+			if (an || bn) return an && bn;
+			return ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) => !(a == b);
+		public static implicit operator bool(Object o) => o != null;
+		public override bool Equals(object o) => o is Object b ? this == b : (o == null && destroyed);
+		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+		public override string ToString() => name + " (" + GetType().Name + ")";
+		public int GetInstanceID() => GetHashCode();
+
+		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
+		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+		{
+			T o = (T)Prefabs.Clone(original, parent, worldPositionStays);
+			return o;
+		}
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			T o = (T)Prefabs.Clone(original, null, false);
+			Transform t = o is GameObject g ? g.transform : ((Component)(Object)o).transform;
+			t.position = position; t.rotation = rotation;
+			return o;
+		}
+		public static Object Instantiate(Object original) => Prefabs.Clone(original, null, false);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate<Object>(original, position, rotation);
+
+		public static void Destroy(Object obj) => Destroy(obj, 0f);
+		public static void Destroy(Object obj, float t)
+		{
+			if (obj == null) return;
+			if (t <= 0f) Engine.destroyQueue.Add(obj); else Engine.delayedDestroys.Add((Time.time + t, obj));
+		}
+		public static void DestroyImmediate(Object obj) { if (obj != null) Engine.DestroyNow(obj); }
+		public static void DontDestroyOnLoad(Object obj)
+		{
+			GameObject go = obj is GameObject g ? g : (obj as Component)?.gameObject;
+			if (go != null) go.transform.root.gameObject.dontDestroy = true;
+		}
+		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
+		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+		public static Object[] FindObjectsOfType(Type t)
+		{
+			var res = new List<Object>();
+			foreach (var go in Engine.liveObjects.ToArray())
+			{
+				if (go.destroyed || !go.activeInHierarchy) continue;
+				if (t.IsInstanceOfType(go)) { res.Add(go); continue; }
+				foreach (var c in go.components) if (!c.destroyed && t.IsInstanceOfType(c)) res.Add(c);
+			}
+			return res.ToArray();
+		}
+	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum HideFlags { None, HideAndDontSave = 61 }
+
+	public class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool activeSelfField = true, dontDestroy, isTemplate;
+		public Transform transform { get; internal set; }
+		public string tag { get; set; } = "Untagged";
+		public int layer { get; set; }
+		public bool isStatic { get; set; }
+		public HideFlags hideFlags { get; set; }
+		public GameObject gameObject => this;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, true) { }
+		public GameObject(string name, params Type[] comps) : this(name, true)
+		{
+			foreach (var t in comps) AddComponent(t);
+		}
+		internal GameObject(string name, bool live, bool rect = false)
+		{
+			this.name = name;
+			transform = rect ? new RectTransform() : new Transform();
+			transform.gameObject = this;
+			components.Add(transform);
+			if (live) Engine.liveObjects.Add(this); else isTemplate = true;
+		}
+
+		public bool activeSelf => activeSelfField;
+		public bool activeInHierarchy => !destroyed && activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public bool active { get => activeSelf; set => SetActive(value); }
+		public Scene scene => SceneManager.GetActiveScene();
+
+		public void SetActive(bool value)
+		{
+			if (activeSelfField == value) return;
+			bool before = activeInHierarchy;
+			activeSelfField = value;
+			bool after = activeInHierarchy;
+			if (before != after && !isTemplate) Engine.ActiveChanged(this, after);
+		}
+
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+		public Component AddComponent(Type t)
+		{
+			var c = (Component)Activator.CreateInstance(t, true);
+			c.gameObject = this;
+			if (c is Transform) return c;
+			components.Add(c);
+			foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+					if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+			if (!isTemplate) Engine.Register(c, activeInHierarchy);
+			return c;
+		}
+		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+		public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
+		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
+		public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
+		public Component[] GetComponents(Type t) => components.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
+		public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
+		public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
+		public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.GetComponentsInChildren<T>(includeInactive);
+		public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
+		public bool CompareTag(string t) => tag == t;
+
+		public void SendMessage(string m) => SendMessage(m, null, SendMessageOptions.RequireReceiver);
+		public void SendMessage(string m, object v) => SendMessage(m, v, SendMessageOptions.RequireReceiver);
+		public void SendMessage(string m, SendMessageOptions o) => SendMessage(m, null, o);
+		public void SendMessage(string m, object v, SendMessageOptions o)
+		{
+			bool found = false;
+			foreach (var c in components.ToArray())
+				if (c is MonoBehaviour mb && !c.destroyed) found |= Engine.Call(mb, m, v, true);
+			if (!found && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + m + " has no receiver!");
+		}
+		public void SendMessageUpwards(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
+		{
+			for (var t = transform; t != null; t = t.parent) t.gameObject.SendMessage(m, v, SendMessageOptions.DontRequireReceiver);
+		}
+		public void BroadcastMessage(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
+		{
+			foreach (var t in transform.Walk(true).ToArray()) t.gameObject.SendMessage(m, v, SendMessageOptions.DontRequireReceiver);
+		}
+
+		public static GameObject Find(string path)
+		{
+			foreach (var go in Engine.liveObjects.ToArray())
+			{
+				if (go.destroyed || !go.activeInHierarchy) continue;
+				if (path.Contains('/'))
+				{
+					var p = path.TrimStart('/');
+					if (go.transform.parent == null && p.StartsWith(go.name + "/"))
+					{
+						var t = go.transform.Find(p.Substring(go.name.Length + 1));
+						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+					}
+				}
+				else if (go.name == path) return go;
+			}
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+		public static GameObject[] FindGameObjectsWithTag(string tag) =>
+			Engine.liveObjects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
+		public static GameObject CreatePrimitive(PrimitiveType type)
+		{
+			var go = new GameObject(type.ToString());
+			go.AddComponent<MeshFilter>(); go.AddComponent<MeshRenderer>();
+			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>(); else go.AddComponent<BoxCollider>();
+			return go;
+		}
+	}
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+		public Transform transform => gameObject?.transform;
+		public override string name { get => gameObject?.name; set { if (gameObject != null) gameObject.name = value; } }
+		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public bool CompareTag(string t) => gameObject.tag == t;
+		public T GetComponent<T>() => gameObject.GetComponent<T>();
+		public Component GetComponent(Type t) => gameObject.GetComponent(t);
+		public Component GetComponent(string t) => gameObject.GetComponent(t);
+		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+		public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
+		public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
+		public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.GetComponentsInChildren<T>(includeInactive);
+		public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
+		public T[] GetComponentsInParent<T>() => transform.Up().SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
+		public void SendMessage(string m) => gameObject.SendMessage(m);
+		public void SendMessage(string m, object v) => gameObject.SendMessage(m, v);
+		public void SendMessage(string m, SendMessageOptions o) => gameObject.SendMessage(m, o);
+		public void SendMessage(string m, object v, SendMessageOptions o) => gameObject.SendMessage(m, v, o);
+		public void SendMessageUpwards(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => gameObject.SendMessageUpwards(m, v, o);
+		public void BroadcastMessage(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(m, v, o);
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool enabledField = true;
+		public bool enabled
+		{
+			get => enabledField;
+			set
+			{
+				if (enabledField == value) return;
+				enabledField = value;
+				if (this is MonoBehaviour mb && gameObject != null && !gameObject.isTemplate && gameObject.activeInHierarchy && mb.awoken)
+					Engine.Call(mb, value ? "OnEnable" : "OnDisable", null, false);
+			}
+		}
+		public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, started;
+		public bool useGUILayout { get; set; } = true;
+		public static void print(object m) => Debug.Log(m);
+
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+		public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.Invoke(this, method, null));
+		public Coroutine StartCoroutine(string method, object value) => StartCoroutine((IEnumerator)Engine.Invoke(this, method, value));
+		public void StopCoroutine(Coroutine c) { if (c != null) c.stopped = true; }
+		public void StopCoroutine(IEnumerator e) { foreach (var c in Engine.coroutines) if (c.owner == this && c.stack.Contains(e)) c.stopped = true; }
+		public void StopCoroutine(string method) { foreach (var c in Engine.coroutines) if (c.owner == this && c.method == method) c.stopped = true; }
+		public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.stopped = true; }
+		public void Invoke(string method, float time) => Engine.invokes.Add(new Engine.InvokeCall { owner = this, method = method, at = Time.time + time, order = Engine.order++ });
+		public void InvokeRepeating(string method, float time, float rate) => Engine.invokes.Add(new Engine.InvokeCall { owner = this, method = method, at = Time.time + time, rate = rate, order = Engine.order++ });
+		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
+		public void CancelInvoke(string method) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == method);
+		public bool IsInvoking(string method) => Engine.invokes.Any(i => i.owner == this && i.method == method);
+		public bool IsInvoking() => Engine.invokes.Any(i => i.owner == this);
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1, m_Type2;
+		public RequireComponent(Type t) { m_Type0 = t; }
+		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
+		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
+	}
+	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
+	[AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
+	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
+	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
+	[AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int l) { } }
+	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
+}

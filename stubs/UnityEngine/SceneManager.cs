@@ -1,0 +1,72 @@
+// Stand-in for UnityEngine.SceneManagement: a scene is the list of root prefabs it starts with (the host's scene table);
+// a load takes effect at the end of the frame, as in Unity.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single, Additive }
+
+	public struct Scene
+	{
+		public string name { get; internal set; }
+		public int buildIndex { get; internal set; }
+		public bool isLoaded => name != null;
+		public bool IsValid() => name != null;
+		public GameObject[] GetRootGameObjects() => Engine.liveObjects.Where(g => !g.destroyed && g.transform.parent == null).ToArray();
+	}
+
+	public static class SceneManager
+	{
+		/// <summary>Stand-in only: scene name to the root prefabs (Resources paths) it starts with; in build order.</summary>
+		public static readonly List<KeyValuePair<string, string[]>> Scenes = new List<KeyValuePair<string, string[]>>();
+		static Scene active;
+		static string pending;
+		static AsyncOperation pendingOp;
+		internal static float loadTime;
+		public static event Action<Scene, LoadSceneMode> sceneLoaded;
+		public static event Action<Scene> sceneUnloaded;
+		public static event Action<Scene, Scene> activeSceneChanged;
+		public static int sceneCount => 1;
+		public static int sceneCountInBuildSettings => Scenes.Count;
+
+		public static Scene GetActiveScene() => active;
+		public static void LoadScene(string name) { pending = name; pendingOp = null; }
+		public static void LoadScene(int index) => LoadScene(Scenes[index].Key);
+		public static void LoadScene(string name, LoadSceneMode mode) => LoadScene(name);
+		public static AsyncOperation LoadSceneAsync(string name)
+		{
+			LoadScene(name);
+			return pendingOp = new AsyncOperation();
+		}
+		public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) => LoadSceneAsync(name);
+
+		internal static void Reset() { active = default; pending = null; pendingOp = null; sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null; }
+
+		internal static void ProcessPending()
+		{
+			if (pending == null) return;
+			string name = pending; var op = pendingOp;
+			pending = null; pendingOp = null;
+			int index = Scenes.FindIndex(s => s.Key == name);
+			if (index < 0) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
+			var old = active;
+			foreach (var go in Engine.liveObjects.Where(g => g.transform.parent == null && !g.dontDestroy && !g.destroyed).ToList())
+				Engine.DestroyNow(go);
+			if (old.name != null) sceneUnloaded?.Invoke(old);
+			active = new Scene { name = name, buildIndex = index };
+			loadTime = Time.time;
+			foreach (var path in Scenes[index].Value)
+			{
+				var prefab = Resources.Load<GameObject>(path);
+				if (prefab == null) { Debug.LogError("scene " + name + ": no prefab " + path); continue; }
+				var go = (GameObject)Object.Instantiate(prefab);
+				go.name = prefab.name;
+			}
+			if (op != null) { op.isDone = true; op.progress = 1; }
+			activeSceneChanged?.Invoke(old, active);
+			sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+		}
+	}
+}
