@@ -144,11 +144,12 @@ public static class Host
 		if (found.Count > 1) return "more than one " + path + ": " + string.Join(", ", found.Select(PathOf)) + "\n";
 		var go = found[0];
 		if (!Reachable(go)) return PathOf(go) + " does not take the tap now\n";
+		string clicked = PathOf(go);
 		var e = new PointerEventData(null) { position = Input.mousePosition, pointerPress = go };
 		foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
 		foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
 		foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
 		Engine.Step();
-		return "clicked " + PathOf(go) + "\n";
+		return "clicked " + clicked + "\n";
 	}
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
+		internal string method = "";
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool stopped, done, endOfFrame;
 		internal int frame = -1;

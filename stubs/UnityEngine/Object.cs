@@ -133,11 +133,11 @@ namespace UnityEngine
 		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
 		public Component[] GetComponents(Type t) => components.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
-		public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
+		public T GetComponentInChildren<T>() => transform.ChildComponent<T>();
+		public T GetComponentInChildren<T>(bool includeInactive) => transform.ChildComponent<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>() => transform.ChildComponents<T>();
+		public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.ChildComponents<T>(includeInactive);
+		public T GetComponentInParent<T>() => transform.ParentComponent<T>();
 		public bool CompareTag(string t) => tag == t;
 
 		public void SendMessage(string m) => SendMessage(m, null, SendMessageOptions.RequireReceiver);
@@ -202,11 +202,11 @@ namespace UnityEngine
 		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public Component GetComponent(string t) => gameObject.GetComponent(t);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
+		public T GetComponentInChildren<T>() => transform.ChildComponent<T>();
+		public T GetComponentInChildren<T>(bool includeInactive) => transform.ChildComponent<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>() => transform.ChildComponents<T>();
+		public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.ChildComponents<T>(includeInactive);
+		public T GetComponentInParent<T>() => transform.ParentComponent<T>();
 		public T[] GetComponentsInParent<T>() => transform.Up().SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
 		public void SendMessage(string m) => gameObject.SendMessage(m);
 		public void SendMessage(string m, object v) => gameObject.SendMessage(m, v);
@@ -240,8 +240,8 @@ namespace UnityEngine
 		public static void print(object m) => Debug.Log(m);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.Invoke(this, method, null));
-		public Coroutine StartCoroutine(string method, object value) => StartCoroutine((IEnumerator)Engine.Invoke(this, method, value));
+		public Coroutine StartCoroutine(string method) { var c = StartCoroutine((IEnumerator)Engine.Invoke(this, method, null)); c.method = method; return c; }
+		public Coroutine StartCoroutine(string method, object value) { var c = StartCoroutine((IEnumerator)Engine.Invoke(this, method, value)); c.method = method; return c; }
 		public void StopCoroutine(Coroutine c) { if (c != null) c.stopped = true; }
 		public void StopCoroutine(IEnumerator e) { foreach (var c in Engine.coroutines) if (c.owner == this && c.stack.Contains(e)) c.stopped = true; }
 		public void StopCoroutine(string method) { foreach (var c in Engine.coroutines) if (c.owner == this && c.method == method) c.stopped = true; }

@@ -238,7 +238,7 @@ namespace UnityEngine
 			for (var x = t; x != null && x != typeof(Component) && x != typeof(Behaviour) && x != typeof(MonoBehaviour) && x != typeof(Object); x = x.BaseType)
 				foreach (var f in x.GetFields(Inst | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized && !stub) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) && !stub) continue;
 					bool userStub = x.Assembly == typeof(Prefabs).Assembly;
 					if (userStub || f.IsPublic || f.IsDefined(typeof(SerializeField), true)) list.Add(f);
 				}

@@ -135,7 +135,7 @@ namespace UnityEngine
 		public void LookAt(Vector3 p) => LookAt(p, Vector3.up);
 		public void LookAt(Vector3 p, Vector3 up) { var d = p - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, up); }
 
-		internal T GetComponentInChildren<T>(bool inactive = false)
+		internal T ChildComponent<T>(bool inactive = false)
 		{
 			foreach (var t in Walk(inactive))
 			{
@@ -144,9 +144,9 @@ namespace UnityEngine
 			}
 			return default;
 		}
-		internal T[] GetComponentsInChildren<T>(bool inactive = false) =>
+		internal T[] ChildComponents<T>(bool inactive = false) =>
 			Walk(inactive).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
-		internal T GetComponentInParent<T>()
+		internal T ParentComponent<T>()
 		{
 			foreach (var t in Up())
 			{
