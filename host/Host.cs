@@ -58,7 +58,9 @@ public static class Host
 		{
 			switch (a[0])
 			{
-				case "show": return Show();
+				case "show":
+					Engine.Step();
+					return Show();
 				case "click": return Click(line.Substring(5).Trim());
 				case "key":
 					Input.PressKey(Enum.Parse<KeyCode>(a[1], true));

@@ -29,6 +29,7 @@ static class Play
 	public static void Start(Action prepare = null)
 	{
 		var dir = NewDataDir();
+		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Application.SetPersistentDataPath(dir);
 		prepare?.Invoke();
 		Host.Boot(dir);
