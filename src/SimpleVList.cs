@@ -80,8 +80,9 @@ public class SimpleVList : MonoBehaviour
 
 	public void refreshSelectedRender(GameObject render)
 	{
-		foreach (ARender r in _renders)
+		foreach (Transform child in transform)
 		{
+			ARender r = child.GetComponent<ARender>();
 			if (r == null)
 			{
 				continue;

@@ -31,7 +31,7 @@ namespace DG.Tweening
 		public void Kill(bool complete = false)
 		{
 			if (killed) return;
-			if (complete) { Apply(1); onComplete?.Invoke(); }
+			if (complete) { if (!started) { started = true; Begin(); } Apply(1); onComplete?.Invoke(); }
 			killed = true; onKill?.Invoke();
 		}
 		public void Complete() => Kill(true);
@@ -51,7 +51,7 @@ namespace DG.Tweening
 			onUpdate?.Invoke();
 			if (t < 1) return;
 			doneLoops++;
-			if (loops < 0 || doneLoops < loops) { elapsed = delay; if (loopType == LoopType.Restart) Begin(); return; }
+			if (loops < 0 || doneLoops < loops) { elapsed = delay; return; }
 			killed = true;
 			onComplete?.Invoke();
 			onKill?.Invoke();
@@ -82,6 +82,7 @@ namespace DG.Tweening
 					if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
 					if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
 					t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
+				case Ease.InElastic: return 1 - Evaluate(Ease.OutElastic, 1 - t);
 				default: return t == 0 || t == 1 ? t : Mathf.Pow(2, -10 * t) * Mathf.Sin((t * 10 - 0.75f) * (2 * Mathf.PI / 3)) + 1;
 			}
 		}

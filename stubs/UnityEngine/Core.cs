@@ -139,7 +139,7 @@ namespace UnityEngine
 		{
 			prefs = new Dictionary<string, object>();
 			if (!File.Exists(FilePath)) return;
-			var doc = new XmlDocument(); doc.Load(FilePath);
+			var doc = new XmlDocument { PreserveWhitespace = true }; doc.Load(FilePath);
 			foreach (XmlElement e in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
 			{
 				string k = e.GetAttribute("key"), v = e.InnerText;
@@ -159,7 +159,7 @@ namespace UnityEngine
 				e.InnerText = kv.Value is float f ? f.ToString("R", System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString();
 				root.AppendChild(e);
 			}
-			using var w = XmlWriter.Create(FilePath, new XmlWriterSettings { CheckCharacters = false });
+			using var w = XmlWriter.Create(FilePath, new XmlWriterSettings { CheckCharacters = false, NewLineHandling = NewLineHandling.Entitize });
 			doc.Save(w);
 		}
 		public static bool HasKey(string k) => Prefs.ContainsKey(k);

@@ -24,6 +24,7 @@ namespace UnityEngine
 		internal bool stopped, done, endOfFrame;
 		internal int frame = -1;
 		internal Func<bool> wait;
+		internal Coroutine continuation;
 	}
 
 	public static class Engine
@@ -181,7 +182,7 @@ namespace UnityEngine
 			if (mb.awoken || mb.destroyed) return;
 			mb.awoken = true;
 			Call(mb, "Awake", null, false);
-			if (mb.enabledField && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable", null, false);
+			if (mb.enabledField && !mb.destroyed && mb.gameObject.activeInHierarchy) { mb.onEnabled = true; Call(mb, "OnEnable", null, false); }
 		}
 		internal static void ActiveChanged(GameObject go, bool nowActive)
 		{
@@ -192,8 +193,9 @@ namespace UnityEngine
 				foreach (var c in t.gameObject.components.ToList())
 				{
 					if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
-					if (nowActive) { if (!mb.awoken) Awake(mb); else if (mb.enabledField) Call(mb, "OnEnable", null, false); }
-					else if (mb.awoken && mb.enabledField) Call(mb, "OnDisable", null, false);
+					if (nowActive && !mb.gameObject.activeInHierarchy) continue;
+					if (nowActive) { if (!mb.awoken) Awake(mb); else if (mb.enabledField && !mb.onEnabled) { mb.onEnabled = true; Call(mb, "OnEnable", null, false); } }
+					else if (mb.onEnabled) { mb.onEnabled = false; Call(mb, "OnDisable", null, false); }
 				}
 				if (!nowActive) foreach (var co in coroutines) if (co.owner != null && co.owner.gameObject == t.gameObject) co.stopped = true;
 			}
@@ -219,7 +221,7 @@ namespace UnityEngine
 			if (c.destroyed) return;
 			if (c is MonoBehaviour mb)
 			{
-				if (mb.awoken && mb.enabledField && mb.gameObject.activeInHierarchy) Call(mb, "OnDisable", null, false);
+				if (mb.onEnabled) { mb.onEnabled = false; Call(mb, "OnDisable", null, false); }
 				if (mb.awoken) Call(mb, "OnDestroy", null, false);
 				behaviours.Remove(mb);
 				foreach (var co in coroutines) if (co.owner == mb) co.stopped = true;
@@ -234,6 +236,11 @@ namespace UnityEngine
 		{
 			var co = new Coroutine { owner = owner };
 			if (e == null) { co.done = true; return co; }
+			if (!owner.gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+				co.done = true; return co;
+			}
 			co.stack.Push(e);
 			coroutines.Add(co);
 			Advance(co);
@@ -269,13 +276,18 @@ namespace UnityEngine
 					case WaitForSeconds w: { float until = Time.time + w.seconds; co.wait = () => Time.time < until - 1e-5f; return; }
 					case WaitForSecondsRealtime w: { float until = Time.realtimeSinceStartup + w.seconds; co.wait = () => Time.realtimeSinceStartup < until - 1e-5f; return; }
 					case WaitForEndOfFrame _: co.endOfFrame = true; return;
-					case Coroutine other: co.wait = () => !(other.done || other.stopped || other.owner == null); return;
+					case Coroutine other:
+						if (other.done || other.stopped) continue;
+						other.continuation = co;
+						co.wait = () => !(other.done || other.stopped || other.owner == null); return;
 					case AsyncOperation op: co.wait = () => !op.isDone; return;
 					case CustomYieldInstruction cy: co.wait = () => cy.keepWaiting; return;
 					default: return;
 				}
 			}
 			co.done = true;
+			var next = co.continuation;
+			if (next != null && !next.done && !next.stopped && next.owner != null) Advance(next);
 		}
 	}
 }

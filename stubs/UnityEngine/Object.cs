@@ -36,10 +36,11 @@ namespace UnityEngine
 		}
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			T o = (T)Prefabs.Clone(original, null, false);
-			Transform t = o is GameObject g ? g.transform : ((Component)(Object)o).transform;
-			t.position = position; t.rotation = rotation;
-			return o;
+			GameObject src = original is GameObject g ? g : ((Component)(Object)original).gameObject;
+			var clone = Prefabs.CloneGameObject(src, null, false, false);
+			clone.transform.position = position; clone.transform.rotation = rotation;
+			if (clone.activeInHierarchy) Engine.ActiveChanged(clone, true);
+			return original is GameObject ? (T)(Object)clone : (T)(Object)clone.components[src.components.IndexOf((Component)(Object)original)];
 		}
 		public static Object Instantiate(Object original) => Prefabs.Clone(original, null, false);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate<Object>(original, position, rotation);
@@ -102,8 +103,10 @@ namespace UnityEngine
 		}
 
 		public bool activeSelf => activeSelfField;
-		public bool activeInHierarchy => !destroyed && activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy => !destroyed && !isTemplate && activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public bool active { get => activeSelf; set => SetActive(value); }
+		/// <summary>Active in its tree: for a loaded prefab (never in a scene) its own and its parents' flags.</summary>
+		internal bool activeInTree => isTemplate ? activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInTree) : activeInHierarchy;
 		public Scene scene => SceneManager.GetActiveScene();
 
 		public void SetActive(bool value)
@@ -226,8 +229,11 @@ namespace UnityEngine
 			{
 				if (enabledField == value) return;
 				enabledField = value;
-				if (this is MonoBehaviour mb && gameObject != null && !gameObject.isTemplate && gameObject.activeInHierarchy && mb.awoken)
+				if (this is MonoBehaviour mb && gameObject != null && gameObject.activeInHierarchy && mb.awoken && mb.onEnabled != value)
+				{
+					mb.onEnabled = value;
 					Engine.Call(mb, value ? "OnEnable" : "OnDisable", null, false);
+				}
 			}
 		}
 		public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
@@ -235,7 +241,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, started;
+		internal bool awoken, started, onEnabled;
 		public bool useGUILayout { get; set; } = true;
 		public static void print(object m) => Debug.Log(m);
 

@@ -44,16 +44,19 @@ namespace UnityEngine
 		{
 			var doc = XDocument.Load(file);
 			var fixups = new List<Action>();
-			var root = Build(doc.Root, null, fixups, null);
+			var eventFixups = new List<Action>();
+			var root = Build(doc.Root, null, fixups, eventFixups, null);
 			root.name = name;
+			// values first, then the events (so that loading fires no listener)
 			foreach (var f in fixups) f();
+			foreach (var f in eventFixups) f();
 			return root;
 		}
 
-		static GameObject Build(XElement e, GameObject parent, List<Action> fixups, GameObject root)
+		static GameObject Build(XElement e, GameObject parent, List<Action> fixups, List<Action> eventFixups, GameObject root)
 		{
-			bool rect = e.Elements().Any(c => c.Name.LocalName != "GameObject" && typeof(UI.Graphic).IsAssignableFrom(FindType(c.Name.LocalName) ?? typeof(object)))
-				|| e.Elements("Canvas").Any() || parent?.transform is RectTransform;
+			bool rect = e.Elements().Any(c => c.Name.LocalName != "GameObject" && (typeof(EventSystems.UIBehaviour).IsAssignableFrom(FindType(c.Name.LocalName) ?? typeof(object))
+				|| c.Name.LocalName == "RectTransform" || c.Name.LocalName == "Canvas" || c.Name.LocalName == "CanvasGroup")) || parent?.transform is RectTransform;
 			var go = new GameObject((string)e.Attribute("name") ?? "GameObject", false, rect);
 			root ??= go;
 			if (parent != null) go.transform.SetParent(parent.transform, false);
@@ -63,13 +66,15 @@ namespace UnityEngine
 			foreach (var c in e.Elements())
 			{
 				string tn = c.Name.LocalName;
-				if (tn == "GameObject") { Build(c, go, fixups, root); continue; }
+				if (tn == "GameObject") { Build(c, go, fixups, eventFixups, root); continue; }
 				var t = FindType(tn) ?? throw new Exception(file(e) + "unknown component " + tn);
 				Component comp = t == typeof(Transform) || t == typeof(RectTransform) ? go.transform : go.AddComponent(t);
 				foreach (var a in c.Attributes())
 				{
 					var comp1 = comp; var a1 = a; var root1 = root; var go1 = go;
-					fixups.Add(() => SetMember(comp1, a1.Name.LocalName, a1.Value, root1, go1));
+					Action fix = () => SetMember(comp1, a1.Name.LocalName, a1.Value, root1, go1);
+					var mt = (Type)t.GetField(a.Name.LocalName, Inst)?.FieldType ?? t.GetProperty(a.Name.LocalName, Inst)?.PropertyType;
+					(mt != null && typeof(UnityEventBase).IsAssignableFrom(mt) ? eventFixups : fixups).Add(fix);
 				}
 			}
 			return go;
@@ -78,10 +83,12 @@ namespace UnityEngine
 
 		static void SetMember(Component comp, string member, string value, GameObject root, GameObject self)
 		{
-			var t = comp.GetType();
-			if (t.GetField(member, Inst) is FieldInfo f) { f.SetValue(comp, Convert(f.FieldType, value, root, self, comp, member)); return; }
-			if (t.GetProperty(member, Inst) is PropertyInfo p) { p.SetValue(comp, Convert(p.PropertyType, value, root, self, comp, member)); return; }
-			throw new Exception("prefab " + root.name + ": " + t.Name + " has no member " + member);
+			for (var t = comp.GetType(); t != null; t = t.BaseType)
+			{
+				if (t.GetField(member, Inst | BindingFlags.DeclaredOnly) is FieldInfo f) { f.SetValue(comp, Convert(f.FieldType, value, root, self, comp, member)); return; }
+				if (t.GetProperty(member, Inst | BindingFlags.DeclaredOnly) is PropertyInfo p) { p.SetValue(comp, Convert(p.PropertyType, value, root, self, comp, member)); return; }
+			}
+			throw new Exception("prefab " + root.name + ": " + comp.GetType().Name + " has no member " + member);
 		}
 
 		static object Convert(Type t, string v, GameObject root, GameObject self, Component comp, string member)
@@ -184,7 +191,7 @@ namespace UnityEngine
 			return original;
 		}
 
-		static GameObject CloneGameObject(GameObject src, Transform parent, bool worldPositionStays)
+		internal static GameObject CloneGameObject(GameObject src, Transform parent, bool worldPositionStays, bool activate = true)
 		{
 			var map = new Dictionary<Object, Object>();
 			var pairs = new List<(Component from, Component to)>();
@@ -200,7 +207,7 @@ namespace UnityEngine
 			foreach (var t in root.transform.Walk(true).ToList())
 				foreach (var c in t.gameObject.components.ToList())
 					if (c is MonoBehaviour mb) Engine.behaviours.Add(mb);
-			if (root.activeInHierarchy) Engine.ActiveChanged(root, true);
+			if (activate && root.activeInHierarchy) Engine.ActiveChanged(root, true);
 			return root;
 		}
 

@@ -57,13 +57,17 @@ namespace UnityEngine.SceneManagement
 			if (old.name != null) sceneUnloaded?.Invoke(old);
 			active = new Scene { name = name, buildIndex = index };
 			loadTime = Time.time;
+			var roots = new List<GameObject>();
 			foreach (var path in Scenes[index].Value)
 			{
 				var prefab = Resources.Load<GameObject>(path);
 				if (prefab == null) { Debug.LogError("scene " + name + ": no prefab " + path); continue; }
-				var go = (GameObject)Object.Instantiate(prefab);
+				var go = Prefabs.CloneGameObject(prefab, null, false, false);
 				go.name = prefab.name;
+				roots.Add(go);
 			}
+			// every object of the scene exists before the first Awake, as in Unity
+			foreach (var go in roots) if (go.activeInHierarchy) Engine.ActiveChanged(go, true);
 			if (op != null) { op.isDone = true; op.progress = 1; }
 			activeSceneChanged?.Invoke(old, active);
 			sceneLoaded?.Invoke(active, LoadSceneMode.Single);

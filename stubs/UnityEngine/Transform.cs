@@ -25,7 +25,7 @@ namespace UnityEngine
 		internal IEnumerable<Transform> Up() { for (var t = this; t != null; t = t.parentField) yield return t; }
 		internal IEnumerable<Transform> Walk(bool inactive)
 		{
-			if (!inactive && !gameObject.activeInHierarchy) yield break;
+			if (!inactive && !gameObject.activeInTree) yield break;
 			yield return this;
 			foreach (var c in children.ToList()) foreach (var d in c.Walk(inactive)) yield return d;
 		}
@@ -150,7 +150,7 @@ namespace UnityEngine
 		{
 			foreach (var t in Up())
 			{
-				if (!t.gameObject.activeInHierarchy) continue;
+				if (!t.gameObject.activeInTree) continue;
 				var c = t.gameObject.components.FirstOrDefault(x => !x.destroyed && x is T);
 				if (c != null) return (T)(object)c;
 			}
