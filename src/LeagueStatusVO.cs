@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// One league career, saved by CookieForLeague as XML: public fields are kept, get-only members are worked out.
@@ -72,28 +73,12 @@ public class LeagueStatusVO
 
 	public int playerGoals
 	{
-		get
-		{
-			int n = 0;
-			foreach (RoundRecords r in records)
-			{
-				n += r.playerGoals;
-			}
-			return n;
-		}
+		get { return records.Sum(r => r.playerGoals); }
 	}
 
 	public int playerAssists
 	{
-		get
-		{
-			int n = 0;
-			foreach (RoundRecords r in records)
-			{
-				n += r.assist;
-			}
-			return n;
-		}
+		get { return records.Sum(r => r.assist); }
 	}
 
 	public TeamStatusVO myTeamStatus

@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): a small working replacement of the calls the game makes - tweens that really
-// interpolate over the engine's (scaled) time with the named Ease curves, delays, loops and callbacks.
+// interpolate over the engine's (scaled) time with the named Ease curves, delays and callbacks.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,30 +11,21 @@ namespace DG.Tweening
 	public delegate void TweenCallback();
 	public delegate T DOGetter<out T>();
 	public delegate void DOSetter<in T>(T v);
-	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack, OutBounce, InElastic, OutElastic, InExpo, OutExpo }
-	public enum LoopType { Restart, Yoyo, Incremental }
-	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+	public enum Ease { Linear, InSine, OutSine, OutQuad, OutBack }
 
 	public abstract class Tween
 	{
 		internal object target;
 		internal float duration, delay, elapsed;
 		internal Ease ease = Ease.OutQuad;
-		internal int loops = 1, doneLoops;
-		internal LoopType loopType;
-		internal bool started, killed, independent;
-		internal TweenCallback onStart, onUpdate, onComplete, onKill;
-		public bool IsActive() => !killed;
-		public bool IsPlaying() => !killed;
-		public bool IsComplete() => killed && doneLoops >= loops && loops > 0;
-		public float Duration() => duration;
+		internal bool started, killed;
+		internal TweenCallback onStart, onUpdate, onComplete;
 		public void Kill(bool complete = false)
 		{
 			if (killed) return;
 			if (complete) { if (!started) { started = true; Begin(); } Apply(1); onComplete?.Invoke(); }
-			killed = true; onKill?.Invoke();
+			killed = true;
 		}
-		public void Complete() => Kill(true);
 		protected abstract void Begin();
 		protected abstract void Apply(float eased);
 
@@ -46,15 +37,11 @@ namespace DG.Tweening
 			if (elapsed < delay) return;
 			if (!started) { started = true; Begin(); onStart?.Invoke(); }
 			float t = duration <= 0 ? 1 : Mathf.Clamp01((elapsed - delay) / duration);
-			bool back = loopType == LoopType.Yoyo && doneLoops % 2 == 1;
-			Apply(Evaluate(ease, back ? 1 - t : t));
+			Apply(Evaluate(ease, t));
 			onUpdate?.Invoke();
 			if (t < 1) return;
-			doneLoops++;
-			if (loops < 0 || doneLoops < loops) { elapsed = delay; return; }
 			killed = true;
 			onComplete?.Invoke();
-			onKill?.Invoke();
 		}
 
 		internal static float Evaluate(Ease e, float t)
@@ -65,25 +52,8 @@ namespace DG.Tweening
 				case Ease.Linear: return t;
 				case Ease.InSine: return 1 - Mathf.Cos(t * Mathf.PI / 2);
 				case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2);
-				case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1) / 2;
-				case Ease.InQuad: return t * t;
-				case Ease.Unset: case Ease.OutQuad: return -t * (t - 2);
-				case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
-				case Ease.InCubic: return t * t * t;
-				case Ease.OutCubic: { float u = t - 1; return u * u * u + 1; }
-				case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : (t - 1) * (2 * t - 2) * (2 * t - 2) + 1;
-				case Ease.InBack: return t * t * ((s + 1) * t - s);
 				case Ease.OutBack: { float u = t - 1; return u * u * ((s + 1) * u + s) + 1; }
-				case Ease.InOutBack: return t < 0.5f ? Evaluate(Ease.InBack, t * 2) / 2 : 0.5f + Evaluate(Ease.OutBack, t * 2 - 1) / 2;
-				case Ease.InExpo: return t == 0 ? 0 : Mathf.Pow(2, 10 * (t - 1));
-				case Ease.OutExpo: return t == 1 ? 1 : 1 - Mathf.Pow(2, -10 * t);
-				case Ease.OutBounce:
-					if (t < 1 / 2.75f) return 7.5625f * t * t;
-					if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
-					if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
-					t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
-				case Ease.InElastic: return 1 - Evaluate(Ease.OutElastic, 1 - t);
-				default: return t == 0 || t == 1 ? t : Mathf.Pow(2, -10 * t) * Mathf.Sin((t * 10 - 0.75f) * (2 * Mathf.PI / 3)) + 1;
+				default: return -t * (t - 2);
 			}
 		}
 	}
@@ -109,18 +79,10 @@ namespace DG.Tweening
 		/// <summary>Stand-in only: the engine's frame loop ticks every tween.</summary>
 		public static void Update()
 		{
-			foreach (var t in tweens.ToList()) t.Step(t.independent ? Time.unscaledDeltaTime : Time.deltaTime);
+			foreach (var t in tweens.ToList()) t.Step(Time.deltaTime);
 			tweens.RemoveAll(t => t.killed);
 		}
 		public static void Clear() => tweens.Clear();
-		public static int Kill(object target, bool complete = false)
-		{
-			var l = tweens.Where(t => Equals(t.target, target) && !t.killed).ToList();
-			foreach (var t in l) t.Kill(complete);
-			return l.Count;
-		}
-		public static void KillAll(bool complete = false) { foreach (var t in tweens.ToList()) t.Kill(complete); }
-		public static void Init() { }
 
 		internal static Tweener Float(object target, Func<float> get, Action<float> set, float end, float d)
 		{
@@ -139,39 +101,26 @@ namespace DG.Tweening
 		}
 
 		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float end, float d) => Float(null, () => getter(), v => setter(v), end, d);
-		public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int end, float d) => Float(null, () => getter(), v => setter(Mathf.RoundToInt(v)), end, d);
-		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 end, float d) => Vector(null, () => getter(), v => setter(v), end, d);
-		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color end, float d) => Colour(null, () => getter(), v => setter(v), end, d);
 	}
 
 	public static class TweenSettingsExtensions
 	{
 		public static T SetDelay<T>(this T t, float d) where T : Tween { t.delay = d; return t; }
 		public static T SetEase<T>(this T t, Ease e) where T : Tween { t.ease = e; return t; }
-		public static T SetLoops<T>(this T t, int loops, LoopType type = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = type; return t; }
-		public static T SetUpdate<T>(this T t, bool independentUpdate) where T : Tween { t.independent = independentUpdate; return t; }
-		public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
-		public static T SetAutoKill<T>(this T t, bool a = true) where T : Tween => t;
-		public static T SetId<T>(this T t, object id) where T : Tween => t;
 		public static T OnStart<T>(this T t, TweenCallback cb) where T : Tween { t.onStart = cb; return t; }
 		public static T OnUpdate<T>(this T t, TweenCallback cb) where T : Tween { t.onUpdate = cb; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback cb) where T : Tween { t.onComplete = cb; return t; }
-		public static T OnKill<T>(this T t, TweenCallback cb) where T : Tween { t.onKill = cb; return t; }
 	}
 
 	public static class ShortcutExtensions
 	{
 		public static Tweener DOMove(this Transform t, Vector3 to, float d, bool snapping = false) => DOTween.Vector(t, () => t.position, v => t.position = v, to, d);
 		public static Tweener DOMoveX(this Transform t, float to, float d, bool snapping = false) => DOTween.Float(t, () => t.position.x, v => t.position = new Vector3(v, t.position.y, t.position.z), to, d);
-		public static Tweener DOMoveY(this Transform t, float to, float d, bool snapping = false) => DOTween.Float(t, () => t.position.y, v => t.position = new Vector3(t.position.x, v, t.position.z), to, d);
-		public static Tweener DOMoveZ(this Transform t, float to, float d, bool snapping = false) => DOTween.Float(t, () => t.position.z, v => t.position = new Vector3(t.position.x, t.position.y, v), to, d);
 		public static Tweener DOLocalMove(this Transform t, Vector3 to, float d, bool snapping = false) => DOTween.Vector(t, () => t.localPosition, v => t.localPosition = v, to, d);
 		public static Tweener DOLocalMoveX(this Transform t, float to, float d, bool snapping = false) => DOTween.Float(t, () => t.localPosition.x, v => t.localPosition = new Vector3(v, t.localPosition.y, t.localPosition.z), to, d);
 		public static Tweener DOLocalMoveY(this Transform t, float to, float d, bool snapping = false) => DOTween.Float(t, () => t.localPosition.y, v => t.localPosition = new Vector3(t.localPosition.x, v, t.localPosition.z), to, d);
-		public static Tweener DOScale(this Transform t, float to, float d) => DOScale(t, Vector3.one * to, d);
-		public static Tweener DOScale(this Transform t, Vector3 to, float d) => DOTween.Vector(t, () => t.localScale, v => t.localScale = v, to, d);
-		public static Tweener DORotate(this Transform t, Vector3 to, float d, RotateMode m = RotateMode.Fast) => DORot(t, () => t.eulerAngles, v => t.eulerAngles = v, to, d);
-		public static Tweener DOLocalRotate(this Transform t, Vector3 to, float d, RotateMode m = RotateMode.Fast) => DORot(t, () => t.localEulerAngles, v => t.localEulerAngles = v, to, d);
+		public static Tweener DOScale(this Transform t, float to, float d) => DOTween.Vector(t, () => t.localScale, v => t.localScale = v, Vector3.one * to, d);
+		public static Tweener DOLocalRotate(this Transform t, Vector3 to, float d) => DORot(t, () => t.localEulerAngles, v => t.localEulerAngles = v, to, d);
 		static Tweener DORot(Transform t, Func<Vector3> get, Action<Vector3> set, Vector3 to, float d)
 		{
 			Vector3 from = default, delta = default;
@@ -193,18 +142,9 @@ namespace DG.Tweening
 		public static Tweener DOAnchorPos(this RectTransform t, Vector2 to, float d, bool snapping = false) => DOTween.Vector(t, () => t.anchoredPosition, v => t.anchoredPosition = v, to, d);
 		public static Tweener DOFade(this CanvasGroup g, float to, float d) => DOTween.Float(g, () => g.alpha, v => g.alpha = v, to, d);
 		public static Tweener DOFade(this Graphic g, float to, float d) => DOTween.Float(g, () => g.color.a, v => g.color = new Color(g.color.r, g.color.g, g.color.b, v), to, d);
-		public static Tweener DOFade(this Image g, float to, float d) => DOFade((Graphic)g, to, d);
-		public static Tweener DOFade(this Text g, float to, float d) => DOFade((Graphic)g, to, d);
-		public static Tweener DOFade(this Material m, float to, float d) => DOTween.Float(m, () => m.color.a, v => m.color = new Color(m.color.r, m.color.g, m.color.b, v), to, d);
 		public static Tweener DOFade(this SpriteRenderer s, float to, float d) => DOTween.Float(s, () => s.color.a, v => s.color = new Color(s.color.r, s.color.g, s.color.b, v), to, d);
 		public static Tweener DOColor(this Graphic g, Color to, float d) => DOTween.Colour(g, () => g.color, v => g.color = v, to, d);
-		public static Tweener DOColor(this Image g, Color to, float d) => DOColor((Graphic)g, to, d);
-		public static Tweener DOColor(this Text g, Color to, float d) => DOColor((Graphic)g, to, d);
-		public static Tweener DOColor(this Material m, Color to, float d) => DOTween.Colour(m, () => m.color, v => m.color = v, to, d);
-		public static Tweener DOColor(this SpriteRenderer s, Color to, float d) => DOTween.Colour(s, () => s.color, v => s.color = v, to, d);
 		public static Tweener DOFillAmount(this Image i, float to, float d) => DOTween.Float(i, () => i.fillAmount, v => i.fillAmount = Mathf.Clamp01(v), to, d);
 		public static Tweener DOValue(this Slider s, float to, float d, bool snapping = false) => DOTween.Float(s, () => s.value, v => s.value = v, to, d);
-		public static Tweener DOIntensity(this Light l, float to, float d) => DOTween.Float(l, () => l.intensity, v => l.intensity = v, to, d);
-		public static int DOKill(this Component c, bool complete = false) => DOTween.Kill(c, complete);
 	}
 }

@@ -26,6 +26,5 @@ namespace MiniJSON
 			_ => null
 		};
 
-		public static string Serialize(object o) => JsonSerializer.Serialize(o);
 	}
 }

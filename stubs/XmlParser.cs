@@ -52,9 +52,5 @@ namespace XmlParser
 		public string GetValue(string path) => Walk(path) as string;
 	}
 
-	public class XMLNodeList : ArrayList
-	{
-		public XMLNode Pop() { var n = (XMLNode)this[Count - 1]; RemoveAt(Count - 1); return n; }
-		public int Push(XMLNode n) => Add(n);
-	}
+	public class XMLNodeList : ArrayList { }
 }

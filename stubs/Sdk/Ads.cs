@@ -16,17 +16,16 @@ namespace GoogleMobileAds.Api
 		public BannerView(string adUnitId, AdSize size, AdPosition position) { }
 		public void LoadAd(AdRequest r) { }
 		public void Show() => visible = true;
-		public void Hide() => visible = false;
 		public void Destroy() => visible = false;
 	}
 	public class InterstitialAd
 	{
 		bool loaded;
-		public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed, OnAdOpening;
+		public event EventHandler<EventArgs> OnAdClosed;
 		public InterstitialAd(string adUnitId) { }
-		public void LoadAd(AdRequest r) { loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); }
+		public void LoadAd(AdRequest r) => loaded = true;
 		public bool IsLoaded() => loaded;
-		public void Show() { if (!loaded) return; loaded = false; OnAdOpening?.Invoke(this, EventArgs.Empty); OnAdClosed?.Invoke(this, EventArgs.Empty); }
+		public void Show() { if (!loaded) return; loaded = false; OnAdClosed?.Invoke(this, EventArgs.Empty); }
 		public void Destroy() => loaded = false;
 	}
 }
@@ -39,7 +38,6 @@ namespace UnityEngine.Advertisements
 	{
 		public static bool isSupported => true;
 		public static bool isInitialized { get; private set; }
-		public static bool isShowing => false;
 		public static void Initialize(string gameId) => isInitialized = true;
 		public static void Initialize(string gameId, bool testMode) => isInitialized = true;
 		public static bool IsReady() => isInitialized;

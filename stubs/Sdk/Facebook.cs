@@ -9,13 +9,13 @@ namespace Facebook.Unity
 {
 	public delegate void InitDelegate();
 	public delegate void HideUnityDelegate(bool isUnityShown);
-	public interface IResult { string Error { get; } bool Cancelled { get; } string RawResult { get; } IDictionary<string, object> ResultDictionary { get; } }
+	public interface IResult { string Error { get; } bool Cancelled { get; } string RawResult { get; } }
 	public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
 	public interface IGraphResult : IResult { }
 	public interface IShareResult : IResult { string PostId { get; } }
 	public interface IAppInviteResult : IResult { }
 	public interface IAccessTokenRefreshResult : IResult { }
-	public interface IAppLinkResult : IResult { string Url { get; } }
+	public interface IAppLinkResult : IResult { }
 	public delegate void FacebookDelegate<T>(T result) where T : IResult;
 	public enum HttpMethod { GET, POST, DELETE }
 
@@ -24,19 +24,15 @@ namespace Facebook.Unity
 		public string Error { get; set; }
 		public bool Cancelled { get; set; }
 		public string RawResult { get; set; }
-		public IDictionary<string, object> ResultDictionary => MiniJSON.Json.Deserialize(RawResult ?? "{}") as IDictionary<string, object>;
 		public AccessToken AccessToken => AccessToken.CurrentAccessToken;
 		public string PostId { get; set; }
-		public string Url => null;
 	}
 
 	public class AccessToken
 	{
 		public static AccessToken CurrentAccessToken { get; internal set; }
 		public string UserId { get; internal set; }
-		public string TokenString { get; internal set; }
 		public IEnumerable<string> Permissions { get; internal set; }
-		public DateTime ExpirationTime { get; internal set; }
 	}
 
 	public static class Constants { public static bool IsMobile => false; public static bool IsEditor => false; }
@@ -53,12 +49,11 @@ namespace Facebook.Unity
 
 		public static void Init(InitDelegate onInit = null, HideUnityDelegate onHide = null) { IsInitialized = true; onInit?.Invoke(); }
 		public static void ActivateApp() { }
-		public static void LogOut() => AccessToken.CurrentAccessToken = null;
 		public static void LogInWithReadPermissions(IEnumerable<string> perms = null, FacebookDelegate<ILoginResult> cb = null) => LogIn(perms, cb);
 		public static void LogInWithPublishPermissions(IEnumerable<string> perms = null, FacebookDelegate<ILoginResult> cb = null) => LogIn(perms, cb);
 		static void LogIn(IEnumerable<string> perms, FacebookDelegate<ILoginResult> cb)
 		{
-			AccessToken.CurrentAccessToken = new AccessToken { UserId = UserId, TokenString = "local-token", Permissions = perms?.ToList() ?? new List<string>(), ExpirationTime = DateTime.Now.AddDays(60) };
+			AccessToken.CurrentAccessToken = new AccessToken { UserId = UserId, Permissions = perms?.ToList() ?? new List<string>() };
 			cb?.Invoke(new Result { RawResult = "{\"user_id\":\"" + UserId + "\"}" });
 		}
 		public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) =>

@@ -1,5 +1,5 @@
 // Stand-in for the Android local-notification plug-in (Assets.SimpleAndroidNotifications), a device service:
-// records what is scheduled and cancelled and prints it to the log.
+// prints what is scheduled and cancelled to the log.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,15 +9,13 @@ namespace Assets.SimpleAndroidNotifications
 	public enum NotificationIcon { Bell, Clock, Event, Heart, Message, Star }
 	public static class NotificationManager
 	{
-		public static readonly List<string> Scheduled = new List<string>();
 		static int nextId = 1;
 		public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon icon = NotificationIcon.Bell)
 		{
-			Scheduled.Add(title + ": " + message);
 			Debug.Log("notification in " + delay + ": " + title + " - " + message);
 			return nextId++;
 		}
-		public static void CancelAll() { Scheduled.Clear(); Debug.Log("notifications cancelled"); }
+		public static void CancelAll() => Debug.Log("notifications cancelled");
 		public static void Cancel(int id) { }
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing, .Security), a billing service that can't be had here: it initialises,
-// lists the products and answers every purchase as failed (unpaid). Receipts never validate. Only a test's own call to
-// StandInStore.CompletePurchase may make a purchase succeed. The store's receipt keys (the Tangle classes) are the store's
-// hidden data: these stand-ins hold none.
+// lists the products and answers every purchase as failed (unpaid). Receipts never validate. The store's receipt keys
+// (the Tangle classes) are the store's hidden data: these stand-ins hold none.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,7 +42,7 @@ namespace UnityEngine.Purchasing
 		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 		void OnPurchaseFailed(Product p, PurchaseFailureReason r);
 	}
-	public interface IStoreController { ProductCollection products { get; } void InitiatePurchase(Product p); void InitiatePurchase(string id); void ConfirmPendingPurchase(Product p); }
+	public interface IStoreController { ProductCollection products { get; } void InitiatePurchase(Product p); void InitiatePurchase(string id); }
 	public interface IStoreExtension { }
 	public interface IAppleExtensions : IStoreExtension { void RestoreTransactions(Action<bool> callback); }
 	public interface IExtensionProvider { T GetExtension<T>() where T : IStoreExtension; }
@@ -64,30 +63,20 @@ namespace UnityEngine.Purchasing
 		{
 			var store = new StandInStore(listener);
 			foreach (var d in builder.products) store.products.list.Add(new Product { definition = d });
-			StandInStore.current = store;
 			listener.OnInitialized(store, store);
 		}
 	}
 
-	/// <summary>The stand-in store: every purchase fails (unpaid) unless a test calls CompletePurchase.</summary>
+	/// <summary>The stand-in store: every purchase fails (unpaid).</summary>
 	public class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
 	{
-		public static StandInStore current;
 		readonly IStoreListener listener;
 		public ProductCollection products { get; } = new ProductCollection();
 		internal StandInStore(IStoreListener l) { listener = l; }
 		public void InitiatePurchase(Product p) => listener.OnPurchaseFailed(p, PurchaseFailureReason.PurchasingUnavailable);
 		public void InitiatePurchase(string id) => InitiatePurchase(products.WithID(id));
-		public void ConfirmPendingPurchase(Product p) { }
 		public T GetExtension<T>() where T : IStoreExtension => (T)(object)this;
 		public void RestoreTransactions(Action<bool> callback) => callback(false);
-		/// <summary>For tests only: the store reports a purchase of this product.</summary>
-		public void CompletePurchase(string id)
-		{
-			var p = products.WithID(id);
-			p.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"test\"}";
-			listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = p });
-		}
 	}
 }
 

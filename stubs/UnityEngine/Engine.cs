@@ -10,16 +10,12 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
 	public class YieldInstruction { }
-	public class CustomYieldInstruction : YieldInstruction { public virtual bool keepWaiting => false; }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
-	public sealed class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float s) { seconds = s; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method = "";
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool stopped, done, endOfFrame;
 		internal int frame = -1;
@@ -38,9 +34,6 @@ namespace UnityEngine
 		internal static readonly List<(float at, Object obj)> delayedDestroys = new List<(float, Object)>();
 		internal static long order;
 		static float fixedAccum;
-		public static event Action Tick;   // run each frame after Update (DOTween)
-		public static event Action FixedTick;   // physics step
-		public static event Action AfterFrame;   // the host prints here
 
 		internal class InvokeCall { public MonoBehaviour owner; public string method; public float at, rate; public long order; }
 
@@ -62,7 +55,6 @@ namespace UnityEngine
 
 		public static void Step()
 		{
-			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.unscaledTime += FrameTime;
@@ -75,10 +67,8 @@ namespace UnityEngine
 			{
 				fixedAccum -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				Time.fixedTime += Time.fixedDeltaTime;
 				Broadcast("FixedUpdate");
 				Physics.Step();
-				FixedTick?.Invoke();
 			}
 			Time.deltaTime = dt;
 			RunStarts();
@@ -86,7 +76,6 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines(false);
 			DG.Tweening.DOTween.Update();
-			Tick?.Invoke();
 			Broadcast("LateUpdate");
 			RunCoroutines(true);
 			foreach (var d in delayedDestroys.Where(d => d.at <= Time.time).ToList()) { delayedDestroys.Remove(d); destroyQueue.Add(d.obj); }
@@ -97,7 +86,6 @@ namespace UnityEngine
 			}
 			SceneManager.ProcessPending();
 			Input.Clear();
-			AfterFrame?.Invoke();
 		}
 
 		static void RunStarts()
@@ -274,14 +262,12 @@ namespace UnityEngine
 				{
 					case IEnumerator nested: co.stack.Push(nested); continue;
 					case WaitForSeconds w: { float until = Time.time + w.seconds; co.wait = () => Time.time < until - 1e-5f; return; }
-					case WaitForSecondsRealtime w: { float until = Time.realtimeSinceStartup + w.seconds; co.wait = () => Time.realtimeSinceStartup < until - 1e-5f; return; }
 					case WaitForEndOfFrame _: co.endOfFrame = true; return;
 					case Coroutine other:
 						if (other.done || other.stopped) continue;
 						other.continuation = co;
 						co.wait = () => !(other.done || other.stopped || other.owner == null); return;
 					case AsyncOperation op: co.wait = () => !op.isDone; return;
-					case CustomYieldInstruction cy: co.wait = () => cy.keepWaiting; return;
 					default: return;
 				}
 			}

@@ -7,8 +7,6 @@ using System.Reflection;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 a);
-	public delegate void UnityAction<T0, T1>(T0 a, T1 b);
 
 	public class PersistentCall
 	{
@@ -28,10 +26,6 @@ namespace UnityEngine.Events
 		internal List<PersistentCall> persistent = new List<PersistentCall>();
 		protected readonly List<Delegate> listeners = new List<Delegate>();
 		internal void AddPersistent(PersistentCall c) => persistent.Add(c);
-		public int GetPersistentEventCount() => persistent.Count;
-		public string GetPersistentMethodName(int i) => persistent[i].method.Name;
-		public Object GetPersistentTarget(int i) => persistent[i].target;
-		public void RemoveAllListeners() => listeners.Clear();
 		internal UnityEventBase CloneWith(Func<Object, Object> remap)
 		{
 			var n = (UnityEventBase)Activator.CreateInstance(GetType());
@@ -59,8 +53,6 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-		public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
 		public void Invoke(T0 v) => InvokeAll(v);
 	}
 }

@@ -25,25 +25,9 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Object b ? this == b : (o == null && destroyed);
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		public override string ToString() => name + " (" + GetType().Name + ")";
-		public int GetInstanceID() => GetHashCode();
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			T o = (T)Prefabs.Clone(original, parent, worldPositionStays);
-			return o;
-		}
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			GameObject src = original is GameObject g ? g : ((Component)(Object)original).gameObject;
-			var clone = Prefabs.CloneGameObject(src, null, false, false);
-			clone.transform.position = position; clone.transform.rotation = rotation;
-			if (clone.activeInHierarchy) Engine.ActiveChanged(clone, true);
-			return original is GameObject ? (T)(Object)clone : (T)(Object)clone.components[src.components.IndexOf((Component)(Object)original)];
-		}
-		public static Object Instantiate(Object original) => Prefabs.Clone(original, null, false);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate<Object>(original, position, rotation);
+		public static Object Instantiate(Object original) => Prefabs.Clone(original);
 
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t)
@@ -51,14 +35,11 @@ namespace UnityEngine
 			if (obj == null) return;
 			if (t <= 0f) Engine.destroyQueue.Add(obj); else Engine.delayedDestroys.Add((Time.time + t, obj));
 		}
-		public static void DestroyImmediate(Object obj) { if (obj != null) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj is GameObject g ? g : (obj as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.dontDestroy = true;
 		}
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 		public static Object[] FindObjectsOfType(Type t)
 		{
@@ -74,7 +55,6 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None, HideAndDontSave = 61 }
 
 	public class GameObject : Object
 	{
@@ -83,8 +63,6 @@ namespace UnityEngine
 		public Transform transform { get; internal set; }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
-		public HideFlags hideFlags { get; set; }
 		public GameObject gameObject => this;
 
 		public GameObject() : this("New Game Object") { }
@@ -104,10 +82,8 @@ namespace UnityEngine
 
 		public bool activeSelf => activeSelfField;
 		public bool activeInHierarchy => !destroyed && !isTemplate && activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool active { get => activeSelf; set => SetActive(value); }
 		/// <summary>Active in its tree: for a loaded prefab (never in a scene) its own and its parents' flags.</summary>
 		internal bool activeInTree => isTemplate ? activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInTree) : activeInHierarchy;
-		public Scene scene => SceneManager.GetActiveScene();
 
 		public void SetActive(bool value)
 		{
@@ -133,13 +109,9 @@ namespace UnityEngine
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
-		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-		public Component[] GetComponents(Type t) => components.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
 		public T GetComponentInChildren<T>() => transform.ChildComponent<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => transform.ChildComponent<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => transform.ChildComponents<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.ChildComponents<T>(includeInactive);
 		public T GetComponentInParent<T>() => transform.ParentComponent<T>();
 		public bool CompareTag(string t) => tag == t;
 
@@ -156,10 +128,6 @@ namespace UnityEngine
 		public void SendMessageUpwards(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
 		{
 			for (var t = transform; t != null; t = t.parent) t.gameObject.SendMessage(m, v, SendMessageOptions.DontRequireReceiver);
-		}
-		public void BroadcastMessage(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
-		{
-			foreach (var t in transform.Walk(true).ToArray()) t.gameObject.SendMessage(m, v, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static GameObject Find(string path)
@@ -180,19 +148,10 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 		public static GameObject[] FindGameObjectsWithTag(string tag) =>
 			Engine.liveObjects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			var go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>(); go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>(); else go.AddComponent<BoxCollider>();
-			return go;
-		}
 	}
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Component : Object
 	{
@@ -203,12 +162,9 @@ namespace UnityEngine
 		public bool CompareTag(string t) => gameObject.tag == t;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(Type t) => gameObject.GetComponent(t);
-		public Component GetComponent(string t) => gameObject.GetComponent(t);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() => transform.ChildComponent<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => transform.ChildComponent<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => transform.ChildComponents<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.ChildComponents<T>(includeInactive);
 		public T GetComponentInParent<T>() => transform.ParentComponent<T>();
 		public T[] GetComponentsInParent<T>() => transform.Up().SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
 		public void SendMessage(string m) => gameObject.SendMessage(m);
@@ -216,7 +172,6 @@ namespace UnityEngine
 		public void SendMessage(string m, SendMessageOptions o) => gameObject.SendMessage(m, o);
 		public void SendMessage(string m, object v, SendMessageOptions o) => gameObject.SendMessage(m, v, o);
 		public void SendMessageUpwards(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => gameObject.SendMessageUpwards(m, v, o);
-		public void BroadcastMessage(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(m, v, o);
 	}
 
 	public class Behaviour : Component
@@ -242,22 +197,13 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started, onEnabled;
-		public bool useGUILayout { get; set; } = true;
-		public static void print(object m) => Debug.Log(m);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public Coroutine StartCoroutine(string method) { var c = StartCoroutine((IEnumerator)Engine.Invoke(this, method, null)); c.method = method; return c; }
-		public Coroutine StartCoroutine(string method, object value) { var c = StartCoroutine((IEnumerator)Engine.Invoke(this, method, value)); c.method = method; return c; }
 		public void StopCoroutine(Coroutine c) { if (c != null) c.stopped = true; }
-		public void StopCoroutine(IEnumerator e) { foreach (var c in Engine.coroutines) if (c.owner == this && c.stack.Contains(e)) c.stopped = true; }
-		public void StopCoroutine(string method) { foreach (var c in Engine.coroutines) if (c.owner == this && c.method == method) c.stopped = true; }
 		public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.stopped = true; }
 		public void Invoke(string method, float time) => Engine.invokes.Add(new Engine.InvokeCall { owner = this, method = method, at = Time.time + time, order = Engine.order++ });
 		public void InvokeRepeating(string method, float time, float rate) => Engine.invokes.Add(new Engine.InvokeCall { owner = this, method = method, at = Time.time + time, rate = rate, order = Engine.order++ });
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string method) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == method);
-		public bool IsInvoking(string method) => Engine.invokes.Any(i => i.owner == this && i.method == method);
-		public bool IsInvoking() => Engine.invokes.Any(i => i.owner == this);
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

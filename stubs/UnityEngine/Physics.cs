@@ -9,22 +9,15 @@ namespace UnityEngine
 	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 	[Flags]
 	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7, sleepThreshold = 0.005f;
+		public float mass = 1, drag, angularDrag = 0.05f;
 		public bool useGravity = true, isKinematic, detectCollisions = true, freezeRotation;
 		public RigidbodyConstraints constraints;
-		public CollisionDetectionMode collisionDetectionMode;
-		public RigidbodyInterpolation interpolation;
-		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 		public void MovePosition(Vector3 p) => transform.position = p;
-		public void MoveRotation(Quaternion q) => transform.rotation = q;
 		public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
 		public void AddForce(Vector3 f, ForceMode m)
 		{
@@ -32,13 +25,8 @@ namespace UnityEngine
 			velocity += m switch { ForceMode.Force => f * Time.fixedDeltaTime / mass, ForceMode.Acceleration => f * Time.fixedDeltaTime, ForceMode.Impulse => f / mass, _ => f };
 		}
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-		public void AddRelativeForce(Vector3 f, ForceMode m = ForceMode.Force) => AddForce(transform.rotation * f, m);
 		public void AddTorque(Vector3 t, ForceMode m = ForceMode.Force) { if (!isKinematic) angularVelocity += m == ForceMode.Impulse || m == ForceMode.VelocityChange ? t / (m == ForceMode.Impulse ? mass : 1) : t * Time.fixedDeltaTime / mass; }
 		public void AddRelativeTorque(Vector3 t, ForceMode m = ForceMode.Force) => AddTorque(transform.rotation * t, m);
-		public void AddExplosionForce(float f, Vector3 p, float r) { }
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-		public bool IsSleeping() => velocity.sqrMagnitude < 1e-6f;
 
 		internal void Integrate(float dt)
 		{
@@ -64,7 +52,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true, isTrigger;
 		public PhysicMaterial material = new PhysicMaterial(), sharedMaterial;
-		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 		internal virtual Bounds LocalBounds => new Bounds(Vector3.zero, Vector3.one);
 		public Bounds bounds
 		{
@@ -77,8 +64,6 @@ namespace UnityEngine
 				return b;
 			}
 		}
-		public Vector3 ClosestPointOnBounds(Vector3 p) => bounds.ClosestPoint(p);
-		public Vector3 ClosestPoint(Vector3 p) => bounds.ClosestPoint(p);
 		public bool Raycast(Ray r, out RaycastHit hit, float max)
 		{
 			hit = default;
@@ -87,15 +72,12 @@ namespace UnityEngine
 			return true;
 		}
 	}
-	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; internal override Bounds LocalBounds => new Bounds(center, size); }
 	public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; internal override Bounds LocalBounds => new Bounds(center, Vector3.one * radius * 2); }
 	public class CapsuleCollider : Collider
 	{
 		public Vector3 center; public float radius = 0.5f, height = 2; public int direction = 1;
 		internal override Bounds LocalBounds { get { var s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return new Bounds(center, s); } }
 	}
-	public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; internal override Bounds LocalBounds => sharedMesh?.bounds ?? new Bounds(Vector3.zero, Vector3.one); }
-	public class CharacterController : Collider { public float height = 2, radius = 0.5f; public bool isGrounded => true; public void Move(Vector3 m) => transform.position += m; }
 
 	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; public float separation; }
 	public class Collision
@@ -103,7 +85,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
 		public Vector3 relativeVelocity { get; internal set; }
-		public Rigidbody rigidbody => collider?.attachedRigidbody;
 		public GameObject gameObject => collider?.gameObject;
 		public Transform transform => collider?.transform;
 	}
@@ -114,7 +95,6 @@ namespace UnityEngine
 		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.attachedRigidbody;
 	}
 
 	public static class Physics
@@ -129,14 +109,11 @@ namespace UnityEngine
 
 		public static RaycastHit[] RaycastAll(Ray r, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) =>
 			Colliders(mask).Select(c => c.Raycast(r, out var h, max) ? (RaycastHit?)h : null).Where(h => h != null).Select(h => h.Value).OrderBy(h => h.distance).ToArray();
-		public static RaycastHit[] RaycastAll(Vector3 o, Vector3 d, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) => RaycastAll(new Ray(o, d), max, mask);
+		public static bool Raycast(Ray r, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) => RaycastAll(r, max, mask).Length > 0;
 		public static bool Raycast(Ray r, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers)
 		{
 			var all = RaycastAll(r, max, mask); hit = all.FirstOrDefault(); return all.Length > 0;
 		}
-		public static bool Raycast(Ray r, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) => RaycastAll(r, max, mask).Length > 0;
-		public static bool Raycast(Vector3 o, Vector3 d, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) => Raycast(new Ray(o, d), max, mask);
-		public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) => Raycast(new Ray(o, d), out hit, max, mask);
 		public static RaycastHit[] SphereCastAll(Ray r, float radius, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) =>
 			Colliders(mask).Select(c =>
 			{
@@ -151,9 +128,5 @@ namespace UnityEngine
 			SphereCast(new Ray((p1 + p2) * 0.5f, dir), radius + (p1 - p2).magnitude * 0.5f, out hit, max, mask);
 		public static bool CapsuleCast(Vector3 p1, Vector3 p2, float radius, Vector3 dir, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) =>
 			CapsuleCast(p1, p2, radius, dir, out _, max, mask);
-		public static Collider[] OverlapSphere(Vector3 p, float r, int mask = AllLayers) =>
-			Colliders(mask).Where(c => (c.bounds.ClosestPoint(p) - p).sqrMagnitude <= r * r).ToArray();
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 	}
 }

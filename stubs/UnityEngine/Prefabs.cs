@@ -137,9 +137,6 @@ namespace UnityEngine
 						"sprite" => Resources.Load<Sprite>(path),
 						"material" => Resources.Load<Material>(path),
 						"audio" => Resources.Load<AudioClip>(path),
-						"texture" => Resources.Load<Texture2D>(path),
-						"font" => Resources.Load<Font>(path),
-						"text" => Resources.Load<TextAsset>(path),
 						_ => throw new Exception("prefab " + root.name + ": unknown reference " + v)
 					};
 				}
@@ -177,32 +174,26 @@ namespace UnityEngine
 		}
 
 		// ---- Instantiate ----
-		internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
+		internal static Object Clone(Object original)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			if (original is GameObject go) return CloneGameObject(go, parent, worldPositionStays);
+			if (original is GameObject go) return CloneGameObject(go);
 			if (original is Component c)
 			{
-				var clone = CloneGameObject(c.gameObject, parent, worldPositionStays);
+				var clone = CloneGameObject(c.gameObject);
 				int idx = c.gameObject.components.IndexOf(c);
 				return clone.components[idx];
 			}
-			if (original is Material m) return new Material(m);
 			return original;
 		}
 
-		internal static GameObject CloneGameObject(GameObject src, Transform parent, bool worldPositionStays, bool activate = true)
+		internal static GameObject CloneGameObject(GameObject src, bool activate = true)
 		{
 			var map = new Dictionary<Object, Object>();
 			var pairs = new List<(Component from, Component to)>();
 			var root = CopyTree(src, map, pairs);
 			root.name = src.name + "(Clone)";
 			foreach (var (from, to) in pairs) CopyFields(from, to, map);
-			if (parent != null)
-			{
-				if (worldPositionStays) root.transform.SetParent(parent, true);
-				else { var t = root.transform; t.parentField = parent; parent.children.Add(t); }
-			}
 			// register: Awake/OnEnable for active objects, in hierarchy order
 			foreach (var t in root.transform.Walk(true).ToList())
 				foreach (var c in t.gameObject.components.ToList())
@@ -259,7 +250,7 @@ namespace UnityEngine
 				var tt = (Transform)to;
 				tt.localPosition = ft.localPosition; tt.localRotation = ft.localRotation; tt.localScale = ft.localScale;
 				if (ft is RectTransform fr && tt is RectTransform tr)
-				{ tr.anchorMin = fr.anchorMin; tr.anchorMax = fr.anchorMax; tr.pivot = fr.pivot; tr.sizeDelta = fr.sizeDelta; }
+				{ tr.pivot = fr.pivot; tr.sizeDelta = fr.sizeDelta; }
 				return;
 			}
 			if (from is Behaviour fb) ((Behaviour)to).enabledField = fb.enabledField;

@@ -11,9 +11,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-		public bool isLoaded => name != null;
-		public bool IsValid() => name != null;
 		public GameObject[] GetRootGameObjects() => Engine.liveObjects.Where(g => !g.destroyed && g.transform.parent == null).ToArray();
 	}
 
@@ -26,10 +23,6 @@ namespace UnityEngine.SceneManagement
 		static AsyncOperation pendingOp;
 		internal static float loadTime;
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-		public static event Action<Scene> sceneUnloaded;
-		public static event Action<Scene, Scene> activeSceneChanged;
-		public static int sceneCount => 1;
-		public static int sceneCountInBuildSettings => Scenes.Count;
 
 		public static Scene GetActiveScene() => active;
 		public static void LoadScene(string name) { pending = name; pendingOp = null; }
@@ -40,9 +33,8 @@ namespace UnityEngine.SceneManagement
 			LoadScene(name);
 			return pendingOp = new AsyncOperation();
 		}
-		public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) => LoadSceneAsync(name);
 
-		internal static void Reset() { active = default; pending = null; pendingOp = null; sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null; }
+		internal static void Reset() { active = default; pending = null; pendingOp = null; sceneLoaded = null; }
 
 		internal static void ProcessPending()
 		{
@@ -54,22 +46,20 @@ namespace UnityEngine.SceneManagement
 			var old = active;
 			foreach (var go in Engine.liveObjects.Where(g => g.transform.parent == null && !g.dontDestroy && !g.destroyed).ToList())
 				Engine.DestroyNow(go);
-			if (old.name != null) sceneUnloaded?.Invoke(old);
-			active = new Scene { name = name, buildIndex = index };
+			active = new Scene { name = name };
 			loadTime = Time.time;
 			var roots = new List<GameObject>();
 			foreach (var path in Scenes[index].Value)
 			{
 				var prefab = Resources.Load<GameObject>(path);
 				if (prefab == null) { Debug.LogError("scene " + name + ": no prefab " + path); continue; }
-				var go = Prefabs.CloneGameObject(prefab, null, false, false);
+				var go = Prefabs.CloneGameObject(prefab, false);
 				go.name = prefab.name;
 				roots.Add(go);
 			}
 			// every object of the scene exists before the first Awake, as in Unity
 			foreach (var go in roots) if (go.activeInHierarchy) Engine.ActiveChanged(go, true);
-			if (op != null) { op.isDone = true; op.progress = 1; }
-			activeSceneChanged?.Invoke(old, active);
+			if (op != null) op.isDone = true;
 			sceneLoaded?.Invoke(active, LoadSceneMode.Single);
 		}
 	}

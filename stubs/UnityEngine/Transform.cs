@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public bool hasChanged { get; set; }
 
 		public Transform parent { get => parentField; set => SetParent(value, true); }
 		public Transform root { get { var t = this; while (t.parentField != null) t = t.parentField; return t; } }
@@ -46,7 +45,6 @@ namespace UnityEngine
 			}
 			if (!gameObject.isTemplate && wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, !wasActive);
 		}
-		public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
 		public int GetSiblingIndex() => parentField == null ? 0 : parentField.children.IndexOf(this);
 		public void SetSiblingIndex(int i)
 		{
@@ -55,7 +53,6 @@ namespace UnityEngine
 			parentField.children.Insert(Mathf.Clamp(i, 0, parentField.children.Count), this);
 		}
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
 		public bool IsChildOf(Transform p) => Up().Contains(p);
 
 		public Transform Find(string path)
@@ -69,7 +66,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) => Find(path);
 
 		public Vector3 position
 		{
@@ -82,58 +78,35 @@ namespace UnityEngine
 			set => localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
 		}
 		public Vector3 lossyScale => parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale);
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
-		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = localRotation * Vector3.Scale(localScale, p) + localPosition;
 			return parentField == null ? v : parentField.TransformPoint(v);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (parentField != null) p = parentField.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(localScale.x == 0 ? 0 : v.x / localScale.x, localScale.y == 0 ? 0 : v.y / localScale.y, localScale.z == 0 ? 0 : v.z / localScale.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public Vector3 TransformVector(Vector3 v) => rotation * Vector3.Scale(lossyScale, v);
-		public Vector3 InverseTransformVector(Vector3 v) { var l = InverseTransformDirection(v); var s = lossyScale; return new Vector3(l.x / s.x, l.y / s.y, l.z / s.z); }
 
-		public void Translate(Vector3 d) => Translate(d, Space.Self);
-		public void Translate(Vector3 d, Space s) => position += s == Space.Self ? rotation * d : d;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-		public void Translate(Vector3 d, Transform relativeTo) => position += relativeTo ? relativeTo.rotation * d : d;
-		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
 		public void Rotate(Vector3 euler, Space s)
 		{
 			var q = Quaternion.Euler(euler);
 			if (s == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
 		}
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-		public void Rotate(float x, float y, float z, Space s) => Rotate(new Vector3(x, y, z), s);
 		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
 		public void Rotate(Vector3 axis, float angle, Space s)
 		{
 			if (s == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			var q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform t) => LookAt(t.position);
-		public void LookAt(Vector3 p) => LookAt(p, Vector3.up);
-		public void LookAt(Vector3 p, Vector3 up) { var d = p - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, up); }
 
 		internal T ChildComponent<T>(bool inactive = false)
 		{
@@ -160,27 +133,13 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-		public Vector2 offsetMin { get; set; }
-		public Vector2 offsetMax { get; set; }
 		public Vector2 anchoredPosition
 		{
 			get => new Vector2(localPosition.x, localPosition.y);
 			set => localPosition = new Vector3(value.x, value.y, localPosition.z);
 		}
-		public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
 		public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
-		public enum Axis { Horizontal, Vertical }
-		public void SetSizeWithCurrentAnchors(Axis axis, float size) =>
-			sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			var r = rect;
-			corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-			corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-		}
 	}
 }
