@@ -22,7 +22,7 @@ public static class Host
 			else if (args[i] == "--user") user = args[++i];
 		}
 		Boot(data, user);
-		Console.WriteLine("scene " + SceneManager.GetActiveScene().name + " (type show, click PATH, key NAME, touch X Y, drag X1 Y1 X2 Y2, wait SECONDS, quit)");
+		Console.WriteLine("scene " + SceneManager.GetActiveScene().name + " (type show, click PATH, key NAME, touch X Y, drag X1 Y1 X2 Y2, wait SECONDS, pause, resume, quit)");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -75,6 +75,11 @@ public static class Host
 				case "wait":
 					Engine.Run(F(1));
 					return "";
+				case "pause":
+				case "resume":
+					Engine.ApplicationPause(a[0] == "pause");
+					Engine.Step();
+					return "";
 				default: return "unknown command: " + a[0] + "\n";
 			}
 		}
@@ -99,7 +104,12 @@ public static class Host
 	public static string PathOf(GameObject go)
 	{
 		var parts = new List<string>();
-		for (var t = go.transform; t != null; t = t.parent) parts.Insert(0, t.name);
+		for (var t = go.transform; t != null; t = t.parent)
+		{
+			// rows of a list share a name: the n-th of them is name[n]
+			var same = t.parent == null ? null : t.parent.Cast<Transform>().Where(c => c.name == t.name).ToList();
+			parts.Insert(0, same != null && same.Count > 1 ? t.name + "[" + (same.IndexOf(t) + 1) + "]" : t.name);
+		}
 		return string.Join("/", parts);
 	}
 
@@ -126,6 +136,7 @@ public static class Host
 	{
 		var sb = new StringBuilder();
 		sb.AppendLine("scene " + SceneManager.GetActiveScene().name);
+		if (ADManager.instance != null && ADManager.instance.bannerVisible) sb.AppendLine("banner ad shown");
 		foreach (var go in Objects().Where(Visible))
 		{
 			var text = go.GetComponent<Text>();
@@ -134,7 +145,7 @@ public static class Host
 			if (tm != null && !string.IsNullOrEmpty(tm.text)) sb.AppendLine("text " + PathOf(go) + ": " + tm.text);
 			var image = go.GetComponent<Image>();
 			if (image != null && image.sprite != null && !Clickable(go)) sb.AppendLine("image " + PathOf(go) + ": " + image.sprite.name);
-			if (Clickable(go) && Reachable(go)) sb.AppendLine("button " + PathOf(go));
+			if (Clickable(go) && Reachable(go)) sb.AppendLine("button " + PathOf(go) + (image != null && image.sprite != null ? ": " + image.sprite.name : ""));
 		}
 		return sb.ToString();
 	}

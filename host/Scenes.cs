@@ -9,7 +9,8 @@ public static class Scenes
 	public static void Register()
 	{
 		SceneManager.Scenes.Clear();
-		Add(First, "prefabs/InitLang", "prefabs/SoundManager", "ui/UIBg", "prefabs/UICamera");
+		Add(First, "prefabs/InitLang", "prefabs/SoundManager", "ui/UIBg", "prefabs/UICamera", "prefabs/Purchaser", "prefabs/ADManager", "prefabs/UAManager",
+			"prefabs/NotificationControler");
 		Add("StartScene", "ui/StartPageView");
 	}
 

@@ -91,6 +91,14 @@ public class StartPageView : MonoBehaviour {
 		}, 0.8f);
 	}
 
+	public void goChooseLang(){
+		hide ();
+		DelayCall.call (_ => {
+			Destroy(gameObject);
+			ChooseLangView.create();
+		}, 0.8f);
+	}
+
 	public void clearCache(){
 		PlayerPrefs.DeleteAll ();
 	}

@@ -1,7 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +23,7 @@ static class Play
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Reset();
+		ResetStatics();
 		Application.SetPersistentDataPath(NewDataDir());
 		Log.Clear();
 		Debug.Output = Log.Add;
@@ -31,6 +36,7 @@ static class Play
 		var dir = NewDataDir();
 		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Application.SetPersistentDataPath(dir);
+		ResetStatics();
 		prepare?.Invoke();
 		Host.Boot(dir);
 		Log.Clear();
@@ -38,4 +44,30 @@ static class Play
 	}
 
 	public static string Do(string command) => Host.Execute(command);
+
+	static List<(FieldInfo field, object value)> initialStatics;
+
+	/// <summary>The game's static fields as a new process has them (each test is a new start of the app).</summary>
+	static void ResetStatics()
+	{
+		if (initialStatics == null)
+		{
+			initialStatics = new List<(FieldInfo, object)>();
+			foreach (var t in typeof(GameSession).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+			{
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) initialStatics.Add((f, f.GetValue(null)));
+			}
+		}
+		foreach (var (f, v) in initialStatics) f.SetValue(null, CopyOf(v));
+	}
+
+	static object CopyOf(object v) => v switch
+	{
+		null or string or ValueType or Delegate => v,
+		Array a => a.Clone(),
+		IList or IDictionary => Activator.CreateInstance(v.GetType(), v),
+		_ => typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null)
+	};
 }

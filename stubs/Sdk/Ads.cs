@@ -16,7 +16,7 @@ namespace GoogleMobileAds.Api
 		public BannerView(string adUnitId, AdSize size, AdPosition position) { }
 		public void LoadAd(AdRequest r) { }
 		public void Show() => visible = true;
-		public void Destroy() => visible = false;
+		public void Hide() => visible = false;
 	}
 	public class InterstitialAd
 	{

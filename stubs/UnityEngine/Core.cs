@@ -38,7 +38,7 @@ namespace UnityEngine
 		/// <summary>Stand-in only: where PlayerPrefs and saved files live (the host's --data DIR).</summary>
 		public static void SetPersistentDataPath(string dir) { dataPath = Path.GetFullPath(dir); Directory.CreateDirectory(dataPath); PlayerPrefs.Reload(); }
 		public static bool isEditor => false;
-		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage
 		{
 			get

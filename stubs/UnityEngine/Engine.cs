@@ -88,6 +88,13 @@ namespace UnityEngine
 			Input.Clear();
 		}
 
+		/// <summary>The phone leaves (true) or returns to (false) the game: OnApplicationPause to every live behaviour.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (var b in behaviours.ToArray())
+				if (b.awoken && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnApplicationPause", paused, true);
+		}
+
 		static void RunStarts()
 		{
 			for (int guard = 0; guard < 10; guard++)

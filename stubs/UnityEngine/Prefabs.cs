@@ -76,6 +76,12 @@ namespace UnityEngine
 					var mt = (Type)t.GetField(a.Name.LocalName, Inst)?.FieldType ?? t.GetProperty(a.Name.LocalName, Inst)?.PropertyType;
 					(mt != null && typeof(UnityEventBase).IsAssignableFrom(mt) ? eventFixups : fixups).Add(fix);
 				}
+				// a child element is one item of a list (or array) of a plain serializable class: <aniList name="run" list="f1;f2"/>
+				foreach (var item in c.Elements())
+				{
+					var comp1 = comp; var item1 = item; var root1 = root; var go1 = go;
+					fixups.Add(() => AddItem(comp1, item1, root1, go1));
+				}
 			}
 			return go;
 		}
@@ -89,6 +95,31 @@ namespace UnityEngine
 				if (t.GetProperty(member, Inst | BindingFlags.DeclaredOnly) is PropertyInfo p) { p.SetValue(comp, Convert(p.PropertyType, value, root, self, comp, member)); return; }
 			}
 			throw new Exception("prefab " + root.name + ": " + comp.GetType().Name + " has no member " + member);
+		}
+
+		static void AddItem(Component comp, XElement e, GameObject root, GameObject self)
+		{
+			var f = comp.GetType().GetField(e.Name.LocalName, Inst) ?? throw new Exception("prefab " + root.name + ": " + comp.GetType().Name + " has no list " + e.Name.LocalName);
+			var it = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+			var item = Activator.CreateInstance(it, true);
+			foreach (var a in e.Attributes())
+			{
+				var m = it.GetField(a.Name.LocalName, Inst) ?? throw new Exception("prefab " + root.name + ": " + it.Name + " has no member " + a.Name.LocalName);
+				m.SetValue(item, Convert(m.FieldType, a.Value, root, self, null, null));
+			}
+			if (f.FieldType.IsArray)
+			{
+				var old = (Array)f.GetValue(comp) ?? Array.CreateInstance(it, 0);
+				var arr = Array.CreateInstance(it, old.Length + 1);
+				old.CopyTo(arr, 0); arr.SetValue(item, old.Length);
+				f.SetValue(comp, arr);
+			}
+			else
+			{
+				var list = (IList)f.GetValue(comp) ?? (IList)Activator.CreateInstance(f.FieldType);
+				list.Add(item);
+				f.SetValue(comp, list);
+			}
 		}
 
 		static object Convert(Type t, string v, GameObject root, GameObject self, Component comp, string member)
@@ -275,6 +306,13 @@ namespace UnityEngine
 					{
 						var n = (IList)Activator.CreateInstance(v.GetType());
 						foreach (var x in l) n.Add(CopyValue(x, map));
+						return n;
+					}
+				case object _ when v.GetType().IsClass && v.GetType().IsSerializable && !v.GetType().FullName.StartsWith("System."):
+					{
+						// a plain serializable class of the game's (an item of a list): copied with its references remapped
+						var n = Activator.CreateInstance(v.GetType(), true);
+						foreach (var f in v.GetType().GetFields(Inst)) f.SetValue(n, CopyValue(f.GetValue(v), map));
 						return n;
 					}
 				default: return v;
