@@ -113,16 +113,19 @@ public static class Host
 		return string.Join("/", parts);
 	}
 
-	static bool Visible(GameObject go)
+	static bool OnCanvas(GameObject go)
 	{
 		var canvas = go.GetComponentInParent<Canvas>();
 		return canvas == null || canvas.enabled;
 	}
 
+	/// <summary>Drawn: on an enabled canvas and not faded out by a canvas group.</summary>
+	static bool Visible(GameObject go) => OnCanvas(go) && go.transform.GetComponentsInParent<CanvasGroup>().All(g => g.alpha > 0);
+
 	/// <summary>Whether a tap reaches the object: its canvas takes input and no canvas group blocks it.</summary>
 	static bool Reachable(GameObject go)
 	{
-		if (!Visible(go)) return false;
+		if (!OnCanvas(go)) return false;
 		var ray = go.GetComponentInParent<GraphicRaycaster>();
 		if (ray != null && !ray.enabled) return false;
 		foreach (var g in go.transform.GetComponentsInParent<CanvasGroup>()) if (!g.interactable || !g.blocksRaycasts) return false;
@@ -137,16 +140,43 @@ public static class Host
 		var sb = new StringBuilder();
 		sb.AppendLine("scene " + SceneManager.GetActiveScene().name);
 		if (ADManager.instance != null && ADManager.instance.bannerVisible) sb.AppendLine("banner ad shown");
-		foreach (var go in Objects().Where(Visible))
+		foreach (var go in Objects().Where(OnCanvas))
 		{
+			bool seen = Visible(go);
 			var text = go.GetComponent<Text>();
-			if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine("text " + PathOf(go) + ": " + text.text.Replace("\n", " / "));
+			if (seen && text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine("text " + PathOf(go) + ": " + text.text.Replace("\n", " / "));
 			var tm = go.GetComponent<TextMesh>();
-			if (tm != null && !string.IsNullOrEmpty(tm.text)) sb.AppendLine("text " + PathOf(go) + ": " + tm.text);
+			if (seen && tm != null && !string.IsNullOrEmpty(tm.text)) sb.AppendLine("text " + PathOf(go) + ": " + tm.text);
 			var image = go.GetComponent<Image>();
-			if (image != null && image.sprite != null && !Clickable(go)) sb.AppendLine("image " + PathOf(go) + ": " + image.sprite.name);
+			if (seen && image != null && image.sprite != null && !Clickable(go)) sb.AppendLine("image " + PathOf(go) + ": " + image.sprite.name);
 			if (Clickable(go) && Reachable(go)) sb.AppendLine("button " + PathOf(go) + (image != null && image.sprite != null ? ": " + image.sprite.name : ""));
 		}
+		if (SceneManager.GetActiveScene().name == "KickScene") sb.Append(KickInfo());
+		return sb.ToString();
+	}
+
+	/// <summary>In the kick scene: where the ball, the goal, the keeper, the teammates and the big ball are on screen, and the session's flags.</summary>
+	static string KickInfo()
+	{
+		var s = GameSession.instance;
+		var sb = new StringBuilder();
+		var cam = InitScene.instance?.enableCam?.GetComponent<Camera>();
+		if (s == null || cam == null) return "";
+		string At(Camera c, Vector3 w) { var p = c.WorldToScreenPoint(w); return "(" + p.x.ToString("0") + ", " + p.y.ToString("0") + ")"; }
+		var ball = GameObject.Find("Ball").transform.position;
+		sb.AppendLine("ball at (" + ball.x.ToString("0.00") + ", " + ball.y.ToString("0.00") + ", " + ball.z.ToString("0.00") + "), on screen " + At(cam, ball));
+		sb.AppendLine("goal on screen " + At(cam, GameConfig.doorPos + Vector3.up * 1.35f));
+		var keeper = GameObject.FindGameObjectWithTag("keeper");
+		if (keeper != null) sb.AppendLine("keeper on screen " + At(cam, keeper.transform.position));
+		foreach (var mate in s.teamMates.Where(m => m != null && m != s.HoldingBallTeamMate)) sb.AppendLine("teammate on screen " + At(cam, mate.transform.position));
+		var panel = UnityEngine.Object.FindObjectsOfType<TouchBallPanel>().FirstOrDefault();
+		if (panel != null)
+		{
+			var big = panel.transform.Find("ball").GetComponent<BigBall>();
+			var panelCam = panel.transform.Find("Camera").GetComponent<Camera>();
+			sb.AppendLine("big ball on screen " + At(panelCam, big.transform.position) + ", radius " + (big.ballRadius * Screen.height / (2 * panelCam.orthographicSize)).ToString("0"));
+		}
+		sb.AppendLine("shooted " + s.shooted + ", isGoal " + s.isGoal + ", isLose " + s.isLose + ", isEnd " + s.isEnd);
 		return sb.ToString();
 	}
 

@@ -1,5 +1,6 @@
 // The host's scene table: each scene is the list of root prefabs (Resources paths) it starts with, in build order.
 // The tests load scenes through it too.
+using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public static class Scenes
@@ -8,10 +9,16 @@ public static class Scenes
 
 	public static void Register()
 	{
+		// The project's physics settings: the ball and the players' jumps assume a gravity of 14, and the layer
+		// "onlyCollideGround" meets the ground only.
+		Physics.gravity = new Vector3(0, -14, 0);
+		for (int i = 0; i < 32; i++)
+			if (i != LayerMask.NameToLayer("ground")) Physics.IgnoreLayerCollision(LayerMask.NameToLayer("onlyCollideGround"), i);
 		SceneManager.Scenes.Clear();
 		Add(First, "prefabs/InitLang", "prefabs/SoundManager", "ui/UIBg", "prefabs/UICamera", "prefabs/Purchaser", "prefabs/ADManager", "prefabs/UAManager",
 			"prefabs/NotificationControler");
 		Add("StartScene", "ui/StartPageView");
+		Add("KickScene", "prefabs/kick/GameSession", "prefabs/kick/Field");
 	}
 
 	static void Add(string name, params string[] roots) =>

@@ -26,15 +26,11 @@ public abstract class ACam : ABaseCam
 		get { return false; }
 	}
 
-	public virtual void init()
-	{
-		throw new System.NotImplementedException();
-	}
+	/// <summary>Works out the part of the pitch the camera sees.</summary>
+	public abstract void init();
 
-	public virtual void putBall(GameObject door, GameObject ball)
-	{
-		throw new System.NotImplementedException();
-	}
+	/// <summary>Puts the ball where the level wants it and records that spot in the session.</summary>
+	public abstract void putBall(GameObject door, GameObject ball);
 
 	public virtual float getMinX(float z)
 	{
@@ -46,13 +42,24 @@ public abstract class ACam : ABaseCam
 		return _maxX;
 	}
 
+	/// <summary>
+	/// A level ratio on the ground: z 0 is the goal line and 1 the near edge of the view; x -1 and 1
+	/// are the view's sides at that depth.
+	/// </summary>
 	public Vector3 ratioToPos(Vector3 ratio)
 	{
-		throw new System.NotImplementedException();
+		float z = Mathf.Lerp(_maxZ, _minZ, ratio.z);
+		float x = Mathf.Lerp(getMinX(z), getMaxX(z), (ratio.x + 1) / 2f);
+		return new Vector3(x, 0, z);
 	}
 
+	/// <summary>Where a viewport point of the camera meets the ground.</summary>
 	protected Vector3 getWorldPosByViewPort(Camera cam, Vector3 viewport)
 	{
-		throw new System.NotImplementedException();
+		Ray ray = cam.ViewportPointToRay(viewport);
+		Plane plane = new Plane(Vector3.up, Vector3.zero);
+		float enter;
+		plane.Raycast(ray, out enter);
+		return ray.GetPoint(enter);
 	}
 }

@@ -3,6 +3,13 @@ public class InitKeeperAbility
 {
 	public void init(KeeperAI keeper)
 	{
-		throw new System.NotImplementedException();
+		if (GameSession.mode != GameMode.LEAGUE)
+		{
+			return;
+		}
+		int d = CookieForLeague.currentLeagueData.difficulty;
+		keeper.reactDelay *= DifficultyUtil.getKeeperReactRatio(d);
+		keeper.reactDis = DifficultyUtil.getKeeperReactDis(d);
+		keeper.maxMoveSpd *= DifficultyUtil.getKeeperMoveSpdRatio(d);
 	}
 }

@@ -5,6 +5,6 @@ public class OffsideHint
 {
 	public static GameHint create()
 	{
-		throw new System.NotImplementedException();
+		return GameHint.create(LM.getText("offside"), Color.red);
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Skill-based multipliers; academy mode uses fixed values, league mode scales each skill over a 0
-/// to 500 range.
+/// Skill-based multipliers; the challenge and the academy use fixed values, league mode scales each
+/// skill over a 0 to 500 range.
 /// </summary>
 class SKillDataUtil
 {
@@ -10,7 +10,7 @@ class SKillDataUtil
     {
         get
         {
-            if (GameSession.mode == GameMode.ACADEMY)
+            if (GameSession.mode != GameMode.LEAGUE)
             {
                 return 0.92f;
             }
@@ -29,7 +29,7 @@ class SKillDataUtil
     {
         get
         {
-            if (GameSession.mode == GameMode.ACADEMY)
+            if (GameSession.mode != GameMode.LEAGUE)
             {
                 return 0.85f;
             }
@@ -47,7 +47,7 @@ class SKillDataUtil
     {
         get
         {
-            if (GameSession.mode == GameMode.ACADEMY)
+            if (GameSession.mode != GameMode.LEAGUE)
             {
                 return 0.85f;
             }
@@ -66,7 +66,7 @@ class SKillDataUtil
     {
         get
         {
-            if (GameSession.mode == GameMode.ACADEMY)
+            if (GameSession.mode != GameMode.LEAGUE)
             {
                 return 0.5f;
             }
@@ -84,7 +84,7 @@ class SKillDataUtil
     {
         get
         {
-            if (GameSession.mode == GameMode.ACADEMY)
+            if (GameSession.mode != GameMode.LEAGUE)
             {
                 return 0.5f;
             }
@@ -103,14 +103,14 @@ class SKillDataUtil
     {
         get
         {
-            if (GameSession.mode == GameMode.ACADEMY)
+            if (GameSession.mode != GameMode.LEAGUE)
             {
                 return 0;
             }
             else
             {
                 LeagueStatusVO vo = CookieForLeague.currentLeagueData;
-                // Leadership 500 gives 0.02; academy mode adds nothing.
+                // Leadership 500 gives 0.02; outside the league it adds nothing.
                 return 0 + vo.skill.leadership * 1.0f / 500*0.02f;
             }
         }

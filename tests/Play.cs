@@ -37,6 +37,7 @@ static class Play
 		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Application.SetPersistentDataPath(dir);
 		ResetStatics();
+		UnityEngine.Random.InitState(1);
 		prepare?.Invoke();
 		Host.Boot(dir);
 		Log.Clear();

@@ -2,6 +2,7 @@
 // except Camera, which does real projection maths, and AudioSource.isPlaying, true for the clip's length.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -10,7 +11,7 @@ namespace UnityEngine
 		public float fieldOfView = 60f, nearClipPlane = 0.3f, orthographicSize = 5f, depth;
 		public bool orthographic;
 		public float aspect { get; set; } = Screen.width / (float)Screen.height;
-		public static Camera main { get { var go = GameObject.FindGameObjectWithTag("MainCamera"); return go != null ? go.GetComponent<Camera>() : null; } }
+		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
 		float HalfHeight(float dist) => orthographic ? orthographicSize : dist * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 		public Ray ViewportPointToRay(Vector3 p)
@@ -40,6 +41,7 @@ namespace UnityEngine
 			return new Vector3(l.x / (h * aspect) * 0.5f + 0.5f, l.y / h * 0.5f + 0.5f, l.z);
 		}
 		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
+		public Vector3 WorldToScreenPoint(Vector3 w) { var v = WorldToViewportPoint(w); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
 	}
 	internal static class TransformExt
 	{

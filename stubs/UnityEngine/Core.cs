@@ -70,23 +70,26 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		internal static readonly bool[] mouseDown = new bool[3];
+		internal static readonly bool[] mouseDown = new bool[3], mouseHeld = new bool[3], mouseUp = new bool[3];
 		public static Vector3 mousePosition { get; set; }
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
 		public static bool GetMouseButtonDown(int b) => mouseDown[b];
+		public static bool GetMouseButton(int b) => mouseHeld[b] || mouseDown[b];
+		public static bool GetMouseButtonUp(int b) => mouseUp[b];
 		/// <summary>Stand-in only: a key pressed and released within this frame.</summary>
 		public static void PressKey(KeyCode k) { down.Add(k); up.Add(k); }
 		/// <summary>Stand-in only: the mouse button goes down (true) or up (false) this frame at pos.</summary>
 		public static void SetMouse(int b, bool pressed, Vector3 pos)
 		{
 			mousePosition = pos;
-			if (pressed) mouseDown[b] = true;
+			if (pressed) mouseDown[b] = mouseHeld[b] = true;
+			else if (mouseHeld[b]) { mouseHeld[b] = false; mouseUp[b] = true; }
 		}
-		internal static void Clear()
+		internal static void Clear(bool all = false)
 		{
 			down.Clear(); up.Clear();
-			for (int i = 0; i < 3; i++) mouseDown[i] = false;
+			for (int i = 0; i < 3; i++) { mouseDown[i] = mouseUp[i] = false; if (all) mouseHeld[i] = false; }
 		}
 	}
 
@@ -146,7 +149,6 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public void SetTextureOffset(string n, Vector2 v) { }
 	}
-	public class PhysicMaterial : Object { public float dynamicFriction { get; set; } = 0.6f; }
 	public class AudioClip : Object { public float length { get; internal set; } = 1f; }
 	public class Mesh : Object { }
 	public struct CombineInstance { public Mesh mesh; public Matrix4x4 transform; }
@@ -214,7 +216,7 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "ground", "friend", "enemey", "player", "teammate", "doorDangerTrigger", "onlyCollideGround", "ball", "keeper", "door", "tuto" };
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "ground", "friend", "enemey", "player", "teammate", "doorDangerTrigger", "onlyCollideGround", "ball", "keeper", "door", "tuto", "boundary" };
 		public int value;
 		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };

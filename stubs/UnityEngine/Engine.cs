@@ -43,7 +43,7 @@ namespace UnityEngine
 			foreach (var go in liveObjects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
 			liveObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
 			destroyQueue.Clear(); delayedDestroys.Clear();
-			Time.Reset(); Input.Clear(); DG.Tweening.DOTween.Clear(); SceneManager.Reset(); Resources.ClearCache(); PlayerPrefs.Reload();
+			Time.Reset(); Input.Clear(true); DG.Tweening.DOTween.Clear(); SceneManager.Reset(); Physics.Reset(); Resources.ClearCache(); PlayerPrefs.Reload();
 			fixedAccum = 0;
 		}
 

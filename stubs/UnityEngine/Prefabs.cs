@@ -155,6 +155,7 @@ namespace UnityEngine
 			if (t == typeof(Vector2)) return new Vector2(F(0), F(1));
 			if (t == typeof(Color)) return new Color(F(0), F(1), F(2), n.Length > 3 ? F(3) : 1);
 			if (t == typeof(Quaternion)) return Quaternion.Euler(F(0), F(1), F(2));
+			if (t == typeof(PhysicMaterial)) return new PhysicMaterial { bounciness = F(0), dynamicFriction = F(1) };
 			if (typeof(Object).IsAssignableFrom(t))
 			{
 				if (v == "" || v == "null") return null;
@@ -308,7 +309,7 @@ namespace UnityEngine
 						foreach (var x in l) n.Add(CopyValue(x, map));
 						return n;
 					}
-				case object _ when v.GetType().IsClass && v.GetType().IsSerializable && !v.GetType().FullName.StartsWith("System."):
+				case object _ when v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false) && !v.GetType().FullName.StartsWith("System."):
 					{
 						// a plain serializable class of the game's (an item of a list): copied with its references remapped
 						var n = Activator.CreateInstance(v.GetType(), true);
