@@ -63,6 +63,24 @@ public class KickTests
 	}
 
 	[Fact]
+	public void AnAcademyGoalCostsALifeAndCountsTowardTheSession()
+	{
+		Play.Start(() => { new InitLeagueStatusCommand().excute(0, 10, "Tester", 20, 1, 1); CookieForLeague.setCurrentLeauge(0); });
+		new StartAcademyCommand().excute();
+		Play.Do("wait 1.5");
+		Assert.False(GameObject.FindGameObjectWithTag("keeper") != null);
+		Aim(GameConfig.doorPos, 0.9f);
+		Tap(-40);
+		WaitFor(() => GameSession.instance.isEnd);
+		Assert.True(GameSession.instance.isGoal);
+		Assert.Equal(1, GameSession.goalNum);
+		Assert.Equal(5, GameSession.instance.life);
+		Play.Do("wait 2.5");
+		Assert.Equal(2, GameSession.level);
+		Assert.Contains("text Field/UI/ArcadeTxt/txt: 1", Play.Do("show"));
+	}
+
+	[Fact]
 	public void AShotWideIsAMissAndTheLevelIsTriedAgainWithALifeLess()
 	{
 		StartLevel(4);
