@@ -22,7 +22,7 @@ public static class Host
 			else if (args[i] == "--user") user = args[++i];
 		}
 		Boot(data, user);
-		Console.WriteLine("scene " + SceneManager.GetActiveScene().name + " (type show, click PATH, key NAME, touch X Y, drag X1 Y1 X2 Y2, wait SECONDS, pause, resume, quit)");
+		Console.WriteLine("scene " + SceneManager.GetActiveScene().name + " (type show, click PATH, key NAME, touch X Y, drag X1 Y1 X2 Y2, type PATH TEXT, wait SECONDS, pause, resume, quit)");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -62,6 +62,7 @@ public static class Host
 					Engine.Step();
 					return Show();
 				case "click": return Click(line.Substring(5).Trim());
+				case "type": return Type(a[1], line.Substring(line.IndexOf(a[1]) + a[1].Length).Trim());
 				case "key":
 					Input.PressKey(Enum.Parse<KeyCode>(a[1], true));
 					Engine.Step();
@@ -149,6 +150,8 @@ public static class Host
 			if (seen && tm != null && !string.IsNullOrEmpty(tm.text)) sb.AppendLine("text " + PathOf(go) + ": " + tm.text);
 			var image = go.GetComponent<Image>();
 			if (seen && image != null && image.sprite != null && !Clickable(go)) sb.AppendLine("image " + PathOf(go) + ": " + image.sprite.name);
+			var input = go.GetComponent<InputField>();
+			if (input != null && Reachable(go)) sb.AppendLine("input " + PathOf(go) + ": " + input.text);
 			if (Clickable(go) && Reachable(go)) sb.AppendLine("button " + PathOf(go) + (image != null && image.sprite != null ? ": " + image.sprite.name : ""));
 		}
 		if (SceneManager.GetActiveScene().name == "KickScene") sb.Append(KickInfo());
@@ -178,6 +181,19 @@ public static class Host
 		}
 		sb.AppendLine("shooted " + s.shooted + ", isGoal " + s.isGoal + ", isLose " + s.isLose + ", isEnd " + s.isEnd);
 		return sb.ToString();
+	}
+
+	/// <summary>Typing into an input field: its text is replaced and the edit ends, as when the keyboard closes.</summary>
+	static string Type(string path, string text)
+	{
+		var found = Objects().Where(g => g.GetComponent<InputField>() != null && (PathOf(g) == path || PathOf(g).EndsWith("/" + path))).ToList();
+		if (found.Count != 1) return (found.Count == 0 ? "no input field at " : "more than one ") + path + "\n";
+		if (!Reachable(found[0])) return PathOf(found[0]) + " does not take the tap now\n";
+		var field = found[0].GetComponent<InputField>();
+		field.text = text;
+		field.onEndEdit.Invoke(text);
+		Engine.Step();
+		return "typed " + PathOf(found[0]) + ": " + text + "\n";
 	}
 
 	public static string Click(string path)

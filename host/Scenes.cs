@@ -18,6 +18,7 @@ public static class Scenes
 		Add(First, "prefabs/InitLang", "prefabs/SoundManager", "ui/UIBg", "prefabs/UICamera", "prefabs/Purchaser", "prefabs/ADManager", "prefabs/UAManager",
 			"prefabs/NotificationControler");
 		Add("StartScene", "ui/StartPageView");
+		Add("LeagueScene", "ui/league/LeagueCreateOrLoadView");
 		Add("KickScene", "prefabs/kick/GameSession", "prefabs/kick/Field");
 	}
 

@@ -1,10 +1,13 @@
 using UnityEngine;
 
-/// <summary>Shows the press-conference button when a conference is offered before this match.</summary>
+/// <summary>
+/// On the hub's conference button: a press conference is held once before each fixture, so the
+/// button shows until an answer has set this round's buff.
+/// </summary>
 public class NeedShowConference : MonoBehaviour
 {
 	public void refreshView(LeagueStatusVO vo, EncounterVO evo)
 	{
-		throw new System.NotImplementedException();
+		gameObject.SetActive(LeagueSession.confrenceBuff == 0);
 	}
 }

@@ -56,7 +56,7 @@ public class SkillView : MonoBehaviour
 		LeagueStatusVO vo = CookieForLeague.currentLeagueData;
 		if (vo.isSkillFull)
 		{
-			Alert.create("skillFull",null,null,false);
+			Alert.create(LM.getText("skillFull"),null,null,false);
 			return;
 		}
 		if (!Cookie.isAuthorizedVersion)

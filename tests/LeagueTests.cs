@@ -16,7 +16,7 @@ public class LeagueTests
 	}
 
 	/// <summary>My match of the round as the match screen reports it: my team scores mine, the opponent theirs.</summary>
-	static MatchResult MyMatch(LeagueStatusVO vo, int mine, int theirs, int playerGoals = 0, int assist = 0)
+	internal static MatchResult MyMatch(LeagueStatusVO vo, int mine, int theirs, int playerGoals = 0, int assist = 0)
 	{
 		var evo = EncounterUtil.getEncounterVO(vo.myTeam, vo.round);
 		var r = new MatchResult { team1 = evo.team1, team2 = evo.team2, playerGoals = playerGoals, assist = assist };
@@ -25,7 +25,7 @@ public class LeagueTests
 		return r;
 	}
 
-	static void PlaySeason(LeagueStatusVO vo, int mine, int theirs)
+	internal static void PlaySeason(LeagueStatusVO vo, int mine, int theirs)
 	{
 		while (!vo.isSeasonEnd) new SimulateLeftMatchsAndSaveCommand().excute(MyMatch(vo, mine, theirs, mine, 0), vo.round);
 	}
