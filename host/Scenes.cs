@@ -19,7 +19,7 @@ public static class Scenes
 			"prefabs/NotificationControler");
 		Add("StartScene", "ui/StartPageView");
 		Add("LeagueScene", "ui/league/LeagueCreateOrLoadView");
-		Add("KickScene", "prefabs/kick/GameSession", "prefabs/kick/Field");
+		Add("KickScene", "prefabs/kick/GameSession", "prefabs/kick/Field", "prefabs/kick/Keeper");
 	}
 
 	static void Add(string name, params string[] roots) =>

@@ -12,7 +12,6 @@ public class InitScene : MonoBehaviour
 	public ACam rightCornorCam;
 	public GameObject door;
 	public GameObject ball;
-	public GameObject keeper;
 	public GameObject[] grounds;
 	public PutPlayer putPlayer;
 
@@ -78,9 +77,13 @@ public class InitScene : MonoBehaviour
 		}
 	}
 
-	/// <summary>The keeper stands keeperDis in front of the goal toward the ball, facing it; a penalty keeper keeps to his line.</summary>
+	/// <summary>
+	/// The keeper (a root of the scene of his own, found by his tag) stands keeperDis in front of the
+	/// goal toward the ball, facing it; a penalty keeper keeps to his line.
+	/// </summary>
 	private void putKeeper(LevelData data)
 	{
+		GameObject keeper = GameObject.FindGameObjectWithTag("keeper");
 		keeper.SetActive(data.haveKeeper);
 		if (!data.haveKeeper)
 		{

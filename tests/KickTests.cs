@@ -30,13 +30,13 @@ public class KickTests
 		Play.Do("wait 0.3");
 	}
 
-	/// <summary>A tap on the big ball, dy pixels above its centre (below when negative).</summary>
-	public static void Tap(float dy)
+	/// <summary>A tap on the big ball, dy pixels above its centre (below when negative) and dx to its right.</summary>
+	public static void Tap(float dy, float dx = 0)
 	{
 		var panel = Object.FindObjectsOfType<TouchBallPanel>().Single();
 		var cam = panel.transform.Find("Camera").GetComponent<Camera>();
 		var centre = cam.WorldToScreenPoint(panel.transform.Find("ball").position);
-		Play.Do("touch " + At(centre + new Vector3(0, dy, 0)));
+		Play.Do("touch " + At(centre + new Vector3(dx, dy, 0)));
 	}
 
 	static void WaitFor(System.Func<bool> done, float seconds = 6)
