@@ -154,9 +154,9 @@ public class CheckIsGameOver : MonoBehaviour {
 					Cookie.bestAcademyGoal = GameSession.goalNum;
 				}
 
-				// Academy goals still cost a life unless a target zone was hit or the curve guide
-				// is on.
-				if (!GameSession.instance.hitBullEye && !GameSession.showBezier) {
+				// Academy goals still cost a life unless a target zone was hit or this is the curve
+				// (bonus) level.
+				if (!GameSession.instance.hitBullEye && !_levelData.showBezier) {
 					GameSession.instance.life --;
 				}
 			}

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Object = UnityEngine.Object;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -236,5 +237,31 @@ public class ChallengeTests
 		Play.Do("wait 1");
 		Assert.NotNull(GameObject.Find("ArcadeResultView(Clone)"));
 		Assert.Equal(0, GameSession.goalNum);
+	}
+
+	[Fact]
+	public void AGoalThroughTheBullsEyeKeepsItsLifeAndTheBonusLevelCostsNone()
+	{
+		Action career = () => { new InitLeagueStatusCommand().excute(0, 10, "Tester", 20, 1, 1); CookieForLeague.setCurrentLeauge(0); };
+		Play.Start(career);
+		new StartAcademyCommand().excute();
+		Play.Do("wait 1.5");
+		var ring = Object.FindObjectsOfType<BullEye>().Single().transform.position;
+		Kick(new Vector3(ring.x, 0, 0), 0.8f, ring.y > 1.5f ? -55 : -45);
+		Assert.True(GameSession.instance.hitBullEye);
+		Assert.Equal(2, GameSession.goalNum);
+		Assert.Equal(6, GameSession.instance.life);
+		Assert.Equal(1, GameSession.hitBullEyeNum);
+
+		Play.Start(career);
+		new StartAcademyCommand().excute();
+		GameSession.hitBullEyeNum = 4;
+		Play.Do("wait 1.5");
+		Play.Do("click BullEyeIntroView(Clone)/Panel");
+		Play.Do("wait 1");
+		Assert.True(Object.FindObjectsOfType<BullEye>().Length > 3);
+		Kick(GameConfig.doorPos, 0.8f, -45);
+		Assert.True(GameSession.instance.isGoal);
+		Assert.Equal(6, GameSession.instance.life);
 	}
 }
