@@ -22,7 +22,7 @@ public static class Host
 			else if (args[i] == "--user") user = args[++i];
 		}
 		Boot(data, user);
-		Console.WriteLine("scene " + SceneManager.GetActiveScene().name + " (type show, click PATH, key NAME, touch X Y, drag X1 Y1 X2 Y2, type PATH TEXT, wait SECONDS, pause, resume, quit)");
+		Console.WriteLine("scene " + SceneManager.GetActiveScene().name + " (type show, click PATH, key NAME, touch X Y, drag X1 Y1 X2 Y2, type PATH TEXT, slide PATH VALUE, wait SECONDS, pause, resume, quit)");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -63,6 +63,7 @@ public static class Host
 					return Show();
 				case "click": return Click(line.Substring(5).Trim());
 				case "type": return Type(a[1], line.Substring(line.IndexOf(a[1]) + a[1].Length).Trim());
+				case "slide": return Slide(a[1], F(2));
 				case "key":
 					Input.PressKey(Enum.Parse<KeyCode>(a[1], true));
 					Engine.Step();
@@ -152,6 +153,8 @@ public static class Host
 			if (seen && image != null && image.sprite != null && !Clickable(go)) sb.AppendLine("image " + PathOf(go) + ": " + image.sprite.name);
 			var input = go.GetComponent<InputField>();
 			if (input != null && Reachable(go)) sb.AppendLine("input " + PathOf(go) + ": " + input.text);
+			var slider = go.GetComponent<Slider>();
+			if (seen && slider != null) sb.AppendLine("slider " + PathOf(go) + ": " + slider.value + " of " + slider.minValue + ".." + slider.maxValue);
 			if (Clickable(go) && Reachable(go)) sb.AppendLine("button " + PathOf(go) + (image != null && image.sprite != null ? ": " + image.sprite.name : ""));
 		}
 		if (SceneManager.GetActiveScene().name == "KickScene") sb.Append(KickInfo());
@@ -161,6 +164,11 @@ public static class Host
 	/// <summary>In the kick scene: where the ball, the goal, the keeper, the teammates and the big ball are on screen, and the session's flags.</summary>
 	static string KickInfo()
 	{
+		if (GameSession.isReplay)
+		{
+			var on = UnityEngine.Object.FindObjectsOfType<ABaseCam>().FirstOrDefault(c => c.enabled && c.GetComponent<Camera>().enabled);
+			return on == null ? "" : "replay seen through " + on.name + "\n";
+		}
 		var s = GameSession.instance;
 		var sb = new StringBuilder();
 		var cam = InitScene.instance?.enableCam?.GetComponent<Camera>();
@@ -186,7 +194,7 @@ public static class Host
 	/// <summary>Typing into an input field: its text is replaced and the edit ends, as when the keyboard closes.</summary>
 	static string Type(string path, string text)
 	{
-		var found = Objects().Where(g => g.GetComponent<InputField>() != null && (PathOf(g) == path || PathOf(g).EndsWith("/" + path))).ToList();
+		var found = With<InputField>(path);
 		if (found.Count != 1) return (found.Count == 0 ? "no input field at " : "more than one ") + path + "\n";
 		if (!Reachable(found[0])) return PathOf(found[0]) + " does not take the tap now\n";
 		var field = found[0].GetComponent<InputField>();
@@ -196,9 +204,27 @@ public static class Host
 		return "typed " + PathOf(found[0]) + ": " + text + "\n";
 	}
 
+	static List<GameObject> With<T>(string path) where T : Component =>
+		Objects().Where(g => g.GetComponent<T>() != null && (PathOf(g) == path || PathOf(g).EndsWith("/" + path))).ToList();
+
+	/// <summary>Dragging a slider's handle: its value follows the finger to the given value in steps, then the finger lifts.</summary>
+	static string Slide(string path, float value)
+	{
+		var found = With<Slider>(path);
+		if (found.Count != 1) return (found.Count == 0 ? "no slider at " : "more than one ") + path + "\n";
+		if (!Reachable(found[0])) return PathOf(found[0]) + " does not take the tap now\n";
+		var slider = found[0].GetComponent<Slider>();
+		float from = slider.value;
+		for (int i = 1; i <= 4; i++) { slider.value = Mathf.Lerp(from, value, i / 4f); Engine.Step(); }
+		foreach (var h in found[0].GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData(null));
+		Engine.Step();
+		return "slid " + PathOf(found[0]) + ": " + slider.value + "\n";
+	}
+
 	public static string Click(string path)
 	{
-		var found = Objects().Where(g => Clickable(g) && (PathOf(g) == path || PathOf(g).EndsWith("/" + path))).ToList();
+		// a view kept hidden across scenes (its canvas off) is not on the screen to be tapped
+		var found = Objects().Where(g => Clickable(g) && OnCanvas(g) && (PathOf(g) == path || PathOf(g).EndsWith("/" + path))).ToList();
 		if (found.Count == 0) return "nothing to click at " + path + "\n";
 		if (found.Count > 1) return "more than one " + path + ": " + string.Join(", ", found.Select(PathOf)) + "\n";
 		var go = found[0];

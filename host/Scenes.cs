@@ -19,6 +19,7 @@ public static class Scenes
 			"prefabs/NotificationControler");
 		Add("StartScene", "ui/StartPageView");
 		Add("LeagueScene", "ui/league/LeagueCreateOrLoadView");
+		Add("ReplayScene", "ui/replay/ReplayView");
 		Add("KickScene", "prefabs/kick/GameSession", "prefabs/kick/Field", "prefabs/kick/Keeper");
 	}
 

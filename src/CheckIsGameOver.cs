@@ -276,6 +276,9 @@ public class CheckIsGameOver : MonoBehaviour {
 				MatchSimulator.instance.addReplay(ReplayManager.data, vo.isGoal, !GameSession.instance.isGoal, vo.isAssist);
 				MatchSimulator.instance.onPlayerOprateDone(vo);
 				Application.LoadLevel ("LeagueScene");
+				// A session kept for a goal's replay would outlive the load and hand its kick to the match
+				// again when a highlight closes.
+				Destroy(GameSession.instance.gameObject);
 			}
 		}
 	}

@@ -41,7 +41,8 @@ public class DragBallDirtection : MonoBehaviour
 
 	void Update()
 	{
-		if (GameSession.isReplay)
+		// A closed replay's scene has no session of its own until the next scene loads.
+		if (GameSession.isReplay || GameSession.instance == null)
 		{
 			return;
 		}

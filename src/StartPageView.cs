@@ -83,6 +83,17 @@ public class StartPageView : MonoBehaviour {
 						}, 0.8f);
 	}
 	
+	public void goReplay(){
+		if (hiding) {
+			return;
+		}
+		hide ();
+		DelayCall.call (_ => {
+						Destroy (gameObject);
+						SceneManager.LoadScene ("ReplayScene");
+						}, 0.8f);
+	}
+
 	public void goChooseKit(){
 		hide ();
 		DelayCall.call (_ => {

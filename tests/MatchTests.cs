@@ -15,7 +15,7 @@ public class MatchTests
 	static bool Shown(string path) => GameObject.Find(path) != null && GameObject.Find(path).activeInHierarchy;
 
 	/// <summary>A saved career (its training spent) continued on the hub, the press met and the next match started.</summary>
-	static void StartMatch(Action<LeagueStatusVO> prepare = null)
+	internal static void StartMatch(Action<LeagueStatusVO> prepare = null)
 	{
 		Play.Start(() =>
 		{
@@ -65,7 +65,7 @@ public class MatchTests
 		Assert.True(Shown(View + "bottom/continue"));
 	}
 
-	static void FullTime()
+	internal static void FullTime()
 	{
 		PlayHalf();
 		Assert.True(Sim.isFirstHalf);

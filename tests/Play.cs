@@ -44,6 +44,15 @@ static class Play
 		Debug.Output = Log.Add;
 	}
 
+	/// <summary>The game started again on the same data folder, as after quitting it.</summary>
+	public static void Restart()
+	{
+		var dir = Application.persistentDataPath;
+		ResetStatics();
+		Host.Boot(dir);
+		Log.Clear();
+	}
+
 	public static string Do(string command) => Host.Execute(command);
 
 	static List<(FieldInfo field, object value)> initialStatics;

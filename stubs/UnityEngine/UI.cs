@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI, the Canvas and UnityEngine.EventSystems: components that hold their values,
-// with Button.onClick, Slider.onValueChanged and InputField.onEndEdit as real events. Nothing is drawn.
+// with Button.onClick, Slider.onValueChanged, InputField.onEndEdit and an EventTrigger's PointerUp as real events. Nothing is drawn.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -30,6 +30,12 @@ namespace UnityEngine.EventSystems
 	public interface IPointerDownHandler { void OnPointerDown(PointerEventData e); }
 	public interface IPointerUpHandler { void OnPointerUp(PointerEventData e); }
 	public class UIBehaviour : MonoBehaviour { }
+	/// <summary>An EventTrigger with its PointerUp entry only.</summary>
+	public class EventTrigger : MonoBehaviour, IPointerUpHandler
+	{
+		public UnityEvent pointerUp = new UnityEvent();
+		public void OnPointerUp(PointerEventData e) => pointerUp.Invoke();
+	}
 	public class EventSystem : UIBehaviour
 	{
 		public static EventSystem current { get; set; }
