@@ -16,7 +16,7 @@ public static class Scenes
 			if (i != LayerMask.NameToLayer("ground")) Physics.IgnoreLayerCollision(LayerMask.NameToLayer("onlyCollideGround"), i);
 		SceneManager.Scenes.Clear();
 		Add(First, "prefabs/InitLang", "prefabs/SoundManager", "ui/UIBg", "prefabs/UICamera", "prefabs/Purchaser", "prefabs/ADManager", "prefabs/UAManager",
-			"prefabs/NotificationControler");
+			"prefabs/NotificationControler", "prefabs/FBManager");
 		Add("StartScene", "ui/StartPageView");
 		Add("LeagueScene", "ui/league/LeagueCreateOrLoadView");
 		Add("ReplayScene", "ui/replay/ReplayView");

@@ -153,7 +153,7 @@ public class ChallengeTests
 	}
 
 	/// <summary>The career's skills screen, its training started there.</summary>
-	static void StartTraining(Action<LeagueStatusVO> prepare)
+	internal static void StartTraining(Action<LeagueStatusVO> prepare)
 	{
 		Play.Start(() =>
 		{
@@ -176,7 +176,7 @@ public class ChallengeTests
 		Assert.Equal(GameMode.ACADEMY, GameSession.mode);
 	}
 
-	static void Kick(Vector3 aim, float power, float dy)
+	internal static void Kick(Vector3 aim, float power, float dy)
 	{
 		WaitFor(() => Ready);
 		KickTests.Aim(aim, power);
@@ -185,7 +185,7 @@ public class ChallengeTests
 	}
 
 	/// <summary>Kicks wide until the session's lives are gone and its result shows.</summary>
-	static void MissUntilTheResult()
+	internal static void MissUntilTheResult()
 	{
 		for (int i = 0; i < 8 && GameObject.Find("ArcadeResultView(Clone)") == null; i++)
 		{

@@ -30,7 +30,7 @@ public class LeagueScreenTests
 	}
 
 	/// <summary>The last career continued, on the hub.</summary>
-	static void Hub(Action prepare = null)
+	internal static void Hub(Action prepare = null)
 	{
 		EnterLeague(prepare ?? (() => SavedCareer()));
 		Play.Do("click continueBtn");

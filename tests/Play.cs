@@ -44,12 +44,12 @@ static class Play
 		Debug.Output = Log.Add;
 	}
 
-	/// <summary>The game started again on the same data folder, as after quitting it.</summary>
-	public static void Restart()
+	/// <summary>The game started again on the same data folder, as after quitting it, by the given Facebook user.</summary>
+	public static void Restart(string user = "Player")
 	{
 		var dir = Application.persistentDataPath;
 		ResetStatics();
-		Host.Boot(dir);
+		Host.Boot(dir, user);
 		Log.Clear();
 	}
 

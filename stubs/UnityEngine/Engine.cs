@@ -33,6 +33,10 @@ namespace UnityEngine
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly List<(float at, Object obj)> delayedDestroys = new List<(float, Object)>();
 		internal static long order;
+		static readonly List<Action> replies = new List<Action>();
+
+		/// <summary>An answer from outside the game (a server) that reaches it on the next frame, as a network reply does.</summary>
+		public static void Later(Action reply) => replies.Add(reply);
 		static float fixedAccum;
 
 		internal class InvokeCall { public MonoBehaviour owner; public string method; public float at, rate; public long order; }
@@ -42,7 +46,7 @@ namespace UnityEngine
 		{
 			foreach (var go in liveObjects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
 			liveObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
-			destroyQueue.Clear(); delayedDestroys.Clear();
+			destroyQueue.Clear(); delayedDestroys.Clear(); replies.Clear();
 			Time.Reset(); Input.Clear(true); DG.Tweening.DOTween.Clear(); SceneManager.Reset(); Physics.Reset(); Resources.ClearCache(); PlayerPrefs.Reload();
 			fixedAccum = 0;
 		}
@@ -71,6 +75,11 @@ namespace UnityEngine
 				Physics.Step();
 			}
 			Time.deltaTime = dt;
+			foreach (var reply in replies.ToList())
+			{
+				replies.Remove(reply);
+				try { reply(); } catch (Exception e) { Debug.LogException(e); }
+			}
 			RunStarts();
 			Broadcast("Update");
 			RunInvokes();
