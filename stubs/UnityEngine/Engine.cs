@@ -1,5 +1,6 @@
 // Stand-in for Unity's player loop (not part of Unity's API): the host and the tests call Engine.Step()/Run()
-// to advance time and deliver Awake/Start/Update/..., coroutines, Invokes, tweens, destroys and scene loads.
+// to advance time and deliver Awake/Start/Update/..., coroutines, Invokes, tweens, destroys, scene loads and the
+// replies of the stand-in servers (Later).
 using System;
 using System.Collections;
 using System.Collections.Generic;
