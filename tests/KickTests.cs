@@ -9,7 +9,7 @@ public class KickTests
 	static Vector3 BallPos => GameObject.Find("Ball").transform.position;
 
 	/// <summary>Starts a challenge level as the page chooser does, and waits for the kicker to have the ball.</summary>
-	public static void StartLevel(int level)
+	internal static void StartLevel(int level)
 	{
 		Play.Start();
 		new StartChallengeCommand().excute(LevelManager.instance.getDataByLevel(level).page);
@@ -19,7 +19,7 @@ public class KickTests
 	}
 
 	/// <summary>A drag on the pitch from the ball toward target, at the given power, in screen pixels through the scene's camera.</summary>
-	public static void Aim(Vector3 target, float power)
+	internal static void Aim(Vector3 target, float power)
 	{
 		var cam = InitScene.instance.enableCam.GetComponent<Camera>();
 		var dir = target - BallPos;
@@ -31,7 +31,7 @@ public class KickTests
 	}
 
 	/// <summary>A tap on the big ball, dy pixels above its centre (below when negative) and dx to its right.</summary>
-	public static void Tap(float dy, float dx = 0)
+	internal static void Tap(float dy, float dx = 0)
 	{
 		var panel = Object.FindObjectsOfType<TouchBallPanel>().Single();
 		var cam = panel.transform.Find("Camera").GetComponent<Camera>();

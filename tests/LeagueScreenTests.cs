@@ -9,7 +9,7 @@ using Xunit;
 public class LeagueScreenTests
 {
 	/// <summary>A career made as the slot screen makes it: slot 0, team 10, a striker.</summary>
-	static void SavedCareer(int slot = 0, string name = "Tester", int difficulty = 1)
+	internal static void SavedCareer(int slot = 0, string name = "Tester", int difficulty = 1)
 	{
 		new InitLeagueStatusCommand().excute(slot, 10, name, 20, difficulty, 1);
 		CookieForLeague.setCurrentLeauge(slot);

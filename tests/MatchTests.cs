@@ -17,21 +17,14 @@ public class MatchTests
 	/// <summary>A saved career (its training spent) continued on the hub, the press met and the next match started.</summary>
 	internal static void StartMatch(Action<LeagueStatusVO> prepare = null)
 	{
-		Play.Start(() =>
+		LeagueScreenTests.Hub(() =>
 		{
-			Cookie.setPageStar(5, 1);
-			new InitLeagueStatusCommand().excute(0, 10, "Tester", 20, 1, 1);
-			CookieForLeague.setCurrentLeauge(0);
+			LeagueScreenTests.SavedCareer();
 			var vo = CookieForLeague.currentLeagueData;
 			vo.trainingTime = 0;
 			prepare?.Invoke(vo);
 			CookieForLeague.saveCurrentLeague();
 		});
-		Play.Do("wait 2");
-		Play.Do("click Button2");
-		Play.Do("wait 1.5");
-		Play.Do("click continueBtn");
-		Play.Do("wait 1.5");
 		Play.Do("click conferenceBtn");
 		Play.Do("wait 1");
 		Play.Do("click answer1");
