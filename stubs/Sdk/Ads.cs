@@ -8,7 +8,7 @@ namespace GoogleMobileAds.Api
 	public enum AdPosition { Top, Bottom, Center }
 	public class AdRequest
 	{
-		public class Builder { public Builder AddTestDevice(string id) => this; public AdRequest Build() => new AdRequest(); }
+		public class Builder { public AdRequest Build() => new AdRequest(); }
 	}
 	public class BannerView
 	{
@@ -33,7 +33,7 @@ namespace GoogleMobileAds.Api
 namespace UnityEngine.Advertisements
 {
 	public enum ShowResult { Failed, Skipped, Finished }
-	public class ShowOptions { public Action<ShowResult> resultCallback { get; set; } public string gamerSid { get; set; } }
+	public class ShowOptions { public Action<ShowResult> resultCallback { get; set; } }
 	public static class Advertisement
 	{
 		public static bool isSupported => true;

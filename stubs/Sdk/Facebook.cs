@@ -35,7 +35,7 @@ namespace Facebook.Unity
 		public IEnumerable<string> Permissions { get; internal set; }
 	}
 
-	public static class Constants { public static bool IsMobile => false; public static bool IsEditor => false; }
+	public static class Constants { public static bool IsMobile => false; }
 
 	public static class FB
 	{

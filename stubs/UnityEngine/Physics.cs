@@ -14,7 +14,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
+		public Vector3 velocity, angularVelocity;
 		public float mass = 1, drag, angularDrag = 0.05f;
 		public bool useGravity = true, isKinematic, detectCollisions = true, freezeRotation;
 		public RigidbodyConstraints constraints;
@@ -151,7 +151,7 @@ namespace UnityEngine
 	/// <summary>A mesh collider is taken as its box.</summary>
 	public class MeshCollider : BoxCollider { }
 
-	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; public float separation; }
+	public struct ContactPoint { public Collider otherCollider; }
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
@@ -182,9 +182,8 @@ namespace UnityEngine
 			if (ignore) { ignoredLayers.Add((a, b)); ignoredLayers.Add((b, a)); }
 			else { ignoredLayers.Remove((a, b)); ignoredLayers.Remove((b, a)); }
 		}
-		public static bool GetIgnoreLayerCollision(int a, int b) => ignoredLayers.Contains((a, b));
 
-		class Touch { public bool trigger; public Vector3 point, normal, relVel; }
+		class Touch { public bool trigger; public Vector3 relVel; }
 		static Dictionary<(Collider, Collider), Touch> touching = new Dictionary<(Collider, Collider), Touch>();
 
 		internal static void Reset() => touching.Clear();
@@ -250,11 +249,11 @@ namespace UnityEngine
 					if (j == i || (bodies[j] != null && j < i)) continue;
 					if (!Overlap(boxes[i], boxes[j]) || !Eligible(colliders[i], colliders[j], out bool trigger)) continue;
 					var key = (colliders[i], colliders[j]);
-					Contact(shapes[i], shapes[j], out var n, out float depth, out var point);
+					Contact(shapes[i], shapes[j], out var n, out float depth);
 					if (depth <= (before.ContainsKey(key) || now.ContainsKey(key) ? -ContactOffset : 0)) continue;
 					Rigidbody ra = bodies[i], rb = bodies[j];
 					var relVel = (ra != null ? ra.velocity : Vector3.zero) - (rb != null ? rb.velocity : Vector3.zero);
-					if (!now.ContainsKey(key)) now[key] = new Touch { trigger = trigger, point = point, normal = n, relVel = relVel };
+					if (!now.ContainsKey(key)) now[key] = new Touch { trigger = trigger, relVel = relVel };
 					if (!trigger) Respond(colliders[i], colliders[j], ra, rb, n, Math.Max(0, depth));
 				}
 			}
@@ -264,16 +263,15 @@ namespace UnityEngine
 			a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
 
 		/// <summary>How far two shapes go into each other (negative: how far apart they are); the normal points from b to a.</summary>
-		internal static void Contact(Shape a, Shape b, out Vector3 normal, out float depth, out Vector3 point)
+		internal static void Contact(Shape a, Shape b, out Vector3 normal, out float depth)
 		{
 			Closest(a, b, out var pa, out var pb);
 			var d = pa - pb; float dist = d.magnitude;
 			depth = a.r + b.r - dist;
-			normal = Vector3.up; point = pb;
+			normal = Vector3.up;
 			if (dist > 1e-5f) normal = d / dist;
 			else if (b.box) { normal = b.Face(pa, out float inside); depth = a.r + inside; }
 			else if (a.box) { normal = -a.Face(pb, out float inside); depth = b.r + inside; }
-			point = pb + normal * b.r;
 		}
 
 		static void Closest(Shape a, Shape b, out Vector3 pa, out Vector3 pb)
@@ -346,9 +344,9 @@ namespace UnityEngine
 			}
 			bool exit = phase == "Exit";
 			Send(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = -t.relVel,
-				contacts = exit ? new ContactPoint[0] : new[] { new ContactPoint { point = t.point, normal = t.normal, thisCollider = a, otherCollider = b } } });
+				contacts = exit ? new ContactPoint[0] : new[] { new ContactPoint { otherCollider = b } } });
 			Send(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = t.relVel,
-				contacts = exit ? new ContactPoint[0] : new[] { new ContactPoint { point = t.point, normal = -t.normal, thisCollider = b, otherCollider = a } } });
+				contacts = exit ? new ContactPoint[0] : new[] { new ContactPoint { otherCollider = a } } });
 		}
 
 		/// <summary>A physics message goes to the collider's object and to its rigidbody's object (disabled behaviours too, as in Unity).</summary>
@@ -392,20 +390,10 @@ namespace UnityEngine
 
 		public static RaycastHit[] RaycastAll(Ray r, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) => SphereCastAll(r, 0, max, mask);
 		public static bool Raycast(Ray r, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) => RaycastAll(r, max, mask).Length > 0;
-		public static bool Raycast(Ray r, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers)
-		{
-			var all = RaycastAll(r, max, mask); hit = all.FirstOrDefault(); return all.Length > 0;
-		}
 		public static RaycastHit[] SphereCastAll(Ray r, float radius, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) =>
 			Colliders(mask).Select(c => Cast(c, c.World(), r, radius, max, out var h) ? (RaycastHit?)h : null)
 				.Where(h => h != null).Select(h => h.Value).OrderBy(h => h.distance).ToArray();
-		public static bool SphereCast(Ray r, float radius, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers)
-		{
-			var all = SphereCastAll(r, radius, max, mask); hit = all.FirstOrDefault(); return all.Length > 0;
-		}
-		public static bool CapsuleCast(Vector3 p1, Vector3 p2, float radius, Vector3 dir, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) =>
-			SphereCast(new Ray((p1 + p2) * 0.5f, dir), radius + (p1 - p2).magnitude * 0.5f, out hit, max, mask);
 		public static bool CapsuleCast(Vector3 p1, Vector3 p2, float radius, Vector3 dir, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers) =>
-			CapsuleCast(p1, p2, radius, dir, out _, max, mask);
+			SphereCastAll(new Ray((p1 + p2) * 0.5f, dir), radius + (p1 - p2).magnitude * 0.5f, max, mask).Length > 0;
 	}
 }
