@@ -9,9 +9,11 @@ public static class Scenes
 
 	public static void Register()
 	{
-		// The project's physics settings: the ball and the players' jumps assume a gravity of 14, and the layer
-		// "onlyCollideGround" meets the ground only.
+		// The project's physics settings: the ball and the players' jumps assume a gravity of 14, the layer
+		// "onlyCollideGround" meets the ground only, and the ball passes a teammate's body ("friend"): his triggers
+		// take it, and the shooter turned toward the aim does not block his own shot.
 		Physics.gravity = new Vector3(0, -14, 0);
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("friend"), LayerMask.NameToLayer("ball"));
 		for (int i = 0; i < 32; i++)
 			if (i != LayerMask.NameToLayer("ground")) Physics.IgnoreLayerCollision(LayerMask.NameToLayer("onlyCollideGround"), i);
 		SceneManager.Scenes.Clear();

@@ -112,7 +112,8 @@ public class KickTests
 	[Fact]
 	public void ATeammateTakesThePassAndTheNextShotIsHis()
 	{
-		StartLevel(9);
+		// level 14: the teammate takes the pass facing the passer, his back to the goal
+		StartLevel(14);
 		var mate = GameSession.instance.teamMates.Single(m => m != GameSession.instance.HoldingBallTeamMate);
 		Aim(mate.transform.position, 0.35f);
 		Tap(0);
@@ -121,6 +122,11 @@ public class KickTests
 		Play.Do("wait 0.3");
 		Aim(GameConfig.doorPos, 0.8f);
 		Tap(-40);
+		var ball = GameObject.Find("Ball").GetComponent<Rigidbody>();
+		WaitFor(() => !ball.isKinematic);
+		Vector3 flight = ball.velocity, aim = GameSession.instance.shootDir;
+		flight.y = aim.y = 0;
+		Assert.True(Vector3.Angle(aim, flight) < 1);
 		WaitFor(() => GameSession.instance.isEnd);
 		Assert.True(GameSession.instance.isGoal);
 		Assert.Same(mate, GameSession.instance.HoldingBallTeamMate);

@@ -334,6 +334,7 @@ public class LeagueScreenTests
 		Play.Do("click startBtnBig");
 		Play.Do("wait 0.5");
 		Assert.Contains("text RetireView(Clone)/Panel/Text: ", Play.Do("show"));
+		Assert.DoesNotContain(Play.Log, l => l.Contains("couldn't be started"));
 	}
 
 	static string Kit(int id) => Host.PathOf(Object.FindObjectsOfType<KitRender>().Single(k => (int)k.data == id).gameObject);

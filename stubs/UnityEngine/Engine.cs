@@ -113,7 +113,7 @@ namespace UnityEngine
 				if (pending.Count == 0) return;
 				foreach (var b in pending)
 				{
-					if (b.started || b.destroyed) continue;
+					if (b.started || b.destroyed || !b.enabledField || !b.gameObject.activeInHierarchy) continue;
 					b.started = true;
 					var r = Invoke(b, "Start", null);
 					if (r is IEnumerator e) StartCoroutine(b, e);

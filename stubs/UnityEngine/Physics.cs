@@ -16,7 +16,10 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, detectCollisions = true, freezeRotation;
+		public bool useGravity = true, detectCollisions = true, freezeRotation;
+		bool kinematic;
+		/// <summary>A kinematic body has no velocity of its own: making it kinematic drops what it had.</summary>
+		public bool isKinematic { get => kinematic; set { if (value) velocity = angularVelocity = Vector3.zero; kinematic = value; } }
 		public RigidbodyConstraints constraints;
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 		public void MovePosition(Vector3 p) => transform.position = p;
