@@ -109,11 +109,13 @@ namespace UnityEngine
 		{
 			for (int guard = 0; guard < 10; guard++)
 			{
-				var pending = behaviours.Where(b => !b.started && b.awoken && !b.destroyed && b.enabledField && b.gameObject.activeInHierarchy).ToList();
+				// checked again before each call: an earlier Start may have deactivated, disabled or destroyed the next
+				static bool Due(MonoBehaviour b) => !b.started && b.awoken && !b.destroyed && b.enabledField && b.gameObject.activeInHierarchy;
+				var pending = behaviours.Where(Due).ToList();
 				if (pending.Count == 0) return;
 				foreach (var b in pending)
 				{
-					if (b.started || b.destroyed || !b.enabledField || !b.gameObject.activeInHierarchy) continue;
+					if (!Due(b)) continue;
 					b.started = true;
 					var r = Invoke(b, "Start", null);
 					if (r is IEnumerator e) StartCoroutine(b, e);
