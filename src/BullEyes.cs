@@ -36,7 +36,9 @@ public class BullEyes : MonoBehaviour {
 		}
 
 		// Marked before choosing so that later kicks in the same match skip the zones.
-		MatchSimulator.instance.shownBullEye = true;
+		if (MatchSimulator.instance != null) {
+			MatchSimulator.instance.shownBullEye = true;
+		}
 
 		int index = 0;
 		LevelData level = LevelManager.instance.getDataByLevel (GameSession.level);

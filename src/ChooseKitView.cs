@@ -50,12 +50,11 @@ public class ChooseKitView : MonoBehaviour {
 					idList.Insert(0, LeagueClothesSession.myKit);
 				}
 			} else {
-				// Outside league mode the avatar's list is used directly, so a null list would
-				// throw here.
+				// Outside league mode the avatar's list is used directly.
 				idList = avatarFriend.GetComponent<APlayer>().idList;
 			}
 			
-			if (idList.Count > 0) {
+			if (idList != null && idList.Count > 0) {
 				break;
 			}
 		}

@@ -59,7 +59,9 @@ public partial class ExpPanel : MonoBehaviour
 		}
 		if (onDone != null) {
 			DelayCall.call ((p) => {
-				onDone ();
+				if (onDone != null) {
+					onDone ();
+				}
 			}, 0.5f);
 		}
 

@@ -270,10 +270,10 @@ public class FBManager1 : MonoBehaviour {
 			var dict  = MiniJSON.Json.Deserialize (data) as IDictionary;									
 			var scores = (List<object>)dict["data"];
 			
-			// Each entry overwrites maxScore, so the last entry is kept, not the highest.
+			// The highest entry is kept.
 			foreach(IDictionary sDic in scores)
 			{
-				maxScore = int.Parse(sDic["score"].ToString());				
+				maxScore = Mathf.Max(maxScore, int.Parse(sDic["score"].ToString()));				
 			}
 			
 			showDebug ("get my score: " + maxScore);

@@ -73,6 +73,8 @@ public class FBScoreRender : ARender
             
 			// Images of 10 pixels wide or less, or under 10 pixels tall, leave the icon unchanged.
 			if(tex.width <= 10  || tex.height < 10) {
+				Destroy(sprite);
+				Destroy(tex);
 			} else {
 				transform.Find("Panel/icon").GetComponent<Image>().sprite = sprite;
 			}
@@ -85,5 +87,6 @@ public class FBScoreRender : ARender
 				Debug.Log("load iimg icon error :" + www.error);
 			}
         }
+		www.Dispose();
 	}
 }

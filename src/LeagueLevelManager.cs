@@ -354,7 +354,7 @@ class LeagueLevelManager
 			Vector3 p = data.ballPos;
 
 			// Backward defenders sit 0.05 to 0.15 beside the ball and 0.07 to 0.12 behind it.
-			float min = Mathf.Max(0.2f, data.ballPos.x - 0.15f);
+			float min = Mathf.Max(-0.8f, data.ballPos.x - 0.15f);
 			float max = data.ballPos.x - 0.05f;
 			if(i % 2 == backDownDex)
 			{
@@ -452,10 +452,10 @@ class LeagueLevelManager
 			}
 			int dex = Random.Range(0,posForFriendsList.Count);
 			// Half the time the pick comes from the first xNum survivors, biasing toward the
-			// nearest rows; it throws if fewer than xNum cells passed the check.
+			// nearest rows.
 			if(Random.Range(0f,1f) < 0.5f)
 			{
-				dex = Random.Range(0,xNum);
+				dex = Random.Range(0,Mathf.Min(xNum,posForFriendsList.Count));
 			}
 			data.friends.Add(posForFriendsList[dex]);
 

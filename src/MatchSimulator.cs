@@ -221,6 +221,8 @@ public class MatchSimulator : MonoBehaviour {
         _isFirstHalf = false;
         _currentTime = _totalTime;
         StopAllCoroutines();
+        _isRunning = false;
+        _isWaitingPlayerOperate = false;
 	}
 
     public float currentTime {
@@ -553,7 +555,9 @@ public class MatchSimulator : MonoBehaviour {
     }
 
     void OnDestroy () {
-        _instance = null;
+        if (_instance == this) {
+            _instance = null;
+        }
     }
 }
 

@@ -131,11 +131,11 @@ public class SoundManager : MonoBehaviour {
 				PlayerPrefs.SetFloat (PlayerPrefabNames.musicVol, value);
 				musicAudioSource.volume = _musicVolumeScale;
 				// A volume of 0 pauses the music, and it starts again when the volume goes back
-				// up.
+				// up while the sound is on.
 				if(_musicVolumeScale==0){
 					musicAudioSource.Pause();
 				}else{
-					if(!musicAudioSource.isPlaying)
+					if(!musicAudioSource.isPlaying && _soundOn)
 					{
 						musicAudioSource.Play ();
 					}
@@ -232,6 +232,7 @@ public class SoundManager : MonoBehaviour {
         {
             yield break;
         }
+        playingSoundList.Add(source);
         source.clip = clip;
         source.volume = soundVolumeScale * volScale;
         source.loop = false;
@@ -248,6 +249,7 @@ public class SoundManager : MonoBehaviour {
 	void recycleAudioSource(AudioSource  a){
 		a.enabled = false;
 		a.clip = null;
+		playingSoundList.Remove(a);
 		if(!list.Contains(a)){
 			list.Add (a);
 		}

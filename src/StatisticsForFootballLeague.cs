@@ -35,8 +35,8 @@ public class StatisticsUtil
 		arr.Sort((TeamStatusVO p1,TeamStatusVO p2)=>{
 			// Points are scaled by 100000 so goal difference only breaks ties on equal points; 3
 			// points vs 2 gives 300000 vs 200000 whatever the goal difference.
-			float p1Val = p1.points * 100000 ;
-			float p2Val = p2.points * 100000 ;
+			double p1Val = p1.points * 100000 ;
+			double p2Val = p2.points * 100000 ;
 
 			p1Val += (p1.goals-p1.beGoals);
 			p2Val += (p2.goals-p2.beGoals);

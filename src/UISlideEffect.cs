@@ -80,11 +80,9 @@ public class UISlideEffect : MonoBehaviour {
 		if(_tween!=null){
 			_tween.Kill();
 		}
-		if(_isHide){
-			// Alpha goes back to 1 before the hide move so the panel can be seen while it slides
-			// out.
-			_cg.alpha = 1;
-		}
+		// Alpha goes back to 1 before each move so the panel can be seen while it slides in or
+		// out.
+		_cg.alpha = 1;
 
 		_tween = transform.DOLocalMove (to, duration).SetEase (ease).SetDelay (delay).OnComplete (() => {
 

@@ -113,6 +113,21 @@ public class LeagueTests
 	}
 
 	[Fact]
+	public void AMatchsKickScenesPlaceTheirTeammatesAndTheDefendersBehindTheBallBesideIt()
+	{
+		NewCareer();
+		Random.InitState(1);
+		for (int i = 0; i < 1000; i++)
+		{
+			LeagueLevelManager.generate(false, false, false, 1, false, false);
+			var data = LeagueLevelManager.getLevelData();
+			// Corner layouts and the tacklers of teammates put defenders elsewhere.
+			if (data.camType == CamType.LEFT_CORNOR || data.camType == CamType.RIGHT_CORNOR || data.friends.Count > 0) continue;
+			Assert.All(data.enemeys.Where(e => e.z > data.ballPos.z), e => Assert.InRange(e.x - data.ballPos.x, -0.1501f, 0.1501f));
+		}
+	}
+
+	[Fact]
 	public void AChampionSeasonGoesIntoTheHistoryAndFiveTeamsChange()
 	{
 		var vo = NewCareer();

@@ -125,6 +125,26 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void ASecondSimulatorLeavesTheRunningMatchItsInstance()
+	{
+		StartMatch();
+		var sim = Sim;
+		new GameObject().AddComponent<MatchSimulator>();
+		Play.Do("wait 0.5");
+		Assert.Same(sim, Sim);
+	}
+
+	[Fact]
+	public void ALeagueKickOnAThirdRoundShowsOneTargetZoneWithNoMatchRunning()
+	{
+		Play.Start(() => { LeagueScreenTests.SavedCareer(); CookieForLeague.currentLeagueData.round = 3; });
+		new StartLeagueKickCommand().excute();
+		Play.Do("wait 1.5");
+		Assert.Equal("KickScene", SceneManager.GetActiveScene().name);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<BullEye>());
+	}
+
+	[Fact]
 	public void AGoalAttemptIsRefusedWhenNoneIsLeftAndOtherwiseConfirmedWithTheMatchPausedAndTakenFromTheCareer()
 	{
 		StartMatch(vo => vo.goalAttempt = 0);

@@ -212,6 +212,7 @@ namespace UnityEngine
 			else error = "no network";
 		}
 		public void LoadImageIntoTexture(Texture2D t) { }
+		public void Dispose() { }
 	}
 
 	public struct LayerMask
