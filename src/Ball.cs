@@ -187,7 +187,7 @@ public class Ball : MonoBehaviour {
         }
         else if (delta == 0)
         {
-            t = -b / 2 * a;
+            t = -b / 2 / a;
         }
         else
         {

@@ -93,7 +93,7 @@ internal class EnemeyPlayerJumpAI : BaseAI
         }
         // Landing is grounded and not rising; checking the vertical velocity stops the take-off
         // frame, still grounded, from counting as a landing.
-        if (GetComponent<APlayer>().ground)
+        if (!_isPaused && GetComponent<APlayer>().ground)
         {
             if (this.GetComponent<Rigidbody>().velocity.y <= 0f)
             {

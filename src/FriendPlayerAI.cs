@@ -280,7 +280,7 @@ public class FriendPlayerAI : BaseAI {
 			float arriveTime2 = dis / maxSpd;
 			if (arriveTime1 <= arriveTime2) {
 				point = ray.GetPoint(hitDis);
-				Vector3 p2 = _ballTrans.position;
+				Vector3 p2 = point;
 				p2.y = 0;
 				reachTime = Vector3.Distance (ballSelfPos, p2) / vel.magnitude;
 			} else {

@@ -212,7 +212,7 @@ public class FriendPlayerAI2 : BaseAI {
             float arriveTime2 = dis / maxSpd;
             if (arriveTime1 <= arriveTime2) {
                 point = ray.GetPoint(hitDis);
-                Vector3 p2 = _ball.transform.position;
+                Vector3 p2 = point;
                 p2.y = 0;
                 reachTime = Vector3.Distance (ballSelfPos, p2) / vel.magnitude;
             } else {
@@ -242,8 +242,7 @@ public class FriendPlayerAI2 : BaseAI {
 		if (dt < 0) {
 			t = 0;
 		} else if(dt==0){
-			// Operator order gives (−b/2)·a, not −b/(2a).
-			t=-b/2*a;
+			t=-b/(2*a);
 		}else{
 			float t1= (-b + Mathf.Sqrt(dt))/(2*a);
 			float t2= (-b - Mathf.Sqrt(dt))/(2*a);
@@ -264,7 +263,7 @@ public class FriendPlayerAI2 : BaseAI {
 		pos.y = 0;
 		Vector3 selfPos = transform.position;
 		selfPos.y = 0;
-		Vector3 dir = (tempPos - selfPos).normalized;
+		Vector3 dir = (pos - selfPos).normalized;
 		if (dir.y != 0) {
 			dir.y = 0;
 		}
@@ -351,8 +350,10 @@ public class FriendPlayerAI2 : BaseAI {
 	private void adjustMoveRotation () {
     	Vector3 velDir=_rig.velocity;
 		velDir.y=0;
-        // A zero velocity gives LookRotation a zero vector.
-        transform.rotation = Quaternion.Lerp (transform.rotation, Quaternion.LookRotation (velDir), Time.deltaTime * 5);
+		// A zero velocity is skipped because LookRotation cannot use it.
+		if (velDir != Vector3.zero) {
+			transform.rotation = Quaternion.Lerp (transform.rotation, Quaternion.LookRotation (velDir), Time.deltaTime * 5);
+		}
     }
 
 	private void onHitBallTrigger (BallTrigger p) {

@@ -206,7 +206,7 @@ public class KeeperAI : BaseAI {
 			
 			var spd = _myRig.velocity;
 			spd *= 0.3f;
-			spd.y = getJumpSpd(0.5f, ballToMeDis) * 1;
+			spd.y = getJumpSpd(0.5f, ballToMeDY) * 1;
 			if(spd.y > maxJumpSpd * 0.8f){
 				spd.y = maxJumpSpd * 0.8f;
 			}
@@ -750,9 +750,9 @@ public class KeeperAI : BaseAI {
 
 	private void towardTarget(GameObject target, bool rightNow = false){
 		if (target == _ball) {
-			towardPos(_ballTrans.position);
+			towardPos(_ballTrans.position, rightNow);
 		} else {
-			towardPos(target.transform.position);
+			towardPos(target.transform.position, rightNow);
 		}
 	}
 

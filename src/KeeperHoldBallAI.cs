@@ -202,10 +202,8 @@ public class KeeperHoldBallAI : BaseAI
             return;
 
         // Waits until both linear and angular motion have almost stopped.
-        if (GetComponent<Rigidbody>().velocity.sqrMagnitude >= 0.001f )
-            if (GetComponent<Rigidbody>().angularVelocity.sqrMagnitude >= 0.001f )
-
-                return;
+        if (GetComponent<Rigidbody>().velocity.sqrMagnitude >= 0.001f || GetComponent<Rigidbody>().angularVelocity.sqrMagnitude >= 0.001f )
+            return;
 
         if (!isCompleteDown)
             return;

@@ -151,9 +151,9 @@ public class PutPlayer : MonoBehaviour {
 			w = w * 1.6f;
 
 			Vector3 p = pos + dir * w * ((float)j);
-			// Centres the row on pos: with 4 players at spacing 0.8, offsets run from -1.6 to
-			// +0.8.
-			p -= dir * w * ((float)num) / 2f;
+			// Centres the row on pos: with 4 players at spacing 0.8, offsets run from -1.2 to
+			// +1.2.
+			p -= dir * w * ((float)(num - 1)) / 2f;
 
 			p.y = 0f;
 

@@ -41,13 +41,14 @@ public class ShootDirection : MonoBehaviour
             ray.direction = GameSession.instance.shootDir;
             bool bumpToWall = false;
 
-            // Mask limits the cast to boundary; the first boundary hit shortens the line.
+            // Mask limits the cast to boundary; the nearest boundary hit shortens the line.
+            float nearest = float.MaxValue;
             foreach (var h in Physics.SphereCastAll(ray, _ballRadius, maxDis, 1 << LayerMask.NameToLayer("boundary")))
             {
-                if (h.collider.gameObject.layer == LayerMask.NameToLayer("boundary"))
+                if (h.collider.gameObject.layer == LayerMask.NameToLayer("boundary") && h.distance < nearest)
                 {
                     p2 = h.point;
-                    break;
+                    nearest = h.distance;
                 }
             }
             

@@ -57,7 +57,7 @@ public class TouchBallPanel : MonoBehaviour {
 				transform.Find ("hitPoint").GetComponent<Animator> ().enabled = true;
 				var iid = transform.InverseTransformPoint(p);
 				iid.z = 0;
-				transform.Find ("hitPoint").transform.position = iid;
+				transform.Find ("hitPoint").transform.localPosition = iid;
 				// Self-disable at 0.3 s comes before shoot at 0.45 s; the object is destroyed 0.2
 				// s after disabling, at 0.5 s.
 				Invoke ("DisableSelf", 0.3f);
