@@ -59,11 +59,12 @@ internal class CookieForReplay
                 Debug.Log("after " + bytes.Length);
             }
 
-            FileStream f = new FileStream(path, FileMode.OpenOrCreate);
-
-            f.Write(bytes, 0, bytes.Length);
-            f.Flush();
-            f.Close();
+            using (FileStream f = new FileStream(path, FileMode.OpenOrCreate))
+            {
+                f.Write(bytes, 0, bytes.Length);
+                f.Flush();
+                f.Close();
+            }
 
             if (Application.isEditor)
             {

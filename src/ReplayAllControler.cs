@@ -21,8 +21,9 @@ class ReplayAllControler : MonoBehaviour {
 		replayList = CookieForReplay.getReplayList ().FindAll (p => p.avialiable);
 
 		if (replayList.Count == 0) {
-			// With nothing to play it goes straight back to the replay list.
+			// With nothing to play it goes straight back to the replay list and ends itself.
 			SceneManager.LoadScene ("ReplayScene");
+			Destroy (this.gameObject);
 		} else {
 			SceneManager.sceneLoaded += onSceneLoaded;
 			playNext ();

@@ -36,7 +36,7 @@ public class ReplaySimpleData
 
 			dDate = dDate.AddSeconds(sec);
 
-			return dDate.ToString("MM/yyyy/dd HH:mm:ss");
+			return dDate.ToString("yyyy/MM/dd HH:mm:ss");
 		}
 	}
 

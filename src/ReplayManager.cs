@@ -79,8 +79,8 @@ public class ReplayManager : MonoBehaviour {
 	}
 
 	void LateUpdate() {
-		// R reloads the scene in replay mode using the data just recorded.
-		if (Input.GetKeyDown (KeyCode.R)) {
+		// R reloads the scene in replay mode using the data just recorded, once a frame is recorded.
+		if (Input.GetKeyDown (KeyCode.R) && data != null && data.frames.Count > 0) {
 			GameSession.isReplay = true;
 
 			SceneManager.LoadScene ("KickScene");
@@ -146,8 +146,8 @@ public class ReplayManager : MonoBehaviour {
 			return;
 		}
 
-		// Once more than maxFrames frames exist, no further frame is recorded.
-		if (ReplayManager.data.frames.Count > maxFrames) {
+		// Once maxFrames frames exist, no further frame is recorded.
+		if (ReplayManager.data.frames.Count >= maxFrames) {
 			return;
 		}
 
@@ -181,19 +181,19 @@ public class ReplayManager : MonoBehaviour {
 			if (GameSession.instance.getBallEffect) {
 				// Events point at the index this frame will take, since it is added after the
 				// events.
-				addEvent(new ReplayEventData(ReplayEventType.GET_BALL, ReplayManager.data.frames.Count - 1));
+				addEvent(new ReplayEventData(ReplayEventType.GET_BALL, ReplayManager.data.frames.Count));
 				GameSession.instance.getBallEffect = false;
 			}
 
 
 			if (GameSession.instance.kickBallEffect) {
-				addEvent(new ReplayEventData(ReplayEventType.SHOOT_ME, ReplayManager.data.frames.Count - 1));
+				addEvent(new ReplayEventData(ReplayEventType.SHOOT_ME, ReplayManager.data.frames.Count));
 				GameSession.instance.kickBallEffect = false;
 			}
 
 			if (GameSession.instance.isGoal && !resultRecorded) {
 				resultRecorded = true;
-				addEvent(new ReplayEventData(ReplayEventType.GOAL, ReplayManager.data.frames.Count - 1));
+				addEvent(new ReplayEventData(ReplayEventType.GOAL, ReplayManager.data.frames.Count));
 				if(GameSession.instance.HoldingBallTeamMate != null){
 					// goalMan is the scorer's index in teamMates, matching the order of friends in
 					// each frame.
@@ -201,7 +201,7 @@ public class ReplayManager : MonoBehaviour {
 				}
 			} else if (GameSession.instance.isLose && !resultRecorded) {
 				resultRecorded = true;
-				addEvent(new ReplayEventData(ReplayEventType.LOSE, ReplayManager.data.frames.Count - 1));
+				addEvent(new ReplayEventData(ReplayEventType.LOSE, ReplayManager.data.frames.Count));
 			}
 
 			ReplayManager.data.frames.Add (data);

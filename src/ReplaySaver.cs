@@ -72,11 +72,19 @@ public class ReplaySaver : MonoBehaviour {
 
         yield return null;
 
-        System.IO.FileStream f = new System.IO.FileStream(path, System.IO.FileMode.OpenOrCreate);
-
-        f.Write(bytes, 0, bytes.Length);
-        f.Flush();
-        f.Close();
+        try
+        {
+            using (System.IO.FileStream f = new System.IO.FileStream(path, System.IO.FileMode.OpenOrCreate))
+            {
+                f.Write(bytes, 0, bytes.Length);
+                f.Flush();
+                f.Close();
+            }
+        }
+        catch (Exception)
+        {
+            sucess = false;
+        }
         
         if (Application.isEditor)
         {
@@ -85,7 +93,7 @@ public class ReplaySaver : MonoBehaviour {
         
         if (callBack != null)
         {
-            callBack(true);
+            callBack(sucess);
         }
 
         callBack = null;

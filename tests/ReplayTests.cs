@@ -61,6 +61,17 @@ public class ReplayTests
 	}
 
 	[Fact]
+	public void TheReplayKeyBeforeAPenaltysFirstRecordedFrameStartsNoReplay()
+	{
+		KickTests.StartLevel(5);
+		Assert.Empty(ReplayManager.data.frames);
+		Play.Do("key R");
+		Play.Do("wait 1");
+		Assert.False(GameSession.isReplay);
+		Assert.DoesNotContain(Play.Log, l => l.Contains("Exception"));
+	}
+
+	[Fact]
 	public void UnpaidAReplayIsNotSavedButOffersThePurchaseAndTheLibraryShowsItsHintAndNoList()
 	{
 		GoalsReplay();
