@@ -60,7 +60,7 @@ internal class EnemeyPlayerJumpAI : BaseAI
         jumpVel = a.y;
         if (needRotate)
         {
-            this.transform.rotation = Quaternion.LookRotation(new Vector3(a.x, 0, a.z));
+            this.transform.rotation = Quaternion.LookRotation(-dirNormal);
         }
     }
 

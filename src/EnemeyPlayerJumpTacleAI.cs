@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Leaps sideways away from the ball with a random upward speed and spin; it falls back to waiting
+/// Leaps at the ball with a random upward speed and spin; it falls back to waiting
 /// if the shot is no longer on.
 /// </summary>
 internal class EnemeyPlayerJumpTacleAI : BaseAI
@@ -37,7 +37,7 @@ internal class EnemeyPlayerJumpTacleAI : BaseAI
         dirNormal = dirNormal.normalized;
         Vector3 vel_project = Vector3.Project(vel, dirNormal);
         float t = JimC / (vel_project).magnitude;
-        // Flat push of 1.5 away from the ball; the flight time worked out above is never used.
+        // Flat push of 1.5 toward the ball; the flight time worked out above is never used.
         Vector3 a = -dir.normalized * 1.5f;
         a.y = this.getJumpSpd();
         this._rig.velocity = a;

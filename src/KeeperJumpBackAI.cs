@@ -35,7 +35,6 @@ public class KeeperJumpBackAI : KeeperFlyAI
 
         _ani.playAni(aniName);
         var piece = transform.Find("body/" + aniName);
-        piece.transform.localScale = new Vector3(getAniScale(), 1, 1);
 
         init();
 
@@ -48,6 +47,7 @@ public class KeeperJumpBackAI : KeeperFlyAI
 
         Vector3 angleVel = transform.rotation * new Vector3(1, 0 ,0);
         _rig.angularVelocity = -angleVel.normalized * Random.Range(1.65f, 2f);
+        piece.transform.localScale = new Vector3(getAniScale(), 1, 1);
         // The collider stays off for the whole jump and is restored in OnDestroy.
         GetComponent<Collider>().enabled = false;
 

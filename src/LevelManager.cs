@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using XmlParser;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Lazy singleton that loads the bundled level file and indexes levels by number and by page.
@@ -62,7 +63,7 @@ public class LevelManager
 			vo.haveKeeper = int.Parse(n.GetValue("haveKeeper>0>_text")) == 1 ? true : false;
 			vo.ballPos = stringToVec3(n.GetValue("ballPos>0>_text"));
 			vo.friendMoveForward = int.Parse(n.GetValue("friendMoveForward>0>_text")) == 1 ? true : false;
-			vo.ballComeTime = float.Parse(n.GetValue("ballComeTime>0>_text"));
+			vo.ballComeTime = float.Parse(n.GetValue("ballComeTime>0>_text"), CultureInfo.InvariantCulture);
 			vo.isPenalty = int.Parse(n.GetValue("isPenalty>0>_text")) == 1 ? true : false;
 
 			// File codes: 0 forward, 1 left corner, 2 right corner, 3 left side, 4 right side;
@@ -108,7 +109,7 @@ public class LevelManager
 			// length 0.2 + 0.8 × wind.
 			if( vo.camType != CamType.LEFT_CORNOR &&  vo.camType != CamType.RIGHT_CORNOR)
 			{
-				vo.wind = float.Parse(n.GetValue("wind>0>_text"));
+				vo.wind = float.Parse(n.GetValue("wind>0>_text"), CultureInfo.InvariantCulture);
 				if(vo.wind > 0)
 				{
 					vo.windVel = new Vector3(UnityEngine.Random.Range(-1f,1f),0,UnityEngine.Random.Range(-1f,1f)).normalized * (0.2f + vo.wind*0.8f);
@@ -119,7 +120,7 @@ public class LevelManager
 			vo.isCornor = int.Parse(n.GetValue("isCornor>0>_text")) == 1 ? true : false;
 
 
-			vo.keeperDis = float.Parse(n.GetValue("keeperDis>0>_text"));
+			vo.keeperDis = float.Parse(n.GetValue("keeperDis>0>_text"), CultureInfo.InvariantCulture);
 
 			// Ground is random 1 to 4 per load, not stored in the file.
 			vo.groundID = UnityEngine.Random.Range(1,5);
@@ -219,9 +220,9 @@ public class LevelManager
 		Vector3 p = new Vector3();
 		// Expects "x|y|z"; fewer than three parts throws.
 		string[] ps = str.Split(new char[]{'|'});
-		p.x = float.Parse(ps[0]);
-		p.y = float.Parse(ps[1]);
-		p.z = float.Parse(ps[2]);
+		p.x = float.Parse(ps[0], CultureInfo.InvariantCulture);
+		p.y = float.Parse(ps[1], CultureInfo.InvariantCulture);
+		p.z = float.Parse(ps[2], CultureInfo.InvariantCulture);
 		return p;
 	}
 }

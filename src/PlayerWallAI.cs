@@ -146,7 +146,7 @@ public class PlayerWallAI : BaseAI
 					{
 						if (!GameSession.instance.havePain)
 						{
-							if (Vector3.Dot(a, base.transform.rotation.eulerAngles) > 0.5f)
+							if (Vector3.Dot(a, base.transform.forward) > 0.5f)
 							{
 								if (!(this._ani.currentAniName == "wall2"))
 								{

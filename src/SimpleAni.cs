@@ -188,12 +188,14 @@ public class SimpleAni : MonoBehaviour
                     else
                     {
 
-                        // Callback is cleared after one call so it cannot fire twice.
+                        // Callback is cleared before its call so it cannot fire twice, and a callback
+                        // that the call itself sets for a next animation is kept.
                         stopTick();
                         if (_onCompleteCallBack != null)
                         {
-                            _onCompleteCallBack();
+                            var callBack = _onCompleteCallBack;
                             _onCompleteCallBack = null;
+                            callBack();
                         }
                         yield break;
                     }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -143,5 +144,41 @@ public class KickTests
 		Assert.True(GameSession.instance.shooted);
 		Assert.Equal(GameSession.instance.lastBallVel, GameObject.Find("Ball").GetComponent<Rigidbody>().velocity);
 		Assert.False(GameSession.instance.isGoal);
+	}
+
+	[Fact]
+	public void ALevelIsLaidOutAlikeOnAPhoneWithCommaDecimals()
+	{
+		StartLevel(2);
+		var ballPos = BallPos;
+		Play.Start();
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		new StartChallengeCommand().excute(1);
+		GameSession.level = 2;
+		Play.Do("wait 1.5");
+		Assert.Equal(ballPos, BallPos);
+	}
+
+	[Fact]
+	public void TheKeepersBackwardJumpIsMirroredToTheBallsSide()
+	{
+		StartLevel(3);
+		var keeper = GameObject.FindGameObjectWithTag("keeper");
+		Aim(new Vector3(-2, 0, GameConfig.doorPos.z), 0.5f);
+		Tap(-70);
+		WaitFor(() => keeper.GetComponent<KeeperJumpBackAI>() != null);
+		Play.Do("wait 0.1");
+		Assert.Equal(-1, keeper.transform.Find("body/jumpBack").localScale.x);
+	}
+
+	[Fact]
+	public void AShotInTheFaceOfAWallPlayerHurtsHim()
+	{
+		StartLevel(30);
+		var wall = Object.FindObjectsOfType<PlayerWallAI>().OrderBy(w => w.transform.position.x).ElementAt(3);
+		Aim(wall.transform.position, 0.5f);
+		Tap(-45);
+		WaitFor(() => GameSession.instance.isEnd);
+		Assert.True(GameSession.instance.havePain);
 	}
 }
