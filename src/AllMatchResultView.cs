@@ -35,10 +35,10 @@ public class AllMatchResultView : MonoBehaviour {
             effs[i].hide(false);
         }
 
-        var eff2 = GetComponentsInChildren<FBSocreRenderEffect>();
-        for (int i = 0; i < eff2.Length; i++)
+        var flips = GetComponentsInChildren<FBSocreRenderEffect>();
+        for (int i = 0; i < flips.Length; i++)
         {
-            eff2[i].hide();
+            flips[i].hide();
         }
 
         GetComponentInChildren<ScrollRect>().verticalNormalizedPosition = 1f;

@@ -5,12 +5,12 @@ public class CalExpUtil  {
 	public static int getExpByGoals(int goalNum)
     {
         int factorNum = goalNum;
-        int b = 30;
+        int fullCountGoals = 30;
         // Goals past 30 count half, rounded up, and any goal adds 35. For example, 35 goals count
         // as 33, giving 365.
-        if (factorNum > b)
+        if (factorNum > fullCountGoals)
         {
-            factorNum = b+ Mathf.CeilToInt((factorNum - b) / 2f);
+            factorNum = fullCountGoals+ Mathf.CeilToInt((factorNum - fullCountGoals) / 2f);
         }
         int playerGoalExp = factorNum * 10;
         if (factorNum > 0)

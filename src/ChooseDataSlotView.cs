@@ -99,8 +99,8 @@ public class ChooseDataSlotView : MonoBehaviour {
     /// </summary>
     void hide(SlideDirection dir)
     {
-        var grater = GetComponentInParent<GraphicRaycaster>();
-        grater.enabled = false;
+        var raycaster = GetComponentInParent<GraphicRaycaster>();
+        raycaster.enabled = false;
 
         UISlideEffect[] effs = GetComponentsInChildren<UISlideEffect>();
         for (int i = 0; i < effs.Length; i++)

@@ -16,9 +16,9 @@ public class ConfirmUseGoalAttemptView : MonoBehaviour
 	{
 		GameObject asset = Resources.Load<GameObject> ("ui/league/ConfirmUseGoalAttemptView");
 		GameObject go = GameObject.Instantiate (asset) as GameObject;
-		ConfirmUseGoalAttemptView com = go.GetComponent<ConfirmUseGoalAttemptView> ();
-		com.callBack = callBack;
-		return com;
+		ConfirmUseGoalAttemptView view = go.GetComponent<ConfirmUseGoalAttemptView> ();
+		view.callBack = callBack;
+		return view;
 	}
 
 	void Awake ()

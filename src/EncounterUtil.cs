@@ -21,18 +21,18 @@ public class EncounterUtil {
 			string data = Resources.Load<TextAsset> ("conf/league/encounters").text;
 			XmlParser.XMLParser parser = new XmlParser.XMLParser ();
 			XmlParser.XMLNode root = parser.Parse (data);
-			XmlParser.XMLNodeList list = (XmlParser.XMLNodeList)root.GetNodeList ("Rounds>0>R");
-			for (int i =0, len = list.Count; i < len; i++) {
-				XmlParser.XMLNode node = list [i] as XmlParser.XMLNode;
+			XmlParser.XMLNodeList roundNodes = (XmlParser.XMLNodeList)root.GetNodeList ("Rounds>0>R");
+			for (int i =0, len = roundNodes.Count; i < len; i++) {
+				XmlParser.XMLNode node = roundNodes [i] as XmlParser.XMLNode;
 				List<EncounterConfVO> res = new List<EncounterConfVO> ();
 				// Each round has exactly 10 matches, written t1 to t10 as "home#away" 1-based team
 				// indexes.
 				for (int j = 1; j <= 10; j++) {
 					string text = node.GetValue ("t" + j + ">0>_text");
-					string[] num = text.Split ('#');
+					string[] teamIndexes = text.Split ('#');
 					EncounterConfVO vo = new EncounterConfVO ();
-					vo.team1Index = int.Parse (num [0]);
-					vo.team2Index = int.Parse (num [1]);
+					vo.team1Index = int.Parse (teamIndexes [0]);
+					vo.team2Index = int.Parse (teamIndexes [1]);
 					res.Add (vo);
 				}
 				_dic [i + 1] = res;
@@ -41,9 +41,9 @@ public class EncounterUtil {
 			// round 1.
 			for (int j = teamNum; j <= (teamNum -1) * 2; j++) {
 				int referI = j - (teamNum -1);
-				List<EncounterConfVO> list2 = _dic [referI];
+				List<EncounterConfVO> firstLegRound = _dic [referI];
 				_dic [j] = new List<EncounterConfVO> ();
-				list2.ForEach ((p) => {
+				firstLegRound.ForEach ((p) => {
 					EncounterConfVO vo = new EncounterConfVO();
 					vo.team1Index = p.team2Index;
 					vo.team2Index = p.team1Index;
@@ -90,12 +90,12 @@ public class EncounterUtil {
 	}
 
 	public static EncounterVO getEncounterVO(int team,int round){
-		List<EncounterVO> list = getEncounterList (round);
-		if (list.Count <= 0) {
+		List<EncounterVO> encounters = getEncounterList (round);
+		if (encounters.Count <= 0) {
 			return null;
 		}
 		// Null when the team does not play in that round.
-		EncounterVO vo = list.Find ((p) => {
+		EncounterVO vo = encounters.Find ((p) => {
 			return p.team1 == team || p.team2 == team;
 		});
 		return vo;

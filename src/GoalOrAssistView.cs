@@ -15,9 +15,9 @@ public class GoalOrAssistView : MonoBehaviour
 	{
 		GameObject asset = Resources.Load<GameObject> ("ui/GoalOrAssistView");
 		GameObject go = GameObject.Instantiate (asset) as GameObject;
-		GoalOrAssistView com = go.GetComponent<GoalOrAssistView> ();
-		com._isGoal = isGoal;
-		return com;
+		GoalOrAssistView view = go.GetComponent<GoalOrAssistView> ();
+		view._isGoal = isGoal;
+		return view;
 	}
 
 	void Start ()

@@ -17,10 +17,10 @@ public class HighLightsView : MonoBehaviour
 	{
 		GameObject asset = Resources.Load<GameObject> ("ui/league/HighLightsView");
 		GameObject go = GameObject.Instantiate (asset) as GameObject;
-		HighLightsView com = go.GetComponent<HighLightsView> ();
-		com.replays = replays;
-		com.result = result;
-		return com;
+		HighLightsView view = go.GetComponent<HighLightsView> ();
+		view.replays = replays;
+		view.result = result;
+		return view;
 	}
 	void Start ()
 	{
@@ -128,9 +128,9 @@ public class HighLightsView : MonoBehaviour
 		transform.Find ("Panel/mask/list/top").GetComponent<SimpleVList> ().dataProvider = DataProviderUtil.getDataProvier (list);
 	}
 
-	private void onSceneLoaded (UnityEngine.SceneManagement.Scene arg0, UnityEngine.SceneManagement.LoadSceneMode arg1)
+	private void onSceneLoaded (UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
 	{
-		if (arg0.name == "LeagueScene") {
+		if (scene.name == "LeagueScene") {
 			GetComponent<Canvas> ().enabled = true;
 		} else {
 			GetComponent<Canvas> ().enabled = false;

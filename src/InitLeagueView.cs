@@ -26,10 +26,10 @@ public class InitLeagueView : MonoBehaviour
     /// </summary>
     public static InitLeagueView create()
     {
-        var obj = Resources.Load<GameObject>("ui/league/InitLeagueView");
-        var ins = GameObject.Instantiate(obj);
-        var comp = ins.GetComponent<InitLeagueView>();
-        return comp;
+        var prefab = Resources.Load<GameObject>("ui/league/InitLeagueView");
+        var instance = GameObject.Instantiate(prefab);
+        var view = instance.GetComponent<InitLeagueView>();
+        return view;
     }
 
     private void Start() 

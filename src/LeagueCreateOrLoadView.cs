@@ -7,8 +7,8 @@ public class LeagueCreateOrLoadView : MonoBehaviour
     float hideDuration = 1f;
     public static LeagueCreateOrLoadView create()
     {
-        GameObject obj = Resources.Load<GameObject>("ui/league/LeagueCreateOrLoadView");
-        GameObject go = GameObject.Instantiate(obj);
+        GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueCreateOrLoadView");
+        GameObject go = GameObject.Instantiate(prefab);
         LeagueCreateOrLoadView createOrLoadView = go.GetComponent<LeagueCreateOrLoadView>();
         return createOrLoadView;
     }

@@ -26,17 +26,17 @@ public class LeagueHistoryView : MonoBehaviour
 	{
 		LeagueStatusVO league = CookieForLeague.currentLeagueData;
 		
-		List<HistroyVO> list = new List<HistroyVO>();
+		List<HistroyVO> seasons = new List<HistroyVO>();
 		league.histroy.ForEach(p =>
 		{
-			list.Add(p);
+			seasons.Add(p);
 		});
 		// A retired career has no season in progress, so only unretired careers get a live entry
 		// built from the current league state.
 		if (!league.retired)
 		{
 			HistroyVO currentHistroy = MakeHistroyVOUtil.make(league);
-			list.Add(currentHistroy);
+			seasons.Add(currentHistroy);
 		}
 		refreshTotalInfo();
 		
@@ -51,14 +51,14 @@ public class LeagueHistoryView : MonoBehaviour
 		// views that are being hidden.
 		if (!_closed)
 		{
-			GetComponentInChildren<SimpleVList>().dataProvider = DataProviderUtil.getDataProvier(list);
+			GetComponentInChildren<SimpleVList>().dataProvider = DataProviderUtil.getDataProvier(seasons);
 			yield return new WaitForSeconds(1.15f);
 		}
 
 		if (!_closed)
 		{
 			// Opens on the last entry, the current season or, once retired, the final one.
-			GetComponentInChildren<ViewFlipper>().currentRenderDex = list.Count - 1;
+			GetComponentInChildren<ViewFlipper>().currentRenderDex = seasons.Count - 1;
 		}
 		
 		// Runs even after close() so the loading mask never stays up.

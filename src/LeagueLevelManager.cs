@@ -598,16 +598,16 @@ class LeagueLevelManager
 		vo.friends.Clear();
 		vo.haveKeeper = true;
 		float baseX = 0.15f;
-		float baseZ = 0.6f;
+		float outerX = 0.6f;
 		
 		if(vo.camType == CamType.RIGHT_CORNOR)
 		{
 			// Mirrors the friend's x range to -0.6 to -0.15 for the right corner.
 			baseX *= -1;
-			baseZ *= -1;
+			outerX *= -1;
 		}
 		
-		float x =  Random.Range(baseX,baseZ);
+		float x =  Random.Range(baseX,outerX);
 		float z = Random.Range(0.4f,0.8f);
 		Vector3 p = new Vector3(x,0,z);
 		vo.friends.Add(p);

@@ -23,16 +23,16 @@ public class LeagueMainView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// b is 1-based into buffIcons; 0 means no buff and leaves the buttons as they are. Once set,
+	/// buff is 1-based into buffIcons; 0 means no buff and leaves the buttons as they are. Once set,
 	/// the conference button hides and the start button shows the buff icon.
 	/// </summary>
-	public void setBuff(int b)
+	public void setBuff(int buff)
 	{
-		LeagueSession.confrenceBuff = b;
-		this.buff = b;
-		if (b >= 1)
+		LeagueSession.confrenceBuff = buff;
+		this.buff = buff;
+		if (buff >= 1)
 		{
-			startBtnBig.transform.Find("icon").GetComponent<Image>().sprite = this.buffIcons[b - 1];
+			startBtnBig.transform.Find("icon").GetComponent<Image>().sprite = this.buffIcons[buff - 1];
 			conferenceBtn.gameObject.SetActive(false);
 			startBtnBig.gameObject.SetActive(true);
 		}else

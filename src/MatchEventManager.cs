@@ -141,17 +141,17 @@ public class MatchEventManager : MonoBehaviour
 	/// <summary>The player's chances in the whole match, the added ones included.</summary>
 	public int getPlayerChanceNum()
 	{
-		int num = 0;
+		int chances = 0;
 		foreach (Dictionary<int, MatchEventVO> events in _halves)
 		{
 			foreach (MatchEventVO vo in events.Values)
 			{
 				if (vo.playerTrigger)
 				{
-					num++;
+					chances++;
 				}
 			}
 		}
-		return num;
+		return chances;
 	}
 }

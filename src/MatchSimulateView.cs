@@ -12,9 +12,9 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class MatchSimulateView : MonoBehaviour
 {
-    private string gg = "'";
+    private string minuteMark = "'";
     private string et = "ET";
-    private string gg0 = "0′";
+    private string kickOffTime = "0′";
     public Sprite normalIcon;
     public Sprite fastIcon;
     public Sprite fastestIcon;
@@ -32,9 +32,9 @@ public class MatchSimulateView : MonoBehaviour
     /// </summary>
     public static MatchSimulateView create(EncounterVO evo, int buff)
     {
-        GameObject go = Resources.Load<GameObject>("ui/league/MatchSimulateView");
-        GameObject obj = Instantiate(go);
-        MatchSimulateView view = obj.GetComponent<MatchSimulateView>();
+        GameObject prefab = Resources.Load<GameObject>("ui/league/MatchSimulateView");
+        GameObject go = Instantiate(prefab);
+        MatchSimulateView view = go.GetComponent<MatchSimulateView>();
         view.buff = buff;
         view.evo = evo;
         return view;
@@ -101,9 +101,9 @@ public class MatchSimulateView : MonoBehaviour
     }
 
 
-    void onSceneLoaded(Scene arg0, LoadSceneMode arg1)
+    void onSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (arg0.name == "LeagueScene")
+        if (scene.name == "LeagueScene")
         {
             GetComponentInParent<Canvas>().enabled = true;
 
@@ -133,7 +133,7 @@ public class MatchSimulateView : MonoBehaviour
     /// </summary>
     IEnumerator tick()
     {
-        _timeTxt.text = gg0;
+        _timeTxt.text = kickOffTime;
 
         while (true)
         {
@@ -141,13 +141,13 @@ public class MatchSimulateView : MonoBehaviour
             var time = _simulator.currentTime;
             if (_simulator.isFirstHalf)
             {
-                s = ((int)_simulator.currentTime).ToString() + gg;
+                s = ((int)_simulator.currentTime).ToString() + minuteMark;
             }
             else
             {
                 // Second-half time restarts from zero in the simulator, so 45 is added, e.g. 12
                 // becomes "57'".
-                s = ((int)_simulator.currentTime + 45).ToString() + gg;
+                s = ((int)_simulator.currentTime + 45).ToString() + minuteMark;
             }
             _timeTxt.text = s;
 
@@ -448,18 +448,18 @@ public class MatchSimulateView : MonoBehaviour
     {
 
         LeagueStatusVO lsVO = CookieForLeague.currentLeagueData;
-        int num = lsVO.goalAttempt;
+        int attempts = lsVO.goalAttempt;
         if (_goalAttemptClicked)
         {
-            num--;
+            attempts--;
         }
 
         if (MatchSimulator.instance.awardGoalAttempt)
         {
-            num++;
+            attempts++;
         }
 
-        goalAttemptBtn.GetComponentInChildren<Text>().text = num.ToString();
+        goalAttemptBtn.GetComponentInChildren<Text>().text = attempts.ToString();
     }
 
     /// <summary>

@@ -458,9 +458,9 @@ public class MatchSimulator : MonoBehaviour {
             // After two opponent goals in a row, a third in a row is blocked.
             if (passedEventList.Count >= 3) {
                 MatchEventVO lastVO = passedEventList[passedEventList.Count - 1];
-                MatchEventVO lastVO1 = passedEventList[passedEventList.Count - 2];
+                MatchEventVO lastButOneVO = passedEventList[passedEventList.Count - 2];
                 if (lastVO != null && lastVO.isGoal && lastVO.attackTeam != myTeam 
-                    && lastVO1 != null && lastVO1.isGoal && lastVO1.attackTeam != myTeam) {
+                    && lastButOneVO != null && lastButOneVO.isGoal && lastButOneVO.attackTeam != myTeam) {
                     rate = 1;
                 }
             }
@@ -597,10 +597,10 @@ public class MatchEventVO {
 	public MatchEventVO () {
         // Each event rolls its kind when created: under 2 is a penalty (2%), under 15 a freekick
         // (13%), and the rest normal (85%).
-        float a = UnityEngine.Random.Range(0f, 100f);
-        if (a < 2) {
+        float roll = UnityEngine.Random.Range(0f, 100f);
+        if (roll < 2) {
             action = PlayerActionEnum.PENALTY;
-        } else if (a < 15) {
+        } else if (roll < 15) {
             action = PlayerActionEnum.FREEKICK;
         } else {
             action = PlayerActionEnum.NORMAL;

@@ -15,14 +15,14 @@ public class NewTeamsView : MonoBehaviour
 	
 	public static NewTeamsView create(List<int> oldTeams, List<int> newTeams, int status)
 	{
-		GameObject temp = Resources.Load<GameObject>("ui/league/NewTeamsView");
-		GameObject home = Instantiate(temp) as GameObject;
+		GameObject prefab = Resources.Load<GameObject>("ui/league/NewTeamsView");
+		GameObject go = Instantiate(prefab) as GameObject;
 		
-		NewTeamsView p = home.GetComponent<NewTeamsView>();
-		p.oldTeams = oldTeams;
-		p.newTeams = newTeams;
-		p.status = status;
-		return p;
+		NewTeamsView view = go.GetComponent<NewTeamsView>();
+		view.oldTeams = oldTeams;
+		view.newTeams = newTeams;
+		view.status = status;
+		return view;
 	}
 
 	void Start()

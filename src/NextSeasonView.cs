@@ -171,10 +171,10 @@ public class NextSeasonView : MonoBehaviour
 	public static NextSeasonView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/NextSeasonView");
-		GameObject view = GameObject.Instantiate(prefab);
-		NextSeasonView render = view.GetComponent<NextSeasonView>();
+		GameObject go = GameObject.Instantiate(prefab);
+		NextSeasonView view = go.GetComponent<NextSeasonView>();
 
-		return render;
+		return view;
 	}
 
 	public void onOk()

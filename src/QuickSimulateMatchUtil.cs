@@ -51,7 +51,7 @@ class QuickSimulateMatchUtil {
 			float attackTeamAttack = trigger == team1 ? t1a : t2a;
 			// This is the chance the shot fails. The goal roll below succeeds when the random
 			// value is above it, so a strong defence lowers the goal chance.
-			float shootSuccessRat = attackTeamDefence / (attackTeamDefence + attackTeamAttack);
+			float shootFailChance = attackTeamDefence / (attackTeamDefence + attackTeamAttack);
 
 			int shootPlayerDex = Random.Range (0, TeamsConfigProxy.instance.getTeamVOByID(trigger).attackPlayers.Count);
 
@@ -78,7 +78,7 @@ class QuickSimulateMatchUtil {
 				assistPlayerDex = -1;
 			}
 
-			if (Random.Range (0f, 1f) > shootSuccessRat) {
+			if (Random.Range (0f, 1f) > shootFailChance) {
 				if (trigger == team1) {
 					int dScore = result.team1Goals - result.team2Goals;
 					// Damps runaway scores. With a 2-goal lead a goal counts only if the roll in

@@ -5,10 +5,10 @@ using UnityEngine.UI;
 public class RetireView : MonoBehaviour{
 	public static RetireView create(){
 		GameObject prefab = Resources.Load<GameObject> ("ui/league/RetireView");
-		GameObject view = GameObject.Instantiate (prefab);
-		RetireView render = view.GetComponent<RetireView>();
+		GameObject go = GameObject.Instantiate (prefab);
+		RetireView view = go.GetComponent<RetireView>();
 
-		return render;
+		return view;
 	}
 
 	void Start(){

@@ -11,10 +11,10 @@ public class SeasonEndView : MonoBehaviour {
 
 	public static SeasonEndView create(SeasonEndEnum type){
 		GameObject prefab = Resources.Load<GameObject> ("ui/league/SeasonEndView");
-		GameObject view = GameObject.Instantiate (prefab);
-		SeasonEndView render = view.GetComponent<SeasonEndView>();
-		render.type = type;
-		return render;
+		GameObject go = GameObject.Instantiate (prefab);
+		SeasonEndView view = go.GetComponent<SeasonEndView>();
+		view.type = type;
+		return view;
 	}
 
 	void Start () {

@@ -7,14 +7,14 @@ class SetTeamsUtil
 
 	public static List<int> getFirstSeasonTeams(int myTeam)
 	{
-		List<TeamVO> list = TeamsConfigProxy.instance.getTeamList();
-		List<TeamVO> list2 = new List<TeamVO>(list);
+		List<TeamVO> allTeams = TeamsConfigProxy.instance.getTeamList();
+		List<TeamVO> teams = new List<TeamVO>(allTeams);
 		// Removes the player's own club so it is not counted among the 19 rivals.
-		List<TeamVO> list3 = list2.FindAll(delegate(TeamVO p)
+		List<TeamVO> rivals = teams.FindAll(delegate(TeamVO p)
 		{
 						return p.id != myTeam;
 				});
-		list3.Sort(delegate(TeamVO p1, TeamVO p2)
+		rivals.Sort(delegate(TeamVO p1, TeamVO p2)
 		{
 			if (p1.strength < p2.strength)
 			{
@@ -29,7 +29,7 @@ class SetTeamsUtil
 		
 		
 		List<int> res = new List<int>();
-		list3.ForEach(delegate(TeamVO p)
+		rivals.ForEach(delegate(TeamVO p)
 		{
 			// Keeps only the 19 weakest rivals, because the sort above is ascending by strength.
 			if (res.Count < 19)
@@ -87,12 +87,12 @@ class SetTeamsUtil
 		}
 		else
 		{
-			List<TeamStatusVO> list = StatisticsUtil.getSortedTeams();
-			for (int m = list.Count-1;m>=0;m--)
+			List<TeamStatusVO> sortedTeams = StatisticsUtil.getSortedTeams();
+			for (int m = sortedTeams.Count-1;m>=0;m--)
 			{
-				if (list[m].id != statsuVO.myTeam)
+				if (sortedTeams[m].id != statsuVO.myTeam)
 				{
-					downTeams.Add(list[m].id);
+					downTeams.Add(sortedTeams[m].id);
 					if (downTeams.Count>=5)
 					{
 						break;
@@ -120,22 +120,22 @@ class SetTeamsUtil
 		int division = 5;
 		// Picks a window of 5 clubs from the strength-sorted outside pool. For example, difficulty
 		// 4 gives a start of 10, plus 5 more when isInDegrade holds, so clubs 15 to 19 are chosen.
-		int ratio = (statsuVO.difficulty-2)*division;
+		int startIndex = (statsuVO.difficulty-2)*division;
 		if (isInDegrade)
 		{
-			ratio += division;
+			startIndex += division;
 		}
-		if (ratio<0)
+		if (startIndex<0)
 		{
-			ratio = 0;
+			startIndex = 0;
 		}
 		// Clamps the window so it stays inside the pool; this assumes the pool has at least 5
 		// clubs, or the indexing below goes out of range.
-		if (ratio>firstDivision.Count-division)
+		if (startIndex>firstDivision.Count-division)
 		{
-			ratio = firstDivision.Count - division;
+			startIndex = firstDivision.Count - division;
 		}
-		for (int m = ratio;m<ratio+division;m++)
+		for (int m = startIndex;m<startIndex+division;m++)
 		{
 			upTeams.Add(firstDivision[m].id);
 		}

@@ -13,7 +13,7 @@ public class SimulateLeftMatchsAndSaveCommand
 			Debug.LogWarning("round is bigger than maxRounds " + round);
 			return res;
 		}
-		List<EncounterVO> list = EncounterUtil.getEncounterList(round);
+		List<EncounterVO> encounters = EncounterUtil.getEncounterList(round);
 		LeagueStatusVO vo = CookieForLeague.currentLeagueData;
 		if (vo == null) {
 			Debug.LogWarning (" fatal error , data is broken !");
@@ -24,7 +24,7 @@ public class SimulateLeftMatchsAndSaveCommand
 		vo.round = round = round+1;
 		int myTeam = vo.myTeam;
 		new UpdateLeagueStatusCommand ().excute(myMatchResult,vo);
-		foreach (EncounterVO e in list)
+		foreach (EncounterVO e in encounters)
 		{
 			// Matches that involve the player's club are skipped, because that result was already
 			// applied just above.

@@ -11,9 +11,9 @@ public class SkillView : MonoBehaviour
 	private bool _destroyed;
 	public static SkillView create()
 	{
-		GameObject obj = Resources.Load<GameObject>("ui/league/SkillView");
-		GameObject obj1 = GameObject.Instantiate(obj) as GameObject;
-		SkillView view = obj1.GetComponent<SkillView>();
+		GameObject prefab = Resources.Load<GameObject>("ui/league/SkillView");
+		GameObject go = GameObject.Instantiate(prefab) as GameObject;
+		SkillView view = go.GetComponent<SkillView>();
 		return view;
 	}
 
@@ -151,9 +151,9 @@ public class SkillView : MonoBehaviour
 		LeagueStatusVO statusVO = CookieForLeague.currentLeagueData;
 		Text txt = transform.Find("Panel/btns/adBtn/Text").GetComponent<Text>();
 		txt.text = LM.getText("watchAd");
-		Button btn = transform.Find("Panel/btns/adBtn").GetComponent<Button>();
-		Button btn2 = transform.Find("Panel/btns/leaderBoardBtn").GetComponent<Button>();
-		GameObject fadeEffect = btn.transform.Find("fadeInOut").gameObject;
+		Button adBtn = transform.Find("Panel/btns/adBtn").GetComponent<Button>();
+		Button leaderBoardBtn = transform.Find("Panel/btns/leaderBoardBtn").GetComponent<Button>();
+		GameObject fadeEffect = adBtn.transform.Find("fadeInOut").gameObject;
 		DateTime time = DateTime.Parse("1970-1-1");
 		// Checks once a second whether the ad reward is ready; the leaderboard button shows only
 		// when the ad button is hidden.
@@ -161,13 +161,13 @@ public class SkillView : MonoBehaviour
 		{
 			if (CheckAwardADReady.isReady(statusVO))
 			{
-				btn.gameObject.SetActive(true);
+				adBtn.gameObject.SetActive(true);
 			}
 			else
 			{
-				btn.gameObject.SetActive(false);
+				adBtn.gameObject.SetActive(false);
 			}
-			btn2.gameObject.SetActive(!btn.gameObject.activeSelf);
+			leaderBoardBtn.gameObject.SetActive(!adBtn.gameObject.activeSelf);
 			yield return new WaitForSeconds(1);
 		}
 	}
@@ -249,10 +249,10 @@ public class SkillView : MonoBehaviour
 		{
 			effects[m].hide(false);
 		}
-		FBSocreRenderEffect[] effects1 = GetComponentsInChildren<FBSocreRenderEffect>();
-		for (int m = 0;m<effects1.Length;m++)
+		FBSocreRenderEffect[] flips = GetComponentsInChildren<FBSocreRenderEffect>();
+		for (int m = 0;m<flips.Length;m++)
 		{
-			effects1[m].hide();
+			flips[m].hide();
 		}
 	}
 

@@ -5,23 +5,23 @@ using UnityEngine.UI;
 public class SwitchTeamView : MonoBehaviour {
 
 	public System.Action<int>callBack;
-	List<TeamVO>list;
+	List<TeamVO>teams;
 	private int selectedTeamID;
 	
 	
-	public static SwitchTeamView create(List<TeamVO>list ,System.Action<int>callBack){
+	public static SwitchTeamView create(List<TeamVO>teams ,System.Action<int>callBack){
 		// This view is meant to list at most three teams.
 		Debug.LogWarning("MOST THREE TEAMS FOR SWITCHTEAMVIEW");
 		GameObject skin = Resources.Load<GameObject>("ui/league/SwitchTeamView");
 		GameObject go= GameObject.Instantiate(skin) as GameObject;
 		SwitchTeamView view = go.GetComponent<SwitchTeamView>();
-		view.list = list;
+		view.teams = teams;
 		view.callBack = callBack;
 		return view;
 	}
 	
 	void Start () {
-		transform.GetComponentInChildren<SimpleVList>().dataProvider = DataProviderUtil.getDataProvier(list);
+		transform.GetComponentInChildren<SimpleVList>().dataProvider = DataProviderUtil.getDataProvier(teams);
 		TeamRenderWithOrder teamRenderWithOrder =this.transform.Find("Panel/stay/TeamRenderWithOrder").GetComponent<TeamRenderWithOrder>();
 		teamRenderWithOrder.data = TeamsConfigProxy.instance.getTeamVOByID(CookieForLeague.currentLeagueData.myTeam);
 		this.transform.Find("Panel/stay/Text").GetComponent<Text> ().text = LM.getText("stay_",TeamsConfigProxy.instance.getTeamVOByID(CookieForLeague.currentLeagueData.myTeam).name);
