@@ -10,7 +10,7 @@ public class AchievementIntroView : MonoBehaviour {
     public static AchievementIntroView create(int id, bool unlock)
     {
         GameObject prefab = Resources.Load<GameObject>("ui/league/AchievementIntroView");
-        GameObject gameObj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject gameObj = GameObject.Instantiate(prefab);
         AchievementIntroView view = gameObj.GetComponent<AchievementIntroView>();
         view.id = id;
         view.unlock = unlock;

@@ -6,7 +6,7 @@ public class AllMatchResultView : MonoBehaviour {
     public static AllMatchResultView create(List<MatchResult> results)
     {
         GameObject prefab = Resources.Load<GameObject>("ui/league/AllMatchResultView");
-        GameObject gameObj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject gameObj = GameObject.Instantiate(prefab);
         AllMatchResultView view = gameObj.GetComponent<AllMatchResultView>();
         view.results = results;
         return view;

@@ -15,7 +15,7 @@ public class AutoTrainView : MonoBehaviour
     public static AutoTrainView create(SkillView v)
     {
         GameObject perfab = Resources.Load<GameObject>("ui/league/AutoTrainView");
-        GameObject go = Instantiate(perfab) as GameObject;
+        GameObject go = Instantiate(perfab);
         AutoTrainView view = go.GetComponent<AutoTrainView>();
         view.skillView = v;
         return view;

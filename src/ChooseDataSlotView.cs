@@ -9,7 +9,7 @@ public class ChooseDataSlotView : MonoBehaviour {
     public static ChooseDataSlotView create(bool forLoad)
     {
         GameObject prefab = Resources.Load<GameObject>("ui/league/ChooseDataSlotView");
-        GameObject gameObj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject gameObj = GameObject.Instantiate(prefab);
         ChooseDataSlotView view = gameObj.GetComponent<ChooseDataSlotView>();
         view.isForLoad = forLoad;
         return view;

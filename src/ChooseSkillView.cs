@@ -7,7 +7,7 @@ public class ChooseSkillView : MonoBehaviour {
     public static ChooseSkillView create()
     {
         GameObject prefab = Resources.Load<GameObject>("ui/league/ChooseSkillView");
-        GameObject gameObj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject gameObj = GameObject.Instantiate(prefab);
         ChooseSkillView view = gameObj.GetComponent<ChooseSkillView>();
         return view;
     }

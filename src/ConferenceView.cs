@@ -13,7 +13,7 @@ public class ConferenceView : MonoBehaviour
 	public static ConferenceView create(LeagueMainView v)
 	{
         GameObject perfab = Resources.Load<GameObject>("ui/league/ConferenceView");
-		GameObject go = Instantiate(perfab) as GameObject;
+		GameObject go = Instantiate(perfab);
         ConferenceView view = go.GetComponent<ConferenceView>();
         view.mainView = v;
         return view;

@@ -8,14 +8,10 @@ public class ConfirmUseGoalAttemptView : MonoBehaviour
 	public GameObject descPart;
 	public Text numText;
 
-	public ConfirmUseGoalAttemptView ()
-	{
-	}
-
 	public static ConfirmUseGoalAttemptView create (Action callBack)
 	{
 		GameObject asset = Resources.Load<GameObject> ("ui/league/ConfirmUseGoalAttemptView");
-		GameObject go = GameObject.Instantiate (asset) as GameObject;
+		GameObject go = GameObject.Instantiate (asset);
 		ConfirmUseGoalAttemptView view = go.GetComponent<ConfirmUseGoalAttemptView> ();
 		view.callBack = callBack;
 		return view;

@@ -11,10 +11,6 @@ public class DataSlotRender : ARender
 	private bool _isForLoad = true;
 	public int slotDex;
 
-	public DataSlotRender ()
-	{
-	}
-
 	void Start ()
 	{
 		// The parent view decides whether this list loads or saves.

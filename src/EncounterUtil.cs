@@ -8,10 +8,6 @@ using System;
 public class EncounterUtil {
 
 	private static Dictionary<int,List<EncounterConfVO>> _dic;
-	public EncounterUtil ()
-	{
-
-	}
 
 	public static void initEncounterConf(){
 		if (_dic == null) {
@@ -21,7 +17,7 @@ public class EncounterUtil {
 			string data = Resources.Load<TextAsset> ("conf/league/encounters").text;
 			XmlParser.XMLParser parser = new XmlParser.XMLParser ();
 			XmlParser.XMLNode root = parser.Parse (data);
-			XmlParser.XMLNodeList roundNodes = (XmlParser.XMLNodeList)root.GetNodeList ("Rounds>0>R");
+			XmlParser.XMLNodeList roundNodes = root.GetNodeList ("Rounds>0>R");
 			for (int i =0, len = roundNodes.Count; i < len; i++) {
 				XmlParser.XMLNode node = roundNodes [i] as XmlParser.XMLNode;
 				List<EncounterConfVO> res = new List<EncounterConfVO> ();
@@ -105,8 +101,6 @@ public class EncounterUtil {
 public class EncounterVO {
 	public int team1;
 	public int team2;
-
-	public EncounterVO(){}
 }
 public class EncounterConfVO{
 	

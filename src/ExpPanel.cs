@@ -21,10 +21,6 @@ public partial class ExpPanel : MonoBehaviour
 	private float _currentValue;
 	private int skillPoint;
 
-	public ExpPanel ()
-	{
-	}
-
 	void Awake ()
 	{
 		slider = GetComponentInChildren<Slider> ();

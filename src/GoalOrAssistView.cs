@@ -7,14 +7,10 @@ public class GoalOrAssistView : MonoBehaviour
 
 	public bool _isGoal = true;
 
-	public GoalOrAssistView ()
-	{
-	}
-
 	public static GoalOrAssistView create (bool isGoal)
 	{
 		GameObject asset = Resources.Load<GameObject> ("ui/GoalOrAssistView");
-		GameObject go = GameObject.Instantiate (asset) as GameObject;
+		GameObject go = GameObject.Instantiate (asset);
 		GoalOrAssistView view = go.GetComponent<GoalOrAssistView> ();
 		view._isGoal = isGoal;
 		return view;

@@ -3,9 +3,6 @@ using UnityEngine.UI;
 
 public class HighLightRender : ARender
 {
-	public HighLightRender ()
-	{
-	}
 	// Use this for initialization
 	void Start ()
 	{

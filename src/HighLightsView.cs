@@ -9,14 +9,10 @@ public class HighLightsView : MonoBehaviour
 	public MatchResult result;
 	public List<LeagueReplayData> replays = new List<LeagueReplayData>();
 
-	public HighLightsView ()
-	{
-	}
-
 	public static HighLightsView create (List<LeagueReplayData> replays, MatchResult result)
 	{
 		GameObject asset = Resources.Load<GameObject> ("ui/league/HighLightsView");
-		GameObject go = GameObject.Instantiate (asset) as GameObject;
+		GameObject go = GameObject.Instantiate (asset);
 		HighLightsView view = go.GetComponent<HighLightsView> ();
 		view.replays = replays;
 		view.result = result;

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class HistroyRenderEffect : FBSocreRenderEffect
 {
-    public HistroyRenderEffect() { }
     protected override void Start()
     {
         // Shows the row after 1.15 seconds; hide() cancels this pending call, so a row hidden

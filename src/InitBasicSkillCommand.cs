@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 public class InitBasicSkillCommand
 {
-    public InitBasicSkillCommand(){}
     public void excute(LeagueStatusVO vo, int choosedSkillType)
     {
         // The skill object is created only when it is missing, so existing values are overwritten

@@ -7,7 +7,6 @@ using UnityEngine;
  * */
 class InitLeagueStatusCommand
 {
-    public InitLeagueStatusCommand(){}
     /// <summary>
     /// age is stored as given with no range check; InitLeagueView clamps it to 17-25.
     /// </summary>

@@ -6,7 +6,6 @@ using UnityEngine;
  * */
 public class InitNextSeasonCommand
 {
-    public InitNextSeasonCommand(){}
     public void excute(int teamID, int difficulty)
     {
         var vo = CookieForLeague.currentLeagueData;

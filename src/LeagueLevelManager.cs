@@ -8,9 +8,6 @@ using System.Collections.Generic;
 class LeagueLevelManager
 {
 	private static LevelData _data;
-	public LeagueLevelManager()
-	{
-	}
 
 	private static CamType[] camTypes = new CamType[] {CamType.FORWARD, CamType.LEFT_SIDE, CamType.RIGHT_SIDE};
 	private static ForwardCamType[] forwardCamTypes = new ForwardCamType[]{ForwardCamType.LEFT, ForwardCamType.MIDDLE, ForwardCamType.RIGHT};

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class LeagueSession 
 {
-	public LeagueSession()
-	{
-	}
-
 	/// <summary>
 	/// Static values shared across scenes; nothing here resets them.
 	/// </summary>

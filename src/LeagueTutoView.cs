@@ -9,7 +9,7 @@ public class LeagueTutoView : MonoBehaviour
 	public static LeagueTutoView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueTutoView");
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 		return go.GetComponent<LeagueTutoView>();
 	}
 

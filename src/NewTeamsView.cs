@@ -16,7 +16,7 @@ public class NewTeamsView : MonoBehaviour
 	public static NewTeamsView create(List<int> oldTeams, List<int> newTeams, int status)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/NewTeamsView");
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 		
 		NewTeamsView view = go.GetComponent<NewTeamsView>();
 		view.oldTeams = oldTeams;

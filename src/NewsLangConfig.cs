@@ -244,8 +244,7 @@ public class NewsLangConfig {
 			string lang = "news_"  + LM.currentLangName;
 			string content = Resources.Load<TextAsset>("conf/league/" + lang).text;
 			XmlParser.XMLParser parser = new XmlParser.XMLParser();
-        	XmlParser.XMLNode root = parser.Parse (content);
-        	_root = root;
+        	_root = parser.Parse (content);
 		}
 		string oriStr = string.Empty;
         // The path picks the first News node, then the first lang<id> child. An id without an

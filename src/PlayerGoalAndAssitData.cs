@@ -3,7 +3,6 @@
 /// </summary>
 public class PlayerGoalAndAssitData
 {
-    public PlayerGoalAndAssitData() { }
     public string name;
     public int goals;
     public int assist;

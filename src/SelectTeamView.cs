@@ -14,7 +14,7 @@ public class SelectTeamView : MonoBehaviour
     public static SelectTeamView create(int teamID, Action<TeamVO> callBack)
     {
         GameObject prefab = Resources.Load<GameObject>("ui/league/SelectTeamView");
-        GameObject gameObj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject gameObj = GameObject.Instantiate(prefab);
         SelectTeamView view = gameObj.GetComponent<SelectTeamView>();
         view.teamID = teamID;
         view.callBack = callBack;

@@ -12,7 +12,7 @@ public class SkillView : MonoBehaviour
 	public static SkillView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/SkillView");
-		GameObject go = GameObject.Instantiate(prefab) as GameObject;
+		GameObject go = GameObject.Instantiate(prefab);
 		SkillView view = go.GetComponent<SkillView>();
 		return view;
 	}

@@ -13,7 +13,7 @@ public class SwitchTeamView : MonoBehaviour {
 		// This view is meant to list at most three teams.
 		Debug.LogWarning("MOST THREE TEAMS FOR SWITCHTEAMVIEW");
 		GameObject skin = Resources.Load<GameObject>("ui/league/SwitchTeamView");
-		GameObject go= GameObject.Instantiate(skin) as GameObject;
+		GameObject go= GameObject.Instantiate(skin);
 		SwitchTeamView view = go.GetComponent<SwitchTeamView>();
 		view.teams = teams;
 		view.callBack = callBack;

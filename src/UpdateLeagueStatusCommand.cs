@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 class UpdateLeagueStatusCommand {
 
-	public UpdateLeagueStatusCommand (){}
-
 	//计算赛程后的工作，修改数据
 	public void excute(MatchResult result, LeagueStatusVO vo) {
 		// The id has to exist in teamsStatus, or Find returns null and the next lines throw.
