@@ -60,7 +60,7 @@ public class AllMatchResultView : MonoBehaviour {
             }
 
             // The conference buff is cleared when the results are dismissed.
-            LeagueSession.confrenceBuff = 0;
+            LeagueSession.confrenceBuff = ConferenceBuffEnum.NONE;
             Destroy(this.gameObject);
 
         }, hideDuration);

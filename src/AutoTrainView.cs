@@ -51,9 +51,9 @@ public class AutoTrainView : MonoBehaviour
             {
                 statusVO.skillPoints++;
                 // Skill points are capped at 500.
-                if (statusVO.skillPoints > 500)
+                if (statusVO.skillPoints > GameConfig.MAX_SKILL_POINTS)
                 {
-                    statusVO.skillPoints = 500;
+                    statusVO.skillPoints = GameConfig.MAX_SKILL_POINTS;
                 }
                 statusVO.exp = 0;
             }

@@ -68,7 +68,7 @@ public class ChooseSkillView : MonoBehaviour {
 
             Slider slider = skillsTransform.GetChild(i).GetComponentInChildren<Slider>();
             // Sliders show the value out of 500, e.g. 100 fills 0.2.
-            float percent = skills[i] *1f / 500;
+            float percent = skills[i] *1f / GameConfig.MAX_SKILL_POINTS;
             slider.DOValue(percent, 0.5f);
         }
     }

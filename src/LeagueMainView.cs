@@ -326,7 +326,7 @@ public class LeagueMainView : MonoBehaviour
 		result.playerGoals = Random.Range(0, 5);
 		(new SimulateLeftMatchsAndSaveCommand()).excute(result, vo.round);
 
-		LeagueSession.confrenceBuff = 0;
+		LeagueSession.confrenceBuff = ConferenceBuffEnum.NONE;
 		// Start() is called by hand to redraw the hub with the new round.
 		Start();
 	}
@@ -393,7 +393,7 @@ public class LeagueMainView : MonoBehaviour
 			}
 			(new SimulateLeftMatchsAndSaveCommand()).excute(result, vo.round);
 
-			LeagueSession.confrenceBuff = 0;
+			LeagueSession.confrenceBuff = ConferenceBuffEnum.NONE;
 			
 		}
 		Start();

@@ -25,7 +25,7 @@ public class LeagueNewsView : MonoBehaviour {
 
     void Start() {
 
-        LeagueSession.confrenceBuff = 0;
+        LeagueSession.confrenceBuff = ConferenceBuffEnum.NONE;
 
         LeagueStatusVO vo = CookieForLeague.currentLeagueData;
 

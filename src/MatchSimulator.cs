@@ -483,18 +483,18 @@ public class MatchSimulator : MonoBehaviour {
             isGoal = true;
         }
         //buff:3 玩家开启球权
-        if ( buff == 3 && vo.attackTeam == myTeam && isGoal == false) {
+        if ( buff == ConferenceBuffEnum.ATTACK && vo.attackTeam == myTeam && isGoal == false) {
             if (Random.Range(0f, 1f) <= 0.3f) {
                 isGoal = true;
             }
-            buff = 0;
+            buff = ConferenceBuffEnum.NONE;
         }
         //buff:2 玩家封锁球权
-        if ( buff == 2 && vo.attackTeam != myTeam && isGoal == true) {
+        if ( buff == ConferenceBuffEnum.DEFENCE && vo.attackTeam != myTeam && isGoal == true) {
             if (Random.Range(0f, 1f) <= 0.3f) {
                 isGoal = false;
             }
-            buff = 0;
+            buff = ConferenceBuffEnum.NONE;
         }
         return isGoal;
     }

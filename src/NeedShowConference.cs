@@ -8,6 +8,6 @@ public class NeedShowConference : MonoBehaviour
 {
 	public void refreshView(LeagueStatusVO vo, EncounterVO evo)
 	{
-		gameObject.SetActive(LeagueSession.confrenceBuff == 0);
+		gameObject.SetActive(LeagueSession.confrenceBuff == ConferenceBuffEnum.NONE);
 	}
 }

@@ -20,7 +20,7 @@ class SKillDataUtil
                 LeagueStatusVO vo = CookieForLeague.currentLeagueData;
 
                 // Power 0 gives 0.9, power 500 gives 1.0, power 250 gives 0.95.
-                return 0.9f + vo.skill.power * 1.0f / 500 * 0.1f;
+                return 0.9f + vo.skill.power * 1.0f / GameConfig.MAX_SKILL_POINTS * 0.1f;
             }
         }
     }
@@ -38,7 +38,7 @@ class SKillDataUtil
                 LeagueStatusVO vo = CookieForLeague.currentLeagueData;
 
                 // Spin 0 gives 0.8, spin 500 gives 1.0.
-                return 0.8f + vo.skill.spin * 1.0f / 500 * 0.2f;
+                return 0.8f + vo.skill.spin * 1.0f / GameConfig.MAX_SKILL_POINTS * 0.2f;
             }
         }
     }
@@ -56,7 +56,7 @@ class SKillDataUtil
                 LeagueStatusVO vo = CookieForLeague.currentLeagueData;
                 
                 // Drop 0 gives 0.75, drop 500 gives 1.0.
-                float ratio = 0.75f + vo.skill.drop * 1.0f / 500 * 0.25f;
+                float ratio = 0.75f + vo.skill.drop * 1.0f / GameConfig.MAX_SKILL_POINTS * 0.25f;
                 return ratio;
             }
         }
@@ -75,7 +75,7 @@ class SKillDataUtil
                 LeagueStatusVO vo = CookieForLeague.currentLeagueData;
 
                 // Ranges from 0 to 1 directly; volley 250 gives 0.5, matching the academy value.
-                return vo.skill.volly*1.0f/500;
+                return vo.skill.volly*1.0f/GameConfig.MAX_SKILL_POINTS;
             }
         }
     }
@@ -91,7 +91,7 @@ class SKillDataUtil
             else
             {
                 LeagueStatusVO vo = CookieForLeague.currentLeagueData;
-                return vo.skill.dribble*1.0f/500;
+                return vo.skill.dribble*1.0f/GameConfig.MAX_SKILL_POINTS;
             }
         }
     }
@@ -111,7 +111,7 @@ class SKillDataUtil
             {
                 LeagueStatusVO vo = CookieForLeague.currentLeagueData;
                 // Leadership 500 gives 0.02; outside the league it adds nothing.
-                return 0 + vo.skill.leadership * 1.0f / 500*0.02f;
+                return 0 + vo.skill.leadership * 1.0f / GameConfig.MAX_SKILL_POINTS*0.02f;
             }
         }
     }

@@ -36,9 +36,9 @@ public class SkillRender : ARender
 	public void setValue(int value, int points)
 	{
 		// 500 is the maximum skill value. Example: a value of 250 shows the slider at half.
-		GetComponentInChildren<Slider>().value = value * 1f / 500;
-		transform.Find ("Panel/Slider/pTxt").GetComponent<Text> ().text = value + "/" + 500;
-		GetComponentInChildren<Button>().interactable = value<500 && points>0;
+		GetComponentInChildren<Slider>().value = value * 1f / GameConfig.MAX_SKILL_POINTS;
+		transform.Find ("Panel/Slider/pTxt").GetComponent<Text> ().text = value + "/" + GameConfig.MAX_SKILL_POINTS;
+		GetComponentInChildren<Button>().interactable = value<GameConfig.MAX_SKILL_POINTS && points>0;
 	}
 
 

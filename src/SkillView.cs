@@ -186,27 +186,27 @@ public class SkillView : MonoBehaviour
 		}
 		// Each skill is capped at 500. A point is still spent if the chosen skill is already at
 		// 500.
-		if (skillID == 1 && vo.skill.power<500)
+		if (skillID == 1 && vo.skill.power<GameConfig.MAX_SKILL_POINTS)
 		{
 			vo.skill.power ++;
 		}
-		if (skillID == 2 && vo.skill.spin<500)
+		if (skillID == 2 && vo.skill.spin<GameConfig.MAX_SKILL_POINTS)
 		{
 			vo.skill.spin ++;
 		}
-		if (skillID == 3 && vo.skill.drop<500)
+		if (skillID == 3 && vo.skill.drop<GameConfig.MAX_SKILL_POINTS)
 		{
 			vo.skill.drop++;
 		}
-		if (skillID == 4 && vo.skill.volly<500)
+		if (skillID == 4 && vo.skill.volly<GameConfig.MAX_SKILL_POINTS)
 		{
 			vo.skill.volly ++;
 		}
-		if (skillID == 5 && vo.skill.dribble<500)
+		if (skillID == 5 && vo.skill.dribble<GameConfig.MAX_SKILL_POINTS)
 		{
 			vo.skill.dribble ++;
 		}
-		if (skillID == 6 && vo.skill.leadership<500)
+		if (skillID == 6 && vo.skill.leadership<GameConfig.MAX_SKILL_POINTS)
 		{
 			vo.skill.leadership ++;
 		}
