@@ -37,13 +37,13 @@ public class HighLightsView : MonoBehaviour
 	private void setPlayerInfo ()
 	{
 		LeagueStatusVO vo = CookieForLeague.currentLeagueData;
-		List<PlayerGoalAndAssitData> list = new List<PlayerGoalAndAssitData> ();
+		List<PlayerGoalAndAssitData> players = new List<PlayerGoalAndAssitData> ();
 		//1. match result 's team 1
 		if (result.team1 == vo.myTeam) {
 			//myteam
 			if (result.playerGoals > 0 || result.assist > 0) {
 				PlayerGoalAndAssitData pvo = new PlayerGoalAndAssitData ();
-				list.Add (pvo);
+				players.Add (pvo);
 				pvo.team = vo.myTeam;
 				pvo.name = vo.myPlayerName;
 				pvo.goals = result.playerGoals;
@@ -54,12 +54,12 @@ public class HighLightsView : MonoBehaviour
 			// Each entry is an index into the team's attack players; repeats of a name add to one
 			// row.
 			string playerName = TeamsConfigProxy.instance.getTeamVOByID (result.team1).attackPlayers [p];
-			PlayerGoalAndAssitData pvo = list.Find ((u) => {
+			PlayerGoalAndAssitData pvo = players.Find ((u) => {
 				return u.name == playerName && u.team == result.team1;
 			});
 			if (pvo == null) {
 				pvo = new PlayerGoalAndAssitData ();
-				list.Add (pvo);
+				players.Add (pvo);
 				pvo.team = result.team1;
 				pvo.name = playerName;
 			}
@@ -69,12 +69,12 @@ public class HighLightsView : MonoBehaviour
 		result.team1AssitsPlayers.ForEach ((p) => {
 			// Assist entries index the team's middle players instead.
 			string playerName = TeamsConfigProxy.instance.getTeamVOByID (result.team1).middlePlayers [p];
-			PlayerGoalAndAssitData pvo = list.Find ((u) => {
+			PlayerGoalAndAssitData pvo = players.Find ((u) => {
 				return u.name == playerName && u.team == result.team1;
 			});
 			if (pvo == null) {
 				pvo = new PlayerGoalAndAssitData ();
-				list.Add (pvo);
+				players.Add (pvo);
 				pvo.team = result.team1;
 				pvo.name = playerName;
 			}
@@ -85,7 +85,7 @@ public class HighLightsView : MonoBehaviour
 			//myteam
 			if (result.playerGoals > 0 || result.assist > 0) {
 				PlayerGoalAndAssitData pvo = new PlayerGoalAndAssitData ();
-				list.Add (pvo);
+				players.Add (pvo);
 				pvo.team = vo.myTeam;
 				pvo.name = vo.myPlayerName;
 				pvo.goals = result.playerGoals;
@@ -94,12 +94,12 @@ public class HighLightsView : MonoBehaviour
 		}
 		result.team2GoalPlayers.ForEach ((p) => {
 			string playerName = TeamsConfigProxy.instance.getTeamVOByID (result.team2).attackPlayers [p];
-			PlayerGoalAndAssitData pvo = list.Find ((u) => {
+			PlayerGoalAndAssitData pvo = players.Find ((u) => {
 				return u.name == playerName && u.team == result.team2;
 			});
 			if (pvo == null) {
 				pvo = new PlayerGoalAndAssitData ();
-				list.Add (pvo);
+				players.Add (pvo);
 				pvo.team = result.team2;
 				pvo.name = playerName;
 			}
@@ -108,12 +108,12 @@ public class HighLightsView : MonoBehaviour
 
 		result.team2AssitsPlayers.ForEach ((p) => {
 			string playerName = TeamsConfigProxy.instance.getTeamVOByID (result.team2).middlePlayers [p];
-			PlayerGoalAndAssitData pvo = list.Find ((u) => {
+			PlayerGoalAndAssitData pvo = players.Find ((u) => {
 				return u.name == playerName && u.team == result.team2;
 			});
 			if (pvo == null) {
 				pvo = new PlayerGoalAndAssitData ();
-				list.Add (pvo);
+				players.Add (pvo);
 				pvo.team = result.team2;
 				pvo.name = playerName;
 			}
@@ -121,7 +121,7 @@ public class HighLightsView : MonoBehaviour
 		});
 
 		// The scorer table stays hidden until showPlayerView toggles it.
-		transform.Find ("Panel/mask/list/top").GetComponent<SimpleVList> ().dataProvider = DataProviderUtil.getDataProvier (list);
+		transform.Find ("Panel/mask/list/top").GetComponent<SimpleVList> ().dataProvider = DataProviderUtil.getDataProvier (players);
 	}
 
 	private void onSceneLoaded (UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)

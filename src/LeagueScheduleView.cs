@@ -38,9 +38,9 @@ public class LeagueScheduleView : MonoBehaviour {
         teamList.GetComponentInParent<ScrollRect>().verticalNormalizedPosition = 1f;
         GetComponent<GraphicRaycaster>().enabled = false;
 
-        FBSocreRenderEffect[] falls = GetComponentsInChildren<FBSocreRenderEffect>();
-        for (int i = 0; i < falls.Length; ++i) {
-            falls[i].hide();
+        FBSocreRenderEffect[] flips = GetComponentsInChildren<FBSocreRenderEffect>();
+        for (int i = 0; i < flips.Length; ++i) {
+            flips[i].hide();
         }
 
         ShortcutExtensions.DOFade(transform.Find("top/icon").GetComponent<Image>(), 0f, hideDuration - 0.2f);
@@ -100,14 +100,14 @@ public class LeagueScheduleView : MonoBehaviour {
         // before the hub replaces this screen.
         GetComponentInParent<GraphicRaycaster>().enabled = false;
 
-        UISlideEffect[] falls = GetComponentsInChildren<UISlideEffect>();
-        for (int i = 0; i < falls.Length; ++i) {
-            falls[i].hide(false);
+        UISlideEffect[] slides = GetComponentsInChildren<UISlideEffect>();
+        for (int i = 0; i < slides.Length; ++i) {
+            slides[i].hide(false);
         }
 
-        FBSocreRenderEffect[] falls2 = GetComponentsInChildren<FBSocreRenderEffect>();
-        for (int j = 0; j < falls2.Length; ++j) {
-            falls2[j].hide();
+        FBSocreRenderEffect[] flips = GetComponentsInChildren<FBSocreRenderEffect>();
+        for (int j = 0; j < flips.Length; ++j) {
+            flips[j].hide();
         }
 
         GetComponentInChildren<ScrollRect>().verticalNormalizedPosition = 1f;
