@@ -671,8 +671,8 @@ public class EnemeyPlayerAI : BaseAI
 		float dis = 10000f;
 		
 		var arr = GameSession.instance.teamMates;
-		int num = arr.Count;
-		for(int i = 0; i < num ; ++ i)
+		int count = arr.Count;
+		for(int i = 0; i < count ; ++ i)
 		{
 			float v =  Vector3.Distance(_myTrans.position,arr[i].transform.position);
 			if(v < dis)

@@ -43,7 +43,7 @@ internal class EnemeyPlayerJumpAI : BaseAI
         ballVelXZ.y = 0;
         Vector3 dir = (this.transform.position - this._ball.transform.position);
         dir.y = 0;
-        float JimC = dir.magnitude;
+        float flatDis = dir.magnitude;
         Vector3 dirNormal = dir;
         dirNormal.y = 0;
         dirNormal = dirNormal.normalized;
@@ -51,13 +51,13 @@ internal class EnemeyPlayerJumpAI : BaseAI
         // Time for the ball to cover the flat gap, using only the part of its velocity along the
         // line to this player; a ball moving across that line gives a near-zero divisor and a very
         // large t.
-        float t = JimC / (vel_project).magnitude;
+        float t = flatDis / (vel_project).magnitude;
         float point = this.getBallEstimateYPoint(t);
-        Vector3 a = Vector3.zero;
+        Vector3 launchVel = Vector3.zero;
         // The target height is the ball's predicted height minus the player's collider height.
-        a.y = this.getJumpSpd(t, point - this._playerTall);
-        this._rig.velocity = a;
-        jumpVel = a.y;
+        launchVel.y = this.getJumpSpd(t, point - this._playerTall);
+        this._rig.velocity = launchVel;
+        jumpVel = launchVel.y;
         if (needRotate)
         {
             this.transform.rotation = Quaternion.LookRotation(-dirNormal);
@@ -149,15 +149,15 @@ internal class EnemeyPlayerJumpAI : BaseAI
         GameSession.instance.hitPlayer = true;
         GameSession.instance.lastHitBallPlayer = gameObject;
         Vector3 vel = this._ballRig.velocity;
-        var vel2 = vel;
-        vel2.y = 0;var realForce = vel2.magnitude;
+        var flatVel = vel;
+        flatVel.y = 0;var realForce = flatVel.magnitude;
 
         // The threshold falls between 8 and 24, so whether the same ball speed gets kicked out
         // changes from touch to touch.
-        float b = 8f * UnityEngine.Random.Range(1f, 3f);
-        Debug.LogWarning(realForce + "   " + b);
+        float kickOutSpd = 8f * UnityEngine.Random.Range(1f, 3f);
+        Debug.LogWarning(realForce + "   " + kickOutSpd);
         // The kick-out needs a bottom touch and more than 0.5 s since fromTime.
-        if (realForce < b && p.touchPoint == TouchPoint.LOW && Time.time - fromTime > 0.5f)
+        if (realForce < kickOutSpd && p.touchPoint == TouchPoint.LOW && Time.time - fromTime > 0.5f)
         {
             KickBallOutAI kickOut = setAI<KickBallOutAI>();
             kickOut.touchPoint = p.touchPoint;

@@ -31,17 +31,17 @@ internal class EnemeyPlayerJumpTacleAI : BaseAI
         ballVelXZ.y = 0;
         Vector3 dir = (this.transform.position - this._ball.transform.position);
         dir.y = 0;
-        float JimC = dir.magnitude;
+        float flatDis = dir.magnitude;
         Vector3 dirNormal = dir;
         dirNormal.y = 0;
         dirNormal = dirNormal.normalized;
         Vector3 vel_project = Vector3.Project(vel, dirNormal);
-        float t = JimC / (vel_project).magnitude;
+        float t = flatDis / (vel_project).magnitude;
         // Flat push of 1.5 toward the ball; the flight time worked out above is never used.
-        Vector3 a = -dir.normalized * 1.5f;
-        a.y = this.getJumpSpd();
-        this._rig.velocity = a;
-        this.transform.rotation = Quaternion.LookRotation(new Vector3(a.x, 0, a.z));
+        Vector3 jumpVel = -dir.normalized * 1.5f;
+        jumpVel.y = this.getJumpSpd();
+        this._rig.velocity = jumpVel;
+        this.transform.rotation = Quaternion.LookRotation(new Vector3(jumpVel.x, 0, jumpVel.z));
         this._rig.angularVelocity = new Vector3(0f, 1f, 0f);
     }
 

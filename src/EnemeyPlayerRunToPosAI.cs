@@ -49,7 +49,7 @@ public class EnemeyPlayerRunToPosAI : BaseAI
     
     void Update () {
         transform.rotation = Quaternion.LookRotation(_dir);
-        Vector3 targetPos2 = transform.position + Time.deltaTime * _dir * vel;
+        Vector3 nextPos = transform.position + Time.deltaTime * _dir * vel;
         // Stops when time is up or the next step would pass the target; on either path onDone
         // snaps the player onto the target.
         if (Time.time - _startTime >= time || Vector3.Dot((targetPos-transform.position), _dir) <= 0f)
@@ -58,7 +58,7 @@ public class EnemeyPlayerRunToPosAI : BaseAI
         }
         else
         {
-            transform.position = targetPos2;
+            transform.position = nextPos;
         }
     }
     

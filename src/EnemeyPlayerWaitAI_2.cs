@@ -49,15 +49,15 @@ public class EnemeyPlayerWaitAI_2 : FriendPlayerWaitAI
 
     private void makeNearestPlayAlert()
     {
-        var p = GameSession.instance.enemeys;
+        var enemeys = GameSession.instance.enemeys;
         float dis = float.MaxValue;
         GameObject player = null;
-        for (int i = 0; i < p.Count; i++)
+        for (int i = 0; i < enemeys.Count; i++)
         {
-            if (Vector3.Distance(_ball.transform.position, p[i].transform.position) < dis)
+            if (Vector3.Distance(_ball.transform.position, enemeys[i].transform.position) < dis)
             {
-                dis = Vector3.Distance(_ball.transform.position, p[i].transform.position);
-                player = p[i];
+                dis = Vector3.Distance(_ball.transform.position, enemeys[i].transform.position);
+                player = enemeys[i];
             }
         }
         // Only the nearest enemy reacts, and only when grounded, after the first ball is ready,

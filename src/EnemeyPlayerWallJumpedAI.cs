@@ -40,9 +40,9 @@ public class EnemeyPlayerWallJumpedAI : EnemeyPlayerAI
             if (vel.sqrMagnitude < 0.1f)
             {
                 Quaternion q = Quaternion.Lerp(transform.rotation, target, Time.deltaTime * rotateSpd);
-                Vector3 v3 = q.eulerAngles;
-                v3.x = v3.z = 0;
-                transform.rotation = Quaternion.Euler(v3);
+                Vector3 angles = q.eulerAngles;
+                angles.x = angles.z = 0;
+                transform.rotation = Quaternion.Euler(angles);
             }
             yield return null;
         }
@@ -68,9 +68,9 @@ public class EnemeyPlayerWallJumpedAI : EnemeyPlayerAI
         
             // Sorting by distance to the ball puts this player at index 0 or 1 when it is among
             // the closest two; the compare never returns 0.
-            tempArr.Sort(lp);
-            int i2 = tempArr.IndexOf(gameObject);
-            if (i2 <= 1)
+            tempArr.Sort(compareBallDis);
+            int rank = tempArr.IndexOf(gameObject);
+            if (rank <= 1)
             {
                 // Even among the closest two, this player stands back when another enemy is nearer
                 // and within 6 units of the ball.
@@ -85,7 +85,7 @@ public class EnemeyPlayerWallJumpedAI : EnemeyPlayerAI
         }
     }
 
-    int lp(GameObject p1, GameObject p2)
+    int compareBallDis(GameObject p1, GameObject p2)
     {
         float f1 = (p1.transform.position - _ball.transform.position).sqrMagnitude;
         float f2 = (p2.transform.position - _ball.transform.position).sqrMagnitude;

@@ -36,8 +36,8 @@ public class FakeRunningPlayerAI : BaseAI
         // The real player is moved along and given this runner's animation frame, so it is in step
         // when shown.
         realPlayer.transform.position = transform.position;
-        var a = GetComponentInChildren<SimpleAni>();
-        realPlayer.GetComponentInChildren<SimpleAni>().forceSetAni(a.currentAni, a.currentFrame);
+        var ani = GetComponentInChildren<SimpleAni>();
+        realPlayer.GetComponentInChildren<SimpleAni>().forceSetAni(ani.currentAni, ani.currentFrame);
     }
 
     private IEnumerator onArrive()
@@ -63,7 +63,7 @@ public class FakeRunningPlayerAI : BaseAI
         }
     }
 
-    void lr()
+    void forceArrive()
     {
         this.StartCoroutine(this.onArrive());
     }

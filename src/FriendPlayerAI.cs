@@ -284,9 +284,9 @@ public class FriendPlayerAI : BaseAI {
 				p2.y = 0;
 				reachTime = Vector3.Distance (ballSelfPos, p2) / vel.magnitude;
 			} else {
-				float ttt = dis / maxSpd;
-				point = _ballTrans.position + vel * ttt;
-				point.y = getBallEstimateYPoint (ttt);
+				float runTime = dis / maxSpd;
+				point = _ballTrans.position + vel * runTime;
+				point.y = getBallEstimateYPoint (runTime);
 			}
 		} else {
 			reachTime = 0;
@@ -360,18 +360,18 @@ public class FriendPlayerAI : BaseAI {
 		realDir.y = 0;
 		realDir = realDir.normalized;
 		float decVel = Vector3.Dot(ballVel, realDir);
-		// A negative or zero approach speed makes ttt negative or infinite, and the ttt range
-		// check then rejects it.
-		float ttt = dis / decVel;
-		float y=getBallEstimateYPoint(ttt*1.25f);
+		// A negative or zero approach speed makes arriveTime negative or infinite, and the
+		// arriveTime range check then rejects it.
+		float arriveTime = dis / decVel;
+		float y=getBallEstimateYPoint(arriveTime*1.25f);
 		float yOffset=y-_myTrans.position.y-_playerTall;
 		float planeAngle=Vector3.Dot (dir.normalized, planeVel.normalized);
 		// Jumps only when the ball is within 3, more than 0.5 above, arriving in 0.01–0.5 s, up to
 		// 1.2 above the head, and heading almost straight at the player.
-		if(ballPos.y-myPos.y>0.5f && ttt<0.5f && ttt>0.01f && yOffset > 0 && yOffset<1.2f && planeAngle>0.85f){
+		if(ballPos.y-myPos.y>0.5f && arriveTime<0.5f && arriveTime>0.01f && yOffset > 0 && yOffset<1.2f && planeAngle>0.85f){
 			Vector3 vel=_rig.velocity;
 			vel*=0.85f;
-			vel.y=getJumpSpd(ttt, y-_playerTall*1);
+			vel.y=getJumpSpd(arriveTime, y-_playerTall*1);
 			_rig.velocity = vel;
 			return true;
 		}

@@ -216,9 +216,9 @@ public class FriendPlayerAI2 : BaseAI {
                 p2.y = 0;
                 reachTime = Vector3.Distance (ballSelfPos, p2) / vel.magnitude;
             } else {
-				float ttt = dis / maxSpd;
-                point = _ball.transform.position + vel * ttt;
-				point.y = getBallEstimateYPoint (ttt);
+				float runTime = dis / maxSpd;
+                point = _ball.transform.position + vel * runTime;
+				point.y = getBallEstimateYPoint (runTime);
             }
         } else {
             reachTime = 0;
@@ -319,13 +319,13 @@ public class FriendPlayerAI2 : BaseAI {
         Debug.DrawRay(_ball.transform.position, decVel);
         // Time until the ball's speed component along the line to the player covers the gap; zero
         // speed gives infinity.
-        float ttt = dis / decVel.magnitude;
-		float y=getBallEstimateYPoint(ttt);
+        float arriveTime = dis / decVel.magnitude;
+		float y=getBallEstimateYPoint(arriveTime);
         // Jumps only for a ball arriving within 0.3 s, between one and three heights up, and
         // moving toward the player.
-        if(ttt < 0.3f && y > _playerTall && y < _playerTall*3 && Vector3.Dot( realDir, planeVel) > 0){
+        if(arriveTime < 0.3f && y > _playerTall && y < _playerTall*3 && Vector3.Dot( realDir, planeVel) > 0){
             Vector3 vel=_rig.velocity;
-            vel.y=getJumpSpd(ttt, (y-(_playerTall)));
+            vel.y=getJumpSpd(arriveTime, (y-(_playerTall)));
             _rig.velocity = vel;
         }
     }

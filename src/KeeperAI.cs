@@ -662,10 +662,10 @@ public class KeeperAI : BaseAI {
 			var flyLowAi = setAI<KeeperFlyLowAI>();
 			
 		} else if(reachTime * needSpd < 3.3f && delatY > 0.5f && ballToMeFlyAxieDis > 1.5f){
-			var flyLowAi = setAI<KeeperFlyHighAI>();
+			var flyHighAi = setAI<KeeperFlyHighAI>();
 			
 		} else {
-			var flyLowAi = setAI<KeeperFlyAI>();
+			var flyAi = setAI<KeeperFlyAI>();
 		}
 	}
 
@@ -726,8 +726,7 @@ public class KeeperAI : BaseAI {
 	
 	/// <summary>
 	/// True when the ball's path hits the goal danger trigger within 35 units and it moves more
-	/// along the ground than up or down. The names hSpd and vSpd are the reverse: hSpd is the
-	/// vertical part.
+	/// along the ground than up or down.
 	/// </summary>
 	private bool isBallInDangerTrigger{
 		get{
@@ -736,11 +735,11 @@ public class KeeperAI : BaseAI {
 			var res = Physics.Raycast(_dangerTriggerRay, 35f, doorDangerTriggerLayer);
 			if (res) {
 				var speed = _ballRig.velocity;
-				var spdH = Vector3.Project(speed, Vector3.up);
-				var spdV = Vector3.ProjectOnPlane(speed, Vector3.up);
-				var hSpd = spdH.sqrMagnitude;
-				var vSpd = spdV.sqrMagnitude;
-				if(hSpd < vSpd){//水平分速度足够大时认为是危险的球
+				var upVel = Vector3.Project(speed, Vector3.up);
+				var flatVel = Vector3.ProjectOnPlane(speed, Vector3.up);
+				var upSpdSqr = upVel.sqrMagnitude;
+				var flatSpdSqr = flatVel.sqrMagnitude;
+				if(upSpdSqr < flatSpdSqr){//水平分速度足够大时认为是危险的球
 					return true;
 				}
 			}

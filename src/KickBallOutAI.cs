@@ -27,11 +27,11 @@ public class KickBallOutAI : BaseAI
         kickDir.y = Random.Range(1f, 1.1f);
         velWait.x = velWait.z = 0;
 
-        BasePlayer wait = GetComponent<BasePlayer>();
+        BasePlayer player = GetComponent<BasePlayer>();
 
         showShootAni();
 
-        wait.toogleBallTriggers( true );
+        player.toogleBallTriggers( true );
 
         // The horizontal part has unit length, so speed is 8–15 with roughly an equal lift; TOP
         // contact scales it to 75%.

@@ -27,25 +27,25 @@ public class PlayerWallAI : BaseAI
 		base.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
 		// Range(1, 4) returns 1 to 3, so each wall pose and the stand branch get about a third
 		// each.
-		int num = UnityEngine.Random.Range(1, 4);
-		if (num == 1)
+		int pose = UnityEngine.Random.Range(1, 4);
+		if (pose == 1)
 		{
 			this._ani.playAni("wall1", false, null);
 		}
-		else if (num == 2)
+		else if (pose == 2)
 		{
 			this._ani.playAni("wall2", false, null);
 		}
 		else
 		{
-			int[] array = new int[]
+			int[] standIds = new int[]
 			{
 				1,
 				2,
 				4
 			};
 			// Range(1, Length) starts at index 1, so only "stand2" or "stand4" can be picked here.
-			this._ani.playAni("stand" + array[UnityEngine.Random.Range(1, array.Length)], false, null);
+			this._ani.playAni("stand" + standIds[UnityEngine.Random.Range(1, standIds.Length)], false, null);
 		}
 		base.GetComponent<BasePlayer>().disableAni = true;
 		// A random 0.05 to 0.15 s delay after the shot keeps the wall from reacting all at once.
@@ -140,13 +140,13 @@ public class PlayerWallAI : BaseAI
 					GameSession.instance.lastHitBallPlayer = base.gameObject;
 					// Pain plays only when the ball meets the player about 1.1 above the origin,
 					// within 0.2, and only once per session.
-					float num = this._ball.transform.position.y - (base.transform.position.y + 1.1f);
-					Vector3 a = this._ball.transform.position - base.transform.position;
-					if (Mathf.Abs(num) < 0.2f)
+					float heightDiff = this._ball.transform.position.y - (base.transform.position.y + 1.1f);
+					Vector3 toBall = this._ball.transform.position - base.transform.position;
+					if (Mathf.Abs(heightDiff) < 0.2f)
 					{
 						if (!GameSession.instance.havePain)
 						{
-							if (Vector3.Dot(a, base.transform.forward) > 0.5f)
+							if (Vector3.Dot(toBall, base.transform.forward) > 0.5f)
 							{
 								if (!(this._ani.currentAniName == "wall2"))
 								{

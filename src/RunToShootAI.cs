@@ -17,39 +17,39 @@ public class RunToShootAI : BaseAI
 		// Marks the run-up as playing for the rest of the session.
 		GameSession.instance.isPlayingAni = true;
 		LevelData dataByLevel = LevelManager.instance.getDataByLevel(GameSession.level);
-		Vector3 vector = this._door.transform.position - this._ball.transform.position;
-		vector.y = 0f;
-		vector = vector.normalized;
+		Vector3 toDoor = this._door.transform.position - this._ball.transform.position;
+		toDoor.y = 0f;
+		toDoor = toDoor.normalized;
 		base.transform.position = this._ball.transform.position;
-		Quaternion rotation = Quaternion.LookRotation(vector);
-		Quaternion rotation2;
+		Quaternion doorRot = Quaternion.LookRotation(toDoor);
+		Quaternion spawnRot;
 		// The spawn angle leans toward the middle of the pitch: a ball on the positive x side
 		// biases the angle toward negative values.
 		if (dataByLevel.ballPos.x > 0f)
 		{
-			rotation2 = rotation * Quaternion.Euler(0f, UnityEngine.Random.Range(-130f, 30f), 0f);
+			spawnRot = doorRot * Quaternion.Euler(0f, UnityEngine.Random.Range(-130f, 30f), 0f);
 		}
 		else
 		{
-			rotation2 = rotation * Quaternion.Euler(0f, UnityEngine.Random.Range(-30f, 130f), 0f);
+			spawnRot = doorRot * Quaternion.Euler(0f, UnityEngine.Random.Range(-30f, 130f), 0f);
 		}
-		Vector3 a = rotation2 * Vector3.forward;
-		GameObject gameObject = Resources.Load<GameObject>("prefabs/FakeMovingBall");
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject);
-		gameObject2.GetComponent<FakeMovingBall>().targetPos = this._ball.transform.position;
-		Vector3 position = base.transform.position + a * UnityEngine.Random.Range(8f, 10f);
+		Vector3 ballFromDir = spawnRot * Vector3.forward;
+		GameObject fakeBallPrefab = Resources.Load<GameObject>("prefabs/FakeMovingBall");
+		GameObject fakeBall = UnityEngine.Object.Instantiate(fakeBallPrefab);
+		fakeBall.GetComponent<FakeMovingBall>().targetPos = this._ball.transform.position;
+		Vector3 position = base.transform.position + ballFromDir * UnityEngine.Random.Range(8f, 10f);
 		// A spawn within 5 units of the goal's z is flattened sideways to 9 to 11 units, so the
 		// ball doesn't come from behind the goal.
 		if (position.z > GameConfig.doorPos.z - 5f)
 		{
-			a.z = 0f;
-			position = base.transform.position + a.normalized * UnityEngine.Random.Range(9f, 11f);
+			ballFromDir.z = 0f;
+			position = base.transform.position + ballFromDir.normalized * UnityEngine.Random.Range(9f, 11f);
 		}
 		position.y = UnityEngine.Random.Range(1f, 3.5f);
-		gameObject2.transform.position = position;
+		fakeBall.transform.position = position;
 		this._startTime = Time.time;
 		this.ballComeTime = dataByLevel.ballComeTime;
-		this.playerDir = gameObject2.transform.position - base.transform.position;
+		this.playerDir = fakeBall.transform.position - base.transform.position;
 		this.playerDir.y = 0f;
 		GameSession.instance.isFirstBallReady = false;
 		GameSession.instance.lastAction = 2;
@@ -58,19 +58,19 @@ public class RunToShootAI : BaseAI
 	
 	private void initPlayer()
 	{
-		Vector3 vector = base.transform.position;
-		vector.y = 0f;
+		Vector3 hitPos = base.transform.position;
+		hitPos.y = 0f;
 		base.GetComponent<BasePlayer>().disableAni = true;
 		base.GetComponent<BasePlayer>().run();
 		LevelData dataByLevel = LevelManager.instance.getDataByLevel(GameSession.level);
 		// Both sides of the product are positive when ballPos.x > 0, so the runner starts on the
 		// same side as the ball, offset backward.
-		Vector3 a = Vector3.back + new Vector3((UnityEngine.Random.Range(0f, 1.5f) * dataByLevel.ballPos.x > 0f) ? 1f : -1f, 0f, 0f);
+		Vector3 startDir = Vector3.back + new Vector3((UnityEngine.Random.Range(0f, 1.5f) * dataByLevel.ballPos.x > 0f) ? 1f : -1f, 0f, 0f);
 		// The start distance is ballComeTime × 3.5, so the linear tween keeps a speed near 3.5;
 		// for example 2 s gives 7 units.
-		base.transform.position = vector + a.normalized * dataByLevel.ballComeTime * 3.5f;
-		base.transform.rotation = Quaternion.LookRotation(vector - base.transform.position);
-		base.transform.DOMove(vector + a.normalized * 0.5f, dataByLevel.ballComeTime, false).OnComplete(delegate
+		base.transform.position = hitPos + startDir.normalized * dataByLevel.ballComeTime * 3.5f;
+		base.transform.rotation = Quaternion.LookRotation(hitPos - base.transform.position);
+		base.transform.DOMove(hitPos + startDir.normalized * 0.5f, dataByLevel.ballComeTime, false).OnComplete(delegate
 		{
 			this.onArrive();
 		}).SetEase(Ease.Linear);
@@ -110,26 +110,26 @@ public class RunToShootAI : BaseAI
 			DelayCall.call(delegate(object p)
 				{
 					SoundManager.playSound(SoundManager.instance.getBall, 0f, 1f, 1);
-					GameObject gameObject = Resources.Load<GameObject>("prefabs/GetBallEffect");
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject);
-					gameObject2.transform.position = this._ball.transform.position;
-					UnityEngine.Object.Destroy(gameObject2, 1.2f);
+					GameObject effectPrefab = Resources.Load<GameObject>("prefabs/GetBallEffect");
+					GameObject effect = UnityEngine.Object.Instantiate(effectPrefab);
+					effect.transform.position = this._ball.transform.position;
+					UnityEngine.Object.Destroy(effect, 1.2f);
 				}, 0.05f, null);
 		}
 	}
 	
 	private TouchPoint getTouchPoint()
 	{
-		float y = base.GetComponent<CapsuleCollider>().bounds.size.y;
-		float y2 = this._ball.transform.position.y;
+		float playerTall = base.GetComponent<CapsuleCollider>().bounds.size.y;
+		float ballY = this._ball.transform.position.y;
 		// The ball height is taken relative to the player's collider height: below 45% is LOW,
 		// below 65% is MIDDLE, else HIGH.
-		float num = (y2 - base.transform.position.y) / y;
-		if (num < 0.45f)
+		float heightRatio = (ballY - base.transform.position.y) / playerTall;
+		if (heightRatio < 0.45f)
 		{
 			return TouchPoint.LOW;
 		}
-		if (num < 0.65f)
+		if (heightRatio < 0.65f)
 		{
 			return TouchPoint.MIDDLE;
 		}
@@ -138,27 +138,27 @@ public class RunToShootAI : BaseAI
 	
 	private bool checkCanDribble(TouchPoint p)
 	{
-		Transform transform = base.transform;
-		Transform transform2 = this._ball.transform;
+		Transform myTrans = base.transform;
+		Transform ballTrans = this._ball.transform;
 		// Dribbling needs a lone runner on the ground, a ball no higher than 2.2 and not behind
 		// the player, and a facing within 75° of forward.
 		if (GameSession.instance.teamMates.Count > 1)
 		{
 			return false;
 		}
-		if (transform.position.y > 0.22f)
+		if (myTrans.position.y > 0.22f)
 		{
 			return false;
 		}
-		if (transform2.position.y > 2.2f)
+		if (ballTrans.position.y > 2.2f)
 		{
 			return false;
 		}
-		if (transform2.position.z + 0.6f < transform.position.z)
+		if (ballTrans.position.z + 0.6f < myTrans.position.z)
 		{
 			return false;
 		}
-		if (Mathf.Abs(Quaternion.Angle(transform.rotation, Quaternion.LookRotation(Vector3.forward))) >= 75f)
+		if (Mathf.Abs(Quaternion.Angle(myTrans.rotation, Quaternion.LookRotation(Vector3.forward))) >= 75f)
 		{
 			return false;
 		}

@@ -64,27 +64,27 @@ public class ShootAI : BaseAI
 	
 	protected virtual void setBallPos()
 	{
-		Vector3 vector = this._ball.transform.position;
+		Vector3 holdPos = this._ball.transform.position;
 		if (this.touchPoint == TouchPoint.LOW)
 		{
-			vector = base.transform.Find("body/stopBall_low/holdPoint").transform.position;
+			holdPos = base.transform.Find("body/stopBall_low/holdPoint").transform.position;
 		}
 		else if (this.touchPoint == TouchPoint.MIDDLE)
 		{
-			vector = base.transform.Find("body/stopBall_middle/holdPoint").transform.position;
+			holdPos = base.transform.Find("body/stopBall_middle/holdPoint").transform.position;
 		}
 		else if (this.touchPoint == TouchPoint.HIGH)
 		{
-			vector = base.transform.Find("body/stopBall_tall/holdPoint").transform.position;
+			holdPos = base.transform.Find("body/stopBall_tall/holdPoint").transform.position;
 		}
 		else if (this.touchPoint == TouchPoint.TOP)
 		{
-			vector = base.transform.Find("body/stopBall_top/holdPoint").transform.position;
+			holdPos = base.transform.Find("body/stopBall_top/holdPoint").transform.position;
 		}
 		// Only x and z are snapped to the hold point; the ball keeps its height.
 		Vector3 position = this._ball.transform.position;
-		position.x = vector.x;
-		position.z = vector.z;
+		position.x = holdPos.x;
+		position.z = holdPos.z;
 		this._ball.transform.position = position;
 	}
 	
@@ -130,9 +130,9 @@ public class ShootAI : BaseAI
         BasePlayer player = base.GetComponent<BasePlayer>();
         
         float x_scale = this.getShootAniScaleX();
-        Vector3 pos_or_scale = new Vector3(x_scale, 1, 1);
+        Vector3 aniScale = new Vector3(x_scale, 1, 1);
         // A scale of ±1 mirrors the shot animation to match the kicking side.
-        base.transform.Find("body/" + this.getShootAniName()).transform.localScale = pos_or_scale;
+        base.transform.Find("body/" + this.getShootAniName()).transform.localScale = aniScale;
         
         this._ani.playAni(this.getShootAniName(), false, delegate{
 			if (!this._destroyed)
@@ -147,11 +147,11 @@ public class ShootAI : BaseAI
                 {
                     player.disableAni = false;
 					player.stand();
-					Vector3 a = base.transform.forward;
-					Vector3 normalized = (this._orgRotation * Vector3.forward).normalized;
+					Vector3 forward = base.transform.forward;
+					Vector3 orgForward = (this._orgRotation * Vector3.forward).normalized;
 					if (this.isRunning)
 					{
-						player.GetComponent<Rigidbody>().velocity = Vector3.Lerp(a, normalized, 0.2f).normalized * 3.8f;
+						player.GetComponent<Rigidbody>().velocity = Vector3.Lerp(forward, orgForward, 0.2f).normalized * 3.8f;
 					}
 					base.Invoke("resumeState", this.getResumeTime());
 				}
@@ -217,9 +217,9 @@ public class ShootAI : BaseAI
 		{
 			return;
 		}
-		BasePlayer component = base.GetComponent<BasePlayer>();
-		component.stand();
-		component.disableAni = false;
+		BasePlayer player = base.GetComponent<BasePlayer>();
+		player.stand();
+		player.disableAni = false;
 		this._stateResumed = true;
 		// Switching AI waits 0.8 s, and only outside academy mode; there the player stays in this
 		// AI.
@@ -228,8 +228,8 @@ public class ShootAI : BaseAI
 	
 	private void switchAI()
 	{
-		BasePlayer component = base.GetComponent<BasePlayer>();
-		component.toogleBallTriggers(true);
+		BasePlayer player = base.GetComponent<BasePlayer>();
+		player.toogleBallTriggers(true);
 		if (GameSession.mode != GameMode.ACADEMY)
 		{
 			if (LevelManager.instance.getDataByLevel(GameSession.level).isPenalty)
@@ -263,10 +263,10 @@ public class ShootAI : BaseAI
 			}
 			if (this.touchPoint == TouchPoint.TOP)
 			{
-				Vector3 vector = this._ball.transform.position - base.transform.position;
+				Vector3 toBall = this._ball.transform.position - base.transform.position;
 				// A TOP ball in front of the shot direction (dot ≥ -0.1) gives a normal top shot;
 				// a ball behind gives the bicycle kick.
-				if (Vector3.Dot(GameSession.instance.shootDir.normalized, vector.normalized) >= -0.1f)
+				if (Vector3.Dot(GameSession.instance.shootDir.normalized, toBall.normalized) >= -0.1f)
 				{
 					return "shoot_top";
 				}

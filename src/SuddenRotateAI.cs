@@ -23,9 +23,9 @@ public class SuddenRotateAI : BaseAI
 	
 	private void Update()
 	{
-		Vector3 a = this._ball.transform.position - base.transform.position;
-		a.y = 0f;
-		base.transform.rotation = Quaternion.LookRotation(a);
+		Vector3 toBall = this._ball.transform.position - base.transform.position;
+		toBall.y = 0f;
+		base.transform.rotation = Quaternion.LookRotation(toBall);
 		base.GetComponent<Rigidbody>().velocity *= 0.95f;
 	}
 }

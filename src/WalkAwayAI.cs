@@ -44,11 +44,11 @@ internal class WalkAwayAI : BaseAI
 	
 	private void adjustMoveRotation()
 	{
-		Vector3 b = base.GetComponent<Rigidbody>().velocity;
-		b.y = 0f;
-		if (b != Vector3.zero)
+		Vector3 flatVel = base.GetComponent<Rigidbody>().velocity;
+		flatVel.y = 0f;
+		if (flatVel != Vector3.zero)
 		{
-			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, Quaternion.LookRotation(b), Time.deltaTime * 5f);
+			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, Quaternion.LookRotation(flatVel), Time.deltaTime * 5f);
 		}
 	}
 

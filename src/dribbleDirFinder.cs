@@ -32,9 +32,9 @@ public class DribbleDirFinder
     {
 
         // The fan is centred on the transform's current rotation, not on the door direction.
-        Quaternion toDoorQ = _myTrans.rotation;
-        Quaternion maxRightQ = toDoorQ * Quaternion.Euler(0, _maxHalfDegree, 0);
-        Quaternion maxLeftQ = toDoorQ * Quaternion.Euler(0, -_maxHalfDegree, 0);
+        Quaternion facingQ = _myTrans.rotation;
+        Quaternion maxRightQ = facingQ * Quaternion.Euler(0, _maxHalfDegree, 0);
+        Quaternion maxLeftQ = facingQ * Quaternion.Euler(0, -_maxHalfDegree, 0);
         List<Vector3> dirs = new List<Vector3>();
         allDirs = new List<Vector3>();
         // Because of <=, this gives _totalRays + 1 = 21 directions. With a 30 degree half angle
