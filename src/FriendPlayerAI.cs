@@ -456,7 +456,7 @@ public class FriendPlayerAI : BaseAI {
 		// The tiny delay puts the effect a frame later, at the ball's position then.
 		DelayCall.call((object x) => {
 			GameObject asset=Resources.Load<GameObject>("prefabs/GetBallEffect");
-			GameObject effect=(GameObject)(Instantiate(asset));
+			GameObject effect=Instantiate(asset);
 			effect.transform.position=_ballTrans.position;
 			Destroy(effect,1.2f);
 		}, 0.001f);

@@ -43,8 +43,8 @@ public class KeeperPenaltyAI : BaseAI
             if ( Random.Range( 0f, 1f ) > 1.5f )
             {
                 GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
-                ((Rigidbody)transform.GetComponent<Rigidbody>()).velocity = new Vector3(spd * spdX, Random.Range(0.65f, 1.5f) * 1.5f, 0);
-                ((Rigidbody)transform.GetComponent<Rigidbody>()).angularVelocity = new Vector3(0, 0, - 1 * Random.RandomRange(1.5f, 3 ) * spdX );
+                transform.GetComponent<Rigidbody>().velocity = new Vector3(spd * spdX, Random.Range(0.65f, 1.5f) * 1.5f, 0);
+                transform.GetComponent<Rigidbody>().angularVelocity = new Vector3(0, 0, - 1 * Random.RandomRange(1.5f, 3 ) * spdX );
                 setAI<KeeperFlyAI>();
             }
             else

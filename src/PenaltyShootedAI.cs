@@ -4,10 +4,6 @@ public class PenaltyShootedAI : BaseAI
 {
 	private int loseFrame;
 
-	public PenaltyShootedAI()
-	{
-	}
-
 	/// <summary>
 	/// Runs every frame and hands control to another AI as soon as the session state settles; while
 	/// the shot is still in flight it does nothing.

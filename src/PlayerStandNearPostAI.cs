@@ -7,10 +7,6 @@ class PlayerStandNearPostAI : BaseAI
 	private PlayerMove _moveComp;
 	private float passedTime = 0.0f;
 	
-	public PlayerStandNearPostAI()
-	{
-	}
-	
 	private void Start()
 	{
 		this._myTrams = base.transform;

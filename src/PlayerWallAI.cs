@@ -11,10 +11,6 @@ public class PlayerWallAI : BaseAI
 	private bool _aiChange = false;
 	private bool _hitBall = false;
 
-	public PlayerWallAI()
-	{
-	}
-	
 	private void Start()
 	{
 		// Faces the ball at once so the wall lines up before the shot.

@@ -8,10 +8,6 @@ public class RunToShootAI : BaseAI
 	private Vector3 playerDir = Vector3.zero;
 	public GameObject playerPrefab;
 
-	public RunToShootAI()
-	{
-	}
-
 	private void Start()
 	{
 		// Marks the run-up as playing for the rest of the session.

@@ -4,10 +4,6 @@ public class RunToTeammateAI : BaseAI
 {
 	private bool _canMove = true;
 
-	public RunToTeammateAI()
-	{
-	}
-	
 	private void Start()
 	{
 		// Only yaw stays free, so the runner can't tip over while steered.

@@ -10,10 +10,6 @@ public class ShootAI : BaseAI
 	protected bool _shooting;
 	private bool _stateResumed;
 
-	public ShootAI()
-	{
-	}
-	
 	protected virtual void Start()
 	{
 		GameSession.instance.HoldingBallTeamMate = base.gameObject;

@@ -12,10 +12,6 @@ public class SlideTacleAI : BaseAI
 	private bool _paused;
 	private Vector3 vel = Vector3.zero;
 
-	public SlideTacleAI()
-	{
-	}
-
 	private void Start()
 	{
 		this._myTrans = base.transform;

@@ -5,10 +5,6 @@ internal class SmallCelebrateAI : BaseAI
 {
 	private bool _isReady = false;
 
-	public SmallCelebrateAI()
-	{
-	}
-	
 	private void Start()
 	{
 		base.StartCoroutine(this.checkIsReady());

@@ -5,10 +5,6 @@ public class SuddenRotateAI : BaseAI
 {
 	public Vector3 newDir;
 	
-	public SuddenRotateAI()
-	{
-	}
-	
 	private void Start()
 	{
 		this._ani.playAni("suddenRotate", false, new Action(this.reset));

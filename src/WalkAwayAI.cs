@@ -5,10 +5,6 @@ internal class WalkAwayAI : BaseAI
 	private Vector3 _walkDir;
 	private bool _isReady = false;
 
-	public WalkAwayAI()
-	{
-	}
-	
 	private void Start()
 	{
 		// The walk direction mostly heads toward -z with a random sideways spread, for example x =
