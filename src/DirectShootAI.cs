@@ -42,7 +42,7 @@ public class DirectShootAI : BaseAI {
 		playerDir = fakeBall.transform.position - transform.position;
 		playerDir.y = 0;
 		GameSession.instance.isFirstBallReady = false;
-		GameSession.instance.lastAction = 2;
+		GameSession.instance.lastAction = (int)ActionType.Volley;
 	}
 
 	// Update is called once per frame

@@ -51,7 +51,7 @@ public class DribbleAI : BaseAI {
 
 		SoundManager.playSound(SoundManager.instance.dribble, 0f, 0.38f, 1f);
 
-		GameSession.instance.lastAction = 3;
+		GameSession.instance.lastAction = (int)ActionType.Dribble;
 	}
 
 	void setDribbleDir() {

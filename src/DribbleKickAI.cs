@@ -15,7 +15,7 @@ public class DribbleKickAI : ShootAI {
 		GameSession.instance.HoldingBallTeamMate = this.gameObject;
 		GameSession.instance.isDribble = true;
 		
-		GameSession.instance.lastAction = 3;
+		GameSession.instance.lastAction = (int)ActionType.Dribble;
 
 		shootDir = -(_door.transform.position - _ball.transform.position);
 		shootDir.y = 0f;

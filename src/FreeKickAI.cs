@@ -23,7 +23,7 @@ public class FreeKickAI : ShootAI {
         updatePos();
 
         // Written after updatePos so the taker is already placed when lastAction changes.
-        GameSession.instance.lastAction=1;
+        GameSession.instance.lastAction=(int)ActionType.FreeKick;
     }
 
     /// <summary>

@@ -40,7 +40,7 @@ public class KeeperJumpBackAI : KeeperFlyAI
 
         // Removes all rotation constraints so the body can tip backward around its local X axis at
         // 1.65–2 rad/s.
-        _rig.constraints = 0;
+        _rig.constraints = RigidbodyConstraints.None;
         _rig.angularVelocity = Vector3.zero;
         _rig.velocity = Vector3.zero;
         

@@ -48,7 +48,7 @@ public class RunToShootAI : BaseAI
 		this.playerDir = fakeBall.transform.position - base.transform.position;
 		this.playerDir.y = 0f;
 		GameSession.instance.isFirstBallReady = false;
-		GameSession.instance.lastAction = 2;
+		GameSession.instance.lastAction = (int)ActionType.Volley;
 		this.initPlayer();
 	}
 	
