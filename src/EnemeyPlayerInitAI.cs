@@ -53,19 +53,19 @@ public class EnemeyPlayerInitAI : BaseAI
 			dir.y = 0;
 			if(dir.magnitude != 0)
 			{
-				Vector3 _rotation = Quaternion.LookRotation(-dir).eulerAngles;
-				_rotation.x = 0;
-				_rotation.z = 0;
-				Quaternion _rotation2 = Quaternion.Euler(_rotation);
+				Vector3 angles = Quaternion.LookRotation(-dir).eulerAngles;
+				angles.x = 0;
+				angles.z = 0;
+				Quaternion rot = Quaternion.Euler(angles);
 				// Adds up to 30 degrees of random yaw so defenders do not all face identically.
-				_rotation2 *= Quaternion.Euler(0,Random.Range(-30f,30f),0);
+				rot *= Quaternion.Euler(0,Random.Range(-30f,30f),0);
 
 				if(!rightNow)
 				{
-					transform.localRotation = Quaternion.Lerp(transform.localRotation,_rotation2,Time.deltaTime * 30);
+					transform.localRotation = Quaternion.Lerp(transform.localRotation,rot,Time.deltaTime * 30);
 				}else
 				{
-					transform.localRotation = _rotation2;
+					transform.localRotation = rot;
 				}
 			}
 		}
