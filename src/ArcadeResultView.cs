@@ -10,10 +10,10 @@ public class ArcadeResultView : MonoBehaviour
 	
 	public static ArcadeResultView create()
 	{
-		GameObject temp = Resources.Load<GameObject>("ui/ArcadeResultView");
-		GameObject home = Instantiate(temp) as GameObject;
+		GameObject prefab = Resources.Load<GameObject>("ui/ArcadeResultView");
+		GameObject go = Instantiate(prefab) as GameObject;
 
-		return home.GetComponent<ArcadeResultView>();
+		return go.GetComponent<ArcadeResultView>();
 	}
 
 	IEnumerator Start()

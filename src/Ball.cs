@@ -198,14 +198,14 @@ public class Ball : MonoBehaviour {
         }
 
         // deltaTime starts at 1 so this division is defined before the first physics step.
-        Vector3 a2 = deltaVel / deltaTime;
-        a2.y = 0;
+        Vector3 acc = deltaVel / deltaTime;
+        acc.y = 0;
         Vector3 spd = _rig.velocity;
         spd.y = 0;
 
         Vector3 pos = myTrans.position;
         pos.y = y;
-        pos = pos + t * spd + 0.5f * a2 * t*t;
+        pos = pos + t * spd + 0.5f * acc * t*t;
 
         // The same instance is reused and overwritten on every call, so callers must copy values
         // they want to keep.

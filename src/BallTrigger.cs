@@ -16,12 +16,12 @@ public class BallTrigger : MonoBehaviour {
         {
 			// Handlers are copied before being called so a handler may add or remove handlers
 			// without breaking the loop.
-			List<Action<BallTrigger>> arr = new List<Action<BallTrigger>>();
+			List<Action<BallTrigger>> handlers = new List<Action<BallTrigger>>();
 			onHitBallHandler.ForEach(delegate(Action<BallTrigger> p) {
-				arr.Add(p);
+				handlers.Add(p);
 			});
-			for(int i=0;i<arr.Count;i+=1){
-				arr[i](this);
+			for(int i=0;i<handlers.Count;i+=1){
+				handlers[i](this);
 			}
 
         }
@@ -31,12 +31,12 @@ public class BallTrigger : MonoBehaviour {
     {
         if (other.gameObject.tag == "ball")
         {
-            List<Action<BallTrigger>> arr = new List<Action<BallTrigger>>();
+            List<Action<BallTrigger>> handlers = new List<Action<BallTrigger>>();
             onHitBallStayHandler.ForEach(delegate (Action<BallTrigger> p) {
-                arr.Add(p);
+                handlers.Add(p);
 			});
-			for (int i = 0; i < arr.Count; i += 1) {
-				arr [i] (this);
+			for (int i = 0; i < handlers.Count; i += 1) {
+				handlers [i] (this);
 			}
         }
     }

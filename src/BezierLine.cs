@@ -53,11 +53,11 @@ public class BezierLine : MonoBehaviour {
 		float dis = Vector3.Distance(p1,p2);
 		// One ring about every 2 units; the loop skips the first and last slot, so a 20-unit path
 		// gives indexes 1 to 8.
-		int num = (int)(dis/2f);
+		int slots = (int)(dis/2f);
 
         Vector3 preP = p1;
-        for (int i = 1; i < num-1; i++){
-			Vector3 pos = b.GetPointAtTime(i*1f/num);
+        for (int i = 1; i < slots-1; i++){
+			Vector3 pos = b.GetPointAtTime(i*1f/slots);
 			GameObject g = (GameObject)Instantiate(bullEyePrefab);
 			g.transform.position = pos;
 			g.GetComponentInChildren<BullEye>().canbeHitWhenNotGoal = true;
@@ -66,19 +66,19 @@ public class BezierLine : MonoBehaviour {
 			Quaternion q = Quaternion.LookRotation(f); 
 			g.transform.localRotation = q;
 			// Rings shrink along the path from about 4x to just above 1x scale.
-			g.transform.localScale = Vector3.one * 3 * (1.0f*(num - i) / num) + Vector3.one;
+			g.transform.localScale = Vector3.one * 3 * (1.0f*(slots - i) / slots) + Vector3.one;
 			preP = pos;
 			yield return new WaitForSeconds(0.03f);
-			_num += 1;
+			_ringNum += 1;
 		}
         GameSession.showBezier = false;
 	}
 
 	// Update is called once per frame
 	void Update () {
-        // Every path ring plus the goal's own ring count must be hit, hence _num + 1 goals since
+        // Every path ring plus the goal's own ring count must be hit, hence _ringNum + 1 goals since
         // start.
-        if (GameSession.instance.isGoal && !_shownEffect && GameSession.goalNum - _orgGoalNum >= _num + 1)
+        if (GameSession.instance.isGoal && !_shownEffect && GameSession.goalNum - _orgGoalNum >= _ringNum + 1)
         {
             GameObject prefab = Resources.Load<GameObject>("prefabs/PerfectEffect");
             GameObject g = (GameObject)Instantiate(prefab);
@@ -87,7 +87,7 @@ public class BezierLine : MonoBehaviour {
             SoundManager.playSound(SoundManager.instance.perfect, 0, 1, 1);
         }
 	}
-    private int _num = 0;
+    private int _ringNum = 0;
 
     private string bullEyeAwardTuto = "bullEyeAwardTuto";
 }

@@ -38,7 +38,7 @@ public class BigBall : MonoBehaviour {
         float minXSpd = 3.8f;
         
 		GameObject realBall = GameObject.FindGameObjectWithTag("ball");
-		float ballDis = realBall.GetComponent<MeshRenderer>().bounds.size.y/2;
+		float realBallRadius = realBall.GetComponent<MeshRenderer>().bounds.size.y/2;
         // The ball enters from the side opposite its last horizontal travel, and at random only
         // when that was zero.
         posRatio.x = Random.Range(0, 1.0f) > 0.5f ? 1 : -1;
@@ -52,7 +52,7 @@ public class BigBall : MonoBehaviour {
         }
         // Start height is taken from the real ball's height, up to half the usable screen at 1.5
         // units or more.
-        posRatio.y = Mathf.Clamp((realBall.transform.position.y - ballDis) / 3.0f, 0, 0.5f);
+        posRatio.y = Mathf.Clamp((realBall.transform.position.y - realBallRadius) / 3.0f, 0, 0.5f);
 
 		float ballMoveSpd = Vector3.ProjectOnPlane(GameSession.instance.lastBallVel,		Vector3.up).magnitude;
 
@@ -107,8 +107,8 @@ public class BigBall : MonoBehaviour {
             spd = Vector3.zero;
         }
 
-		float yy = _bottom + ballRadius+ (_camH * 0.6f - _bottom) * posRatio.y;
-		transform.localPosition = new Vector3(cam.transform.localPosition.x+ _camW/2 * posRatio.x,yy,0);
+		float startY = _bottom + ballRadius+ (_camH * 0.6f - _bottom) * posRatio.y;
+		transform.localPosition = new Vector3(cam.transform.localPosition.x+ _camW/2 * posRatio.x,startY,0);
 
 	}
 	// Update is called once per frame

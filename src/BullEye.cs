@@ -52,9 +52,9 @@ public class BullEye : MonoBehaviour {
 	void LateUpdate () {
 		// The award runs at most once, since showEffect sets shownEffect and the object is
 		// destroyed.
-		bool a = GameSession.instance.isGoal 
+		bool awardDue = GameSession.instance.isGoal 
             && GameSession.instance.hitBullEye && !shownEffect && !canbeHitWhenNotGoal;
-		if(!a)return;
+		if(!awardDue)return;
         if (GameSession.mode == GameMode.ACADEMY)
         {
             GameSession.instance.life += 1;

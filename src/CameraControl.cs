@@ -71,15 +71,15 @@ public class CameraControl : MonoBehaviour {
 		float diff = door.transform.position.x - ball.transform.position.x;
 		// If the ball is further from the door sideways than this, a corner camera is used instead
 		// of the main camera.
-		float valDiff = width - 3.665f - 4f;
+		float maxDiff = width - 3.665f - 4f;
 
 		// A positive diff (door to the right of the ball) switches to the left corner camera, a
 		// negative one to the right corner camera.
-		if (diff > valDiff) {
+		if (diff > maxDiff) {
 			rightConnorCam.enabled = false;
 			leftConnorCam.enabled = true;
 			m_Camera.enabled = false;
-		} else if (diff < -valDiff) {
+		} else if (diff < -maxDiff) {
 			rightConnorCam.enabled = true;
 			leftConnorCam.enabled = false;
 			m_Camera.enabled = false;

@@ -28,13 +28,13 @@ public class CameraZone : MonoBehaviour {
 		Vector3 pos4 = viewPortToWorldPos (new Vector3 (1, 0, 0));
 
 		// The first corner is repeated so the four lines close the outline.
-		Vector3[] pos5 = {pos1, pos2, pos3, pos4, pos1};
+		Vector3[] outline = {pos1, pos2, pos3, pos4, pos1};
 		
 		// draw segments using calculated variables
-		Debug.DrawLine(pos5[0], pos5[1], Color.yellow);
-		Debug.DrawLine(pos5[1], pos5[2], Color.yellow);
-		Debug.DrawLine(pos5[2], pos5[3], Color.yellow);
-		Debug.DrawLine(pos5[3], pos5[4], Color.yellow);
+		Debug.DrawLine(outline[0], outline[1], Color.yellow);
+		Debug.DrawLine(outline[1], outline[2], Color.yellow);
+		Debug.DrawLine(outline[2], outline[3], Color.yellow);
+		Debug.DrawLine(outline[3], outline[4], Color.yellow);
 
 		// Line from the view centre to the top edge, showing which way the view faces.
 		Debug.DrawLine (viewPortToWorldPos (new Vector3 (0.5f, 0.5f, 0)), viewPortToWorldPos (new Vector3 (0.5f, 1, 0)), Color.yellow);

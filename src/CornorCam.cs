@@ -80,9 +80,9 @@ public class CornorCam : ACam {
 		// holding the ball and tilts 10 degrees.
 		if(GameSession.mode != GameMode.ACADEMY && _cam!=null && _cam.enabled && GameSession.instance.isGoal && GameSession.instance.HoldingBallTeamMate !=null){
 			
-			Vector3 v = getWorldPosByViewPort(_cam, new Vector3(0.5f, 0.5f, 0.5f)) ;
+			Vector3 viewCentre = getWorldPosByViewPort(_cam, new Vector3(0.5f, 0.5f, 0.5f)) ;
 			
-			Vector3 relative = v - transform.position;
+			Vector3 relative = viewCentre - transform.position;
 			
 			Vector3 targetPos = GameSession.instance.HoldingBallTeamMate.transform.position - relative;
 			
@@ -101,9 +101,9 @@ public class CornorCam : ACam {
 	
 	void switchToForwardCam ()
 	{
-		Camera _c = InitScene.instance.forwardCam.GetComponent<Camera>();
+		Camera forwardCamera = InitScene.instance.forwardCam.GetComponent<Camera>();
 		
-		float teamMateCamWd = _c.orthographicSize*2*_c.aspect;
+		float teamMateCamWd = forwardCamera.orthographicSize*2*forwardCamera.aspect;
 		
 		// minDist is the left bound moved in by a full forward-view width and maxDist is the right
 		// bound moved in by the same amount.
@@ -150,9 +150,9 @@ public class CornorCam : ACam {
 	/// </summary>
 	public bool canSwitchToForwardCam ()
 	{
-		Camera _c = InitScene.instance.forwardCam.GetComponent<Camera>();
+		Camera forwardCamera = InitScene.instance.forwardCam.GetComponent<Camera>();
 		
-		float teamMateCamWd = _c.orthographicSize*2*_c.aspect;
+		float teamMateCamWd = forwardCamera.orthographicSize*2*forwardCamera.aspect;
 		
 		float minDist = door.transform.position.x - 3.9f - 2 + teamMateCamWd/2 + teamMateCamWd/2;
 		

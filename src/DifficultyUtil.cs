@@ -190,10 +190,10 @@ class DifficultyUtil
 	/// summing to 0 divides by zero.
 	/// </summary>
 	public static float getTeamPowerCompareRatio(int myTeam,int enemeyTeam){
-		TeamVO vo = TeamsConfigProxy.instance.getTeamVOByID (myTeam);
-		TeamVO vo2 = TeamsConfigProxy.instance.getTeamVOByID (enemeyTeam);
-		float my = vo.defence + vo.middle + vo.attack;
-		float enemey = vo2.defence + vo2.middle + vo2.attack;
+		TeamVO myTeamVO = TeamsConfigProxy.instance.getTeamVOByID (myTeam);
+		TeamVO enemeyTeamVO = TeamsConfigProxy.instance.getTeamVOByID (enemeyTeam);
+		float my = myTeamVO.defence + myTeamVO.middle + myTeamVO.attack;
+		float enemey = enemeyTeamVO.defence + enemeyTeamVO.middle + enemeyTeamVO.attack;
 		return my / enemey;
 	}
 

@@ -44,10 +44,10 @@ public class FakeDribblingBall : MonoBehaviour {
 		Vector3 startPos = transform.position;
         _startPos = startPos;
 
-        Vector3 v = targetPos - startPos;
-		v.y = 0;
+        Vector3 toTarget = targetPos - startPos;
+		toTarget.y = 0;
 		
-		float dist = v.magnitude;
+		float dist = toTarget.magnitude;
 
 		vel = 7;
 		float endVel = vel / 2;
@@ -58,7 +58,7 @@ public class FakeDribblingBall : MonoBehaviour {
 
 
 		_startTime = Time.time;
-		_dir = v.normalized;
+		_dir = toTarget.normalized;
 
 		_rotateDir = Quaternion.Euler (0, 90, 0) * _dir;
 

@@ -24,11 +24,11 @@ public class FakeMovingBall : MonoBehaviour {
 		time = LevelManager.instance.getDataByLevel (GameSession.level).ballComeTime;
 		_radius = GetComponent<Collider> ().bounds.size.x / 2;
 		Vector3 v = targetPos - transform.position;
-		Vector3 v2 = v;
-		v2.y = 0;
+		Vector3 toTarget = v;
+		toTarget.y = 0;
 		// Example: 12 units over 3 s gives 4 units/s. ballComeTime must be above zero.
-		_spd = v2.magnitude / time;
-		_dir = v2.normalized;
+		_spd = toTarget.magnitude / time;
+		_dir = toTarget.normalized;
 		_rig = GetComponent<Rigidbody> ();
 		_rig.isKinematic = true;
 		_vel = _dir * _spd;

@@ -10,10 +10,10 @@ public class GameHint : MonoBehaviour {
 	/// desc and color only reach the Text in Start, so they must be set before the hint's first
 	/// frame.
 	/// </summary>
-	public static GameHint create(string str,Color color){
+	public static GameHint create(string desc,Color color){
 		GameObject res = (GameObject)Resources.Load<GameObject> ("ui/GameHint");
 		GameObject go = (GameObject)Instantiate (res);
-		go.GetComponent<GameHint> ().desc = str;
+		go.GetComponent<GameHint> ().desc = desc;
 		go.GetComponent<GameHint> ().color = color;
 		return go.GetComponent<GameHint> ();
 	}

@@ -53,12 +53,12 @@ public class GameSession : MonoBehaviour {
 			_life = value;
 			// Handlers are copied first, so one may add or remove handlers without breaking the
 			// loop. They run even when the value is unchanged.
-			List<Action> arr = new List<Action> ();
+			List<Action> handlers = new List<Action> ();
 			onLifeChangeHander.ForEach (delegate(Action p) {
-				arr.Add(p);
+				handlers.Add(p);
 			});
-			for(int i = 0;i < arr.Count;i++){
-				arr [i] ();	
+			for(int i = 0;i < handlers.Count;i++){
+				handlers [i] ();	
 			}
 		}
 	}

@@ -39,9 +39,9 @@ public class GameStatus : MonoBehaviour
 
 	private List<GameObject> sortByBallDis(List<GameObject> players)
 	{
-		List<GameObject> list = players.FindAll(p => p != null);
-		list.Sort((a, b) => (a.transform.position - _ball.position).sqrMagnitude.CompareTo((b.transform.position - _ball.position).sqrMagnitude));
-		return list;
+		List<GameObject> sorted = players.FindAll(p => p != null);
+		sorted.Sort((a, b) => (a.transform.position - _ball.position).sqrMagnitude.CompareTo((b.transform.position - _ball.position).sqrMagnitude));
+		return sorted;
 	}
 
 	/// <summary>0 for the defender nearest to the ball; -1 for one that is not on the pitch's list.</summary>

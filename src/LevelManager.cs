@@ -205,8 +205,8 @@ public class LevelManager
 		// Throws if level itself is unknown; a missing next level counts as the end of the page.
 		int page = instance.getDataByLevel(level).page;
 		
-		LevelData en = instance.getDataByLevel(level + 1);
-		if(en == null || en.page != page)
+		LevelData next = instance.getDataByLevel(level + 1);
+		if(next == null || next.page != page)
 		{
 			return true;
 		}

@@ -37,8 +37,8 @@ public class ShakeBack : MonoBehaviour
 			worldVec = Vector3.forward;
 		}
 		vel.y = 0;
-		float angle = Vector3.Dot (worldVec.normalized, vel);
-		float spd = angle * distY;
+		float forwardSpd = Vector3.Dot (worldVec.normalized, vel);
+		float spd = forwardSpd * distY;
 		// Limits the spin speed to between -6 and 6 whatever the impact velocity.
 		if (spd > 6) {
 			spd = 6;
@@ -83,8 +83,8 @@ public class ShakeBack : MonoBehaviour
 			_rotation = 0;
 		}
 
-		Vector3 tmr = _graphicTrans.rotation.eulerAngles;
-		_graphicTrans.rotation = Quaternion.Euler (_rotation, tmr.y, tmr.z);
+		Vector3 euler = _graphicTrans.rotation.eulerAngles;
+		_graphicTrans.rotation = Quaternion.Euler (_rotation, euler.y, euler.z);
 
 	}
 }

@@ -66,19 +66,19 @@ public class SideCam : ACam {
     {
         // Limits shift by distance to the door times tan 20°, about 0.364: 10 units before the
         // door moves them 3.64, the left cam toward -x and the right toward +x.
-        float temp = (door.transform.position.z - z) * Mathf.Tan(_camRotateY * Mathf.Deg2Rad);
+        float shift = (door.transform.position.z - z) * Mathf.Tan(_camRotateY * Mathf.Deg2Rad);
         if (isLeftCam)
-            return _maxX - temp;
+            return _maxX - shift;
         else
-            return _maxX + temp;
+            return _maxX + shift;
     }
 
 	override public float getMinX(float z)
     {
-        float temp = (door.transform.position.z - z) * Mathf.Tan(_camRotateY * Mathf.Deg2Rad);
+        float shift = (door.transform.position.z - z) * Mathf.Tan(_camRotateY * Mathf.Deg2Rad);
         if (isLeftCam)
-            return _minX - temp;
+            return _minX - shift;
         else
-            return _minX + temp;
+            return _minX + shift;
     }
 }

@@ -101,17 +101,17 @@ public class SimpleShadow : MonoBehaviour
 
         // At height 0 the value is 1; at 10 with maxHeight 20 it is 0.5, giving scale 0.75. Above
         // maxHeight it stays 0, at half size.
-        float sqrtProportion = (maxHeight - tempShadowDis) / maxHeight;
-        if (sqrtProportion > 1)
+        float proportion = (maxHeight - tempShadowDis) / maxHeight;
+        if (proportion > 1)
         {
-            sqrtProportion = 1;
+            proportion = 1;
         }
-        else if (sqrtProportion < 0)
+        else if (proportion < 0)
         {
-            sqrtProportion = 0;
+            proportion = 0;
         }
-        _shadow.transform.localScale = (sqrtProportion * 0.5f + 0.5f) * Vector3.one;
-        _shadowMat.color = new Color(1f, 1f, 1f, sqrtProportion * 0.5f + 0.5f);
+        _shadow.transform.localScale = (proportion * 0.5f + 0.5f) * Vector3.one;
+        _shadowMat.color = new Color(1f, 1f, 1f, proportion * 0.5f + 0.5f);
 
         if (needUpdateRotation)
         {

@@ -13,8 +13,8 @@ public class TopCam : MonoBehaviour {
 	Vector3 _startPos;
 	float _duration = 5.0f;
 
-	public void startLerp(Camera t){
-		_targetCam = t;
+	public void startLerp(Camera target){
+		_targetCam = target;
 		_targetCam.enabled = false;
 		_startTime = Time.time;
 		_startSize = GetComponent<Camera> ().orthographicSize;

@@ -55,9 +55,9 @@ public class TouchBallPanel : MonoBehaviour {
 			if (dis <= radius) {
 				transform.Find ("hitPoint").gameObject.SetActive(true);
 				transform.Find ("hitPoint").GetComponent<Animator> ().enabled = true;
-				var iid = transform.InverseTransformPoint(p);
-				iid.z = 0;
-				transform.Find ("hitPoint").transform.localPosition = iid;
+				var hitPos = transform.InverseTransformPoint(p);
+				hitPos.z = 0;
+				transform.Find ("hitPoint").transform.localPosition = hitPos;
 				// Self-disable at 0.3 s comes before shoot at 0.45 s; the object is destroyed 0.2
 				// s after disabling, at 0.5 s.
 				Invoke ("DisableSelf", 0.3f);
@@ -75,8 +75,8 @@ public class TouchBallPanel : MonoBehaviour {
 	}
 
 	void shoot(){
-		var iid = _ball.GetComponent<BigBall> ();
-		var radius = iid.ballRadius;
+		var bigBall = _ball.GetComponent<BigBall> ();
+		var radius = bigBall.ballRadius;
 		// Normalized by the radius, so each axis runs -1..1 with 0 at the centre; a hit at (0.5,
 		// 0) with radius 2 gives (0.25, 0).
 		touchPoint.x = _deltaPos.x/radius;

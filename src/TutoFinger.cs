@@ -6,12 +6,12 @@ public class TutoFinger : MonoBehaviour {
 	/// Enables only the child sprite named "sprite"+aniDex and hides the rest.
 	/// </summary>
 	public void playAni(int aniDex){
-		SpriteRenderer[] s = transform.GetComponentsInChildren<SpriteRenderer> ();
-		for (int i=0; i<s.Length; i++) {
-			if(s[i].gameObject.name == "sprite" + aniDex){
-				s[i].enabled = true;
+		SpriteRenderer[] sprites = transform.GetComponentsInChildren<SpriteRenderer> ();
+		for (int i=0; i<sprites.Length; i++) {
+			if(sprites[i].gameObject.name == "sprite" + aniDex){
+				sprites[i].enabled = true;
 			}else{
-				s[i].enabled = false;
+				sprites[i].enabled = false;
 			}
 		}
 	}

@@ -25,7 +25,7 @@ public class WindAffectBall : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		var v = windVel * 0.038f;
+		var windForce = windVel * 0.038f;
 
 		// Wind fades in from z=1 to z=2: at z=1.5 the ball gets half the force, and past z=2 it
 		// gets all of it.
@@ -36,7 +36,7 @@ public class WindAffectBall : MonoBehaviour {
 			diffPercent = 0;
 		}
 
-		var finaleV = v * diffPercent;
+		var finaleV = windForce * diffPercent;
 		if(finaleV.sqrMagnitude>0){
 			ballRig.AddForce (finaleV);
 		}
