@@ -11,7 +11,7 @@ public class ArcadeResultView : MonoBehaviour
 	public static ArcadeResultView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/ArcadeResultView");
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 
 		return go.GetComponent<ArcadeResultView>();
 	}

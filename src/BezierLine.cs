@@ -58,7 +58,7 @@ public class BezierLine : MonoBehaviour {
         Vector3 preP = p1;
         for (int i = 1; i < slots-1; i++){
 			Vector3 pos = b.GetPointAtTime(i*1f/slots);
-			GameObject g = (GameObject)Instantiate(bullEyePrefab);
+			GameObject g = Instantiate(bullEyePrefab);
 			g.transform.position = pos;
 			g.GetComponentInChildren<BullEye>().canbeHitWhenNotGoal = true;
 			Vector3 f = pos - preP;
@@ -81,7 +81,7 @@ public class BezierLine : MonoBehaviour {
         if (GameSession.instance.isGoal && !_shownEffect && GameSession.goalNum - _orgGoalNum >= _ringNum + 1)
         {
             GameObject prefab = Resources.Load<GameObject>("prefabs/PerfectEffect");
-            GameObject g = (GameObject)Instantiate(prefab);
+            GameObject g = Instantiate(prefab);
             g.transform.position = Vector3.zero;
             _shownEffect = true;
             SoundManager.playSound(SoundManager.instance.perfect, 0, 1, 1);

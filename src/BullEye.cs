@@ -28,7 +28,7 @@ public class BullEye : MonoBehaviour {
             showEffect();
             int scoreIc = GameSession.goalNum - _startGoalNum;
             SoundManager.playSound(SoundManager.instance.hitBullEye, 0, 1, 0.8f + (1 - scoreIc / 30f) * 0.2f);
-            GameObject g = (GameObject)Instantiate(lifeAddEffectPrefab);
+            GameObject g = Instantiate(lifeAddEffectPrefab);
             g.transform.position = transform.position;
             g.GetComponent<TextMesh>().text = "+" + scoreIc;
         }
@@ -81,7 +81,7 @@ public class BullEye : MonoBehaviour {
     void showRateEffect(string name)
     {
         GameObject prefab = Resources.Load<GameObject>("prefabs/" + name);
-        GameObject g = (GameObject)Instantiate(prefab);
+        GameObject g = Instantiate(prefab);
         g.transform.position = Vector3.zero;
     }
     /// <summary>
@@ -113,7 +113,7 @@ public class BullEye : MonoBehaviour {
 
     }
 	void showEffect(){
-		GameObject g = (GameObject)Instantiate(hitEffect);
+		GameObject g = Instantiate(hitEffect);
 		g.transform.position = transform.position;
 		g.transform.localRotation = transform.parent.localRotation;
 		// The hit effect clears itself after 2.5 seconds.

@@ -16,7 +16,7 @@ public class BullEyeIntroView : MonoBehaviour
     public static BullEyeIntroView create()
     {
         GameObject prefab = Resources.Load<GameObject>("ui/BullEyeIntroView");
-        GameObject g = (GameObject)Instantiate(prefab);
+        GameObject g = Instantiate(prefab);
         return g.GetComponent<BullEyeIntroView>();
     }
 

@@ -10,7 +10,7 @@ public class ChooseMissionView : MonoBehaviour
 	public static ChooseMissionView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/ChooseMissionView");
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 		return go.GetComponent<ChooseMissionView>();
 	}
 

@@ -17,7 +17,7 @@ public class CornorCam : ACam {
 	
 	public override void init(){
 		
-		_cam = (Camera)GetComponent<Camera>();		
+		_cam = GetComponent<Camera>();		
 		
 		_orgOrthographicSize = _cam.orthographicSize;
 		

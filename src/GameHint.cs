@@ -11,8 +11,8 @@ public class GameHint : MonoBehaviour {
 	/// frame.
 	/// </summary>
 	public static GameHint create(string desc,Color color){
-		GameObject res = (GameObject)Resources.Load<GameObject> ("ui/GameHint");
-		GameObject go = (GameObject)Instantiate (res);
+		GameObject res = Resources.Load<GameObject> ("ui/GameHint");
+		GameObject go = Instantiate (res);
 		go.GetComponent<GameHint> ().desc = desc;
 		go.GetComponent<GameHint> ().color = color;
 		return go.GetComponent<GameHint> ();

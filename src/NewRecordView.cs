@@ -7,7 +7,7 @@ public class NewRecordView : MonoBehaviour
 	public static NewRecordView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/NewRecordView");
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 		return go.GetComponent<NewRecordView>();
 	}
 

@@ -12,7 +12,7 @@ public class NextLevelView : MonoBehaviour
 	public static NextLevelView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/NextLevelView");
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 		return go.GetComponent<NextLevelView>();
 	}
 

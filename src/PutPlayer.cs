@@ -150,10 +150,10 @@ public class PutPlayer : MonoBehaviour {
 			// Spacing is 1.6 collider widths; e.g. a width of 0.5 gives 0.8 between centres.
 			w = w * 1.6f;
 
-			Vector3 p = pos + dir * w * ((float)j);
+			Vector3 p = pos + dir * w * j;
 			// Centres the row on pos: with 4 players at spacing 0.8, offsets run from -1.2 to
 			// +1.2.
-			p -= dir * w * ((float)(num - 1)) / 2f;
+			p -= dir * w * (num - 1) / 2f;
 
 			p.y = 0f;
 
@@ -229,8 +229,8 @@ public class PutPlayer : MonoBehaviour {
 			// enemeys.
 			w = w * 1.05f;
 
-			Vector3 p = pos + dir * w * ((float)j);
-			p -= dir * w * ((float)num) / 2f;
+			Vector3 p = pos + dir * w * j;
+			p -= dir * w * num / 2f;
 
 			p.y = 0f;
 

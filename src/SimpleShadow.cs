@@ -29,7 +29,7 @@ public class SimpleShadow : MonoBehaviour
             Destroy(this);
             return;
         }
-        _shadow = GameObject.Instantiate(shadowPrefab) as GameObject;
+        _shadow = GameObject.Instantiate(shadowPrefab);
         _shadowMat = _shadow.GetComponentInChildren<MeshRenderer>().material;
 
         _plane = new Plane(Vector3.up, Vector3.zero);
