@@ -50,9 +50,7 @@ class AcademyLevelManager {
 				setWind(vo);
 			}
 			
-			float ballComeTime = (UnityEngine.Random.Range(0f, 1f) < 0.5f)? 1f : 0f;
-			
-			vo.ballComeTime = ballComeTime;
+			vo.ballComeTime = (UnityEngine.Random.Range(0f, 1f) < 0.5f)? 1f : 0f;
 		}
 
 		vo.playerWallNum = UnityEngine.Random.Range(6, 9);

@@ -330,8 +330,7 @@ public class CheckIsGameOver : MonoBehaviour {
 		get {
 			Ray ray = new Ray(_ballTrans.position, _ballRig.velocity);
 			// Looks 30 units along the ball's velocity for the door danger layer.
-			bool collide = Physics.Raycast(ray, 30, 1 << LayerMask.NameToLayer("doorDangerTrigger"));
-			return collide;
+			return Physics.Raycast(ray, 30, 1 << LayerMask.NameToLayer("doorDangerTrigger"));
 		}
 	}
 	

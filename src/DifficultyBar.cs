@@ -6,10 +6,6 @@ public class DifficultyBar : MonoBehaviour
 	public Sprite good;
 	public Sprite bad;
 
-	public DifficultyBar ()
-	{
-	}
-
 	// Use this for initialization
 	void Start ()
 	{

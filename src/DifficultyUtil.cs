@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 class DifficultyUtil
 {
-	public DifficultyUtil ()
-	{
-	}
-
 	/// <summary>
 	/// Rises with difficulty, from 0.55 at level 1 to 2 at level 5.
 	/// </summary>

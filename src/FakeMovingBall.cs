@@ -23,8 +23,7 @@ public class FakeMovingBall : MonoBehaviour {
         _realBall.GetComponent<SimpleShadow>().enabled = false;
 		time = LevelManager.instance.getDataByLevel (GameSession.level).ballComeTime;
 		_radius = GetComponent<Collider> ().bounds.size.x / 2;
-		Vector3 v = targetPos - transform.position;
-		Vector3 toTarget = v;
+		Vector3 toTarget = targetPos - transform.position;
 		toTarget.y = 0;
 		// Example: 12 units over 3 s gives 4 units/s. ballComeTime must be above zero.
 		_spd = toTarget.magnitude / time;

@@ -11,10 +11,6 @@ public class GoalEffect : MonoBehaviour
 	/// </summary>
 	private bool _needUpdate = true;
 
-	public GoalEffect ()
-	{
-	}
-
 	void LateUpdate ()
 	{
 		if (!_needUpdate) {

@@ -15,10 +15,6 @@ public class GoalRenderEffect : MonoBehaviour
 
 	public Image _bg;
 
-	public GoalRenderEffect ()
-	{
-	}
-
 	// Use this for initialization
 	void Start ()
 	{

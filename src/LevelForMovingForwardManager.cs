@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class LevelForMovingForwardManager 
 {
-	public LevelForMovingForwardManager()
-	{
-	}
-
 	private static CamType[] camTypes = new CamType[] {CamType.FORWARD, CamType.LEFT_SIDE, CamType.RIGHT_SIDE};
 	private static ForwardCamType[] forwardCamTypes = new ForwardCamType[]{ForwardCamType.LEFT, ForwardCamType.MIDDLE, ForwardCamType.RIGHT};
 	
