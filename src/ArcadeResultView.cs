@@ -60,9 +60,9 @@ public class ArcadeResultView : MonoBehaviour
 			if(statusVO.exp >= 100)
 			{
 				statusVO.skillPoints++;
-				if (statusVO.skillPoints > 500)
+				if (statusVO.skillPoints > GameConfig.MAX_SKILL_POINTS)
 				{
-					statusVO.skillPoints = 500;
+					statusVO.skillPoints = GameConfig.MAX_SKILL_POINTS;
 				}
 				statusVO.exp = 0;
 			}

@@ -116,7 +116,7 @@ public class GameSession : MonoBehaviour {
 
 
 	public bool powerAndDirSelected;
-	public int lastAction = 1;
+	public int lastAction = (int)ActionType.FreeKick;
 
 	public bool slideTacled;
 	public Vector3 outBaseLinePos = Vector3.zero;
