@@ -34,7 +34,7 @@ public class SimpleShadow : MonoBehaviour
 
         _plane = new Plane(Vector3.up, Vector3.zero);
 
-        // _tall is set but not read by the shown code.
+        // _tall is set but never read.
         _tall = 1.45f;
 
         // Placed immediately so the shadow does not appear at its prefab spot for one frame.
