@@ -37,26 +37,26 @@ public class CornorCam : ACam {
 		
 		transform.position = pos;
 		
-		Vector3 v1 = getWorldPosByViewPort(_cam, new Vector3(0, 0, 0));
-		Vector3 v2 = getWorldPosByViewPort(_cam, new Vector3(1, 1, 0));
+		Vector3 bottomLeft = getWorldPosByViewPort(_cam, new Vector3(0, 0, 0));
+		Vector3 topRight = getWorldPosByViewPort(_cam, new Vector3(1, 1, 0));
 
 		Vector3 doorPos = door.transform.position;
 		
 			// Bounds come from the view corners on the ground and are clamped to the goal line.
-			_minX = v1.x;
-			_maxZ = Mathf.Min(doorPos .z, v1.z);
+			_minX = bottomLeft.x;
+			_maxZ = Mathf.Min(doorPos .z, bottomLeft.z);
 			
-			_minZ = v2.z;
-			_maxX = v2.x;
+			_minZ = topRight.z;
+			_maxX = topRight.x;
 			// The right camera sees the pitch mirrored, so the corners swap roles and x is also
 			// kept within 34 units each side of the goal.
 			if(!isLeftCam){
 				
-				_minX = Mathf.Max(doorPos.x - 34, v2.x);
-				_maxZ = Mathf.Min(doorPos.z, v2.z);
+				_minX = Mathf.Max(doorPos.x - 34, topRight.x);
+				_maxZ = Mathf.Min(doorPos.z, topRight.z);
 				
-				_minZ = v1.z;
-				_maxX = Mathf.Min(doorPos.x + 34, v1.x);
+				_minZ = bottomLeft.z;
+				_maxX = Mathf.Min(doorPos.x + 34, bottomLeft.x);
 				
 			}
 	}
