@@ -10,10 +10,10 @@ public partial class Alert : MonoBehaviour
 	
 	public static Alert create(string desc, System.Action okHandler = null, System.Action cancelHandler = null, bool haveCancelBtn = false)
 	{
-		GameObject temp = Resources.Load<GameObject>("ui/Alert");
-		GameObject home = Instantiate(temp) as GameObject;
+		GameObject prefab = Resources.Load<GameObject>("ui/Alert");
+		GameObject go = Instantiate(prefab) as GameObject;
 		
-		Alert p = home.GetComponent<Alert>();
+		Alert p = go.GetComponent<Alert>();
 		p.transform.Find("Panel/Text").GetComponent<Text>().text = desc;
 		p.transform.Find("Panel/btns/cancelBtn").gameObject.SetActive(haveCancelBtn);
 		p.okHandler = okHandler;

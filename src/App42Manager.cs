@@ -56,14 +56,14 @@ public class App42Manager {
 
 	UnityCallBack getTopScoreCB = new UnityCallBack();
 
-	public void getTopScores (Action<List<FBScoreVO>> callBack, int startDex, int num)
+	public void getTopScores (Action<List<FBScoreVO>> callBack, int startDex, int count)
 	{
 		getTopScoreCB._callBack = callBack;
 
 		// The page offset is set on the shared service object and stays in effect for later calls
 		// on it.
 		scoreBoardService.SetPageOffset(startDex);
-		scoreBoardService.GetTopNRankers (gameName , num, getTopScoreCB);
+		scoreBoardService.GetTopNRankers (gameName , count, getTopScoreCB);
 	}
 
 	UnityCallBack getUserRankCB = new UnityCallBack();
@@ -108,22 +108,22 @@ public class UnityCallBack : App42CallBack {
 
 			FBScoreVO vo = new FBScoreVO();
 
-			string str = game.GetScoreList()[i].GetUserName();
+			string userName = game.GetScoreList()[i].GetUserName();
 
-			string[] names = str.Split(new string[]{App42Manager.SPLITE_STR}, StringSplitOptions.None);
+			string[] names = userName.Split(new string[]{App42Manager.SPLITE_STR}, StringSplitOptions.None);
 
 			// Names without the first separator are tried with the second one and marked as non-FB
 			// accounts.
 			if(names.Length!=2)
 			{
-				names = str.Split(new string[]{App42Manager.SPLITE_STR2}, StringSplitOptions.None);
+				names = userName.Split(new string[]{App42Manager.SPLITE_STR2}, StringSplitOptions.None);
 				vo.isFBAccount = false;
 			}
 			
 			// A name that neither separator splits exactly in two is used whole as both id and
 			// name, so every score still appears in the list.
 			if(names.Length!=2){
-				names = new string[]{str, str};
+				names = new string[]{userName, userName};
 			}
 
 			if(names.Length==2)

@@ -18,9 +18,9 @@ public class ChooseKitView : MonoBehaviour {
 	private bool _chooseFriend = true;
 	
 	public static ChooseKitView create(bool forLeague = false) {
-		GameObject go = Resources.Load<GameObject>("ui/ChooseKitView");
-		GameObject goo = Instantiate(go) as GameObject;
-		ChooseKitView view = goo.GetComponent<ChooseKitView>();
+		GameObject prefab = Resources.Load<GameObject>("ui/ChooseKitView");
+		GameObject go = Instantiate(prefab) as GameObject;
+		ChooseKitView view = go.GetComponent<ChooseKitView>();
 		view.forLeague = forLeague;
 		return view;
 	}
@@ -134,9 +134,9 @@ public class ChooseKitView : MonoBehaviour {
 	}
 	
 	public void onBack() {
-		RenderAppearEffect[] ss = GetComponentsInChildren<RenderAppearEffect> ();
-		for (int i =0 ; i < ss.Length; i ++) {
-			ss[i].disappear();
+		RenderAppearEffect[] effects = GetComponentsInChildren<RenderAppearEffect> ();
+		for (int i =0 ; i < effects.Length; i ++) {
+			effects[i].disappear();
 		}
 		
 		// Turning off the raycaster blocks further input and Escape during the 1.05 s exit.

@@ -328,7 +328,7 @@ public class FBManager1 : MonoBehaviour {
 			var dict  = MiniJSON.Json.Deserialize(data) as IDictionary;									
 			var scores = (List<object>)dict["data"];
 			
-			List<FBScoreVO> t = new List<FBScoreVO>();
+			List<FBScoreVO> friendScores = new List<FBScoreVO>();
 			
 			// Each entry must have "score" and a "user" object holding "id" and "name".
 			foreach(IDictionary sDic in scores)
@@ -338,14 +338,14 @@ public class FBManager1 : MonoBehaviour {
 				IDictionary uDic = (IDictionary)sDic["user"]; 
 				s.id = uDic["id"].ToString();
 				s.name = uDic["name"].ToString();
-				t.Add(s);
+				friendScores.Add(s);
 			}
 			
 			var handlerArr = new List<Action<List<FBScoreVO>>>();
 	    	onGetFriendsScoreHandler.ForEach(p => handlerArr.Add(p));
 	    	for (int i = 0; i < handlerArr.Count; i++) 
 			{
-	        	handlerArr[i]( t );
+	        	handlerArr[i]( friendScores );
 	    	}	
 		}
 	}

@@ -51,10 +51,10 @@ public class FBScoreRender : ARender
 	
 	void showMedal()
 	{
-		GameObject o = transform.Find("Panel/medal" + scoreData.order).gameObject;
-		o.SetActive(true);
-		o.GetComponent<Image>().color = new Color(0,0,0,0);
-		o.GetComponent<Image>().DOColor(Color.white, 0.25f);
+		GameObject medal = transform.Find("Panel/medal" + scoreData.order).gameObject;
+		medal.SetActive(true);
+		medal.GetComponent<Image>().color = new Color(0,0,0,0);
+		medal.GetComponent<Image>().DOColor(Color.white, 0.25f);
 	}
 	
 	private IEnumerator loadIcon()

@@ -47,10 +47,10 @@ public class LM
 		string data = Resources.Load<TextAsset>("lang/lang").text;
 		XMLParser parser = new XMLParser();
 		XMLNode root = parser.Parse(data);
-		XMLNodeList roleList = root.GetNodeList("Langs>0>lang");
-		for (int nIndex = 0; nIndex < roleList.Count; nIndex++)
+		XMLNodeList langList = root.GetNodeList("Langs>0>lang");
+		for (int nIndex = 0; nIndex < langList.Count; nIndex++)
 		{
-			XMLNode node = roleList[nIndex] as XMLNode;
+			XMLNode node = langList[nIndex] as XMLNode;
 			LangVO vo = new LangVO();
 			vo.key = node.GetValue("id>0>_text");
 			vo.str = node.GetValue(strCurrLang + ">0>_text");
@@ -81,14 +81,14 @@ public class LM
 	{
         if(arrParam != null && arrParam.Length >0)
         {
-            string ss = getText(strKey);
+            string text = getText(strKey);
             for(int i=0;i<arrParam.Length;i++)
             {
                 // Placeholders are #0#, #1#, and so on; "#0#/#1#" with (3, 5) gives "3/5". A null
                 // parameter throws.
-                ss = ss.Replace("#"+i+"#",arrParam[i].ToString());
+                text = text.Replace("#"+i+"#",arrParam[i].ToString());
             }
-            return ss;
+            return text;
         }
         else
         {

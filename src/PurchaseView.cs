@@ -13,8 +13,8 @@ public class PurchaseView : MonoBehaviour
 	
 	public static PurchaseView create(bool needRestroStartPageWhenDestroy = false)
 	{
-		GameObject temp = Resources.Load<GameObject>("ui/league/PurchaseView");
-		GameObject view = Instantiate(temp) as GameObject;
+		GameObject prefab = Resources.Load<GameObject>("ui/league/PurchaseView");
+		GameObject view = Instantiate(prefab) as GameObject;
 
 		PurchaseView p = view.GetComponent<PurchaseView>();
 		p.needRestroStartPageWhenDestroy = needRestroStartPageWhenDestroy;

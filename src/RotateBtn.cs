@@ -22,8 +22,8 @@ public class RotateBtn : MonoBehaviour
 		// the tween finishes first.
 		GetComponent<Button>().enabled = false;
 		// This adds 180 degrees to the current rotation instead of setting a fixed angle.
-		Quaternion t = transform.localRotation * Quaternion.Euler(0, 0, 180);
-		transform.DOLocalRotate(t.eulerAngles, 0.35f);
+		Quaternion target = transform.localRotation * Quaternion.Euler(0, 0, 180);
+		transform.DOLocalRotate(target.eulerAngles, 0.35f);
 		yield return new WaitForSeconds(0.351f);
 		GetComponent<Button>().enabled = true;
 	}

@@ -3,8 +3,8 @@ using UnityEngine;
 public class ScrollBg : MonoBehaviour {
     MeshRenderer render;
     Material mat;
-    Vector2 vec = new Vector2();
-    string t = "_MainTex";
+    Vector2 offset = new Vector2();
+    string texName = "_MainTex";
 
     void Start()
     {
@@ -18,9 +18,9 @@ public class ScrollBg : MonoBehaviour {
     void Update()
     {
         // Drifts diagonally at about 0.0165 texture units per second on each axis.
-        vec.y -= Time.deltaTime * 0.0165f;
-        vec.x += Time.deltaTime*0.0165f;
-        mat.SetTextureOffset(t, vec);
+        offset.y -= Time.deltaTime * 0.0165f;
+        offset.x += Time.deltaTime*0.0165f;
+        mat.SetTextureOffset(texName, offset);
 
     }
 }

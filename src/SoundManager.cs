@@ -54,7 +54,7 @@ public class SoundManager : MonoBehaviour {
 	public AudioClip goalAttemptActive;
 	public AudioClip goalAttemptUse;
 
-    List<AudioSource> list = new List<AudioSource>();
+    List<AudioSource> pool = new List<AudioSource>();
 
 
 	private AudioSource musicAudioSource;
@@ -246,26 +246,26 @@ public class SoundManager : MonoBehaviour {
 
     }
 
-	void recycleAudioSource(AudioSource  a){
-		a.enabled = false;
-		a.clip = null;
-		playingSoundList.Remove(a);
-		if(!list.Contains(a)){
-			list.Add (a);
+	void recycleAudioSource(AudioSource  source){
+		source.enabled = false;
+		source.clip = null;
+		playingSoundList.Remove(source);
+		if(!pool.Contains(source)){
+			pool.Add (source);
 		}
 	}
     AudioSource getAudioSource()
     {
         // The pool grows only when it is empty; sources are taken from the end of the list.
-        if (list.Count == 0)
+        if (pool.Count == 0)
         {
-			list.Add (gameObject.AddComponent<AudioSource>());
+			pool.Add (gameObject.AddComponent<AudioSource>());
 		}
-        int idx = list.Count;
-        AudioSource s = list[idx-1];
-        list.RemoveAt(idx-1);
-        s.enabled = true;
-		return s;
+        int idx = pool.Count;
+        AudioSource source = pool[idx-1];
+        pool.RemoveAt(idx-1);
+        source.enabled = true;
+		return source;
 	}
 
     void onSceneLoaded(Scene scene, LoadSceneMode mode)

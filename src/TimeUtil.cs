@@ -18,15 +18,15 @@ class TimeUtil
         }
         string r = string.Empty;
 
-        // Integer division: ss holds total minutes and mm the leftover seconds until ss is reduced
+        // Integer division: mins holds total minutes and secs the leftover seconds until mins is reduced
         // below.
-        long ss = (long)Mathf.Floor(lValue / 60);
-        long mm = lValue - ss * 60;
+        long mins = (long)Mathf.Floor(lValue / 60);
+        long secs = lValue - mins * 60;
 
-        long hh = (long)Mathf.Floor(ss / 60);
+        long hh = (long)Mathf.Floor(mins / 60);
         long dd = (long)Mathf.Floor(hh / 24);
         hh = hh - dd * 24;
-        ss = ss - hh * 60 - dd * 24 * 60;
+        mins = mins - hh * 60 - dd * 24 * 60;
 
         if (dd > 0)
         {
@@ -39,16 +39,16 @@ class TimeUtil
         }
         r += hh.ToString() + sk;
 
-        if (ss < 10)
+        if (mins < 10)
         {
             r += s0;
         }
-        r += ss.ToString() + sk;
-        if (mm < 10)
+        r += mins.ToString() + sk;
+        if (secs < 10)
         {
             r += s0;
         }
-        r += mm.ToString();
+        r += secs.ToString();
         return r;
     }
 }

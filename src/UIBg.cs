@@ -40,20 +40,20 @@ public class UIBg : MonoBehaviour {
     /// as they are.
     /// </summary>
     string _lastScene = "StartScene";
-    private void onSceneLoaded(Scene arg0, LoadSceneMode arg1)
+    private void onSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (arg0.name == "StartScene" && _lastScene =="LeagueScene")
+        if (scene.name == "StartScene" && _lastScene =="LeagueScene")
         {
             showNormal();
         }
 
-        if (arg0.name == "LeagueScene" && _lastScene == "StartScene")
+        if (scene.name == "LeagueScene" && _lastScene == "StartScene")
         {
             showLeague();
         }
 
         // The canvas is off in KickScene and on in every other scene.
-        if(arg0.name == "KickScene")
+        if(scene.name == "KickScene")
         {
             GetComponent<Canvas>().enabled = false;
         }
@@ -62,7 +62,7 @@ public class UIBg : MonoBehaviour {
             GetComponent<Canvas>().enabled = true;
         }
         
-        _lastScene = arg0.name;
+        _lastScene = scene.name;
     }
 
     private void showNormal()

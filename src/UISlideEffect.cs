@@ -60,16 +60,16 @@ public class UISlideEffect : MonoBehaviour {
 	/// returns the zero vector.
 	/// </summary>
 	private Vector3 getHideLocalPos(SlideDirection effect){
-		float random = 1.25f;
+		float offsetRatio = 1.25f;
 		RectTransform rec = GetComponent<RectTransform> ();
 		if (effect == SlideDirection.leftToRight) {
-			return new Vector3 (_orgLocalPos.x - rec.rect.width * random, _orgLocalPos.y, _orgLocalPos.z);
+			return new Vector3 (_orgLocalPos.x - rec.rect.width * offsetRatio, _orgLocalPos.y, _orgLocalPos.z);
 		}else if(effect== SlideDirection.rightToLeft) {
-			return new Vector3 (_orgLocalPos.x + rec.rect.width * random, _orgLocalPos.y, _orgLocalPos.z);
+			return new Vector3 (_orgLocalPos.x + rec.rect.width * offsetRatio, _orgLocalPos.y, _orgLocalPos.z);
 		}else if(effect== SlideDirection.topToBottom) {
-			return new Vector3(_orgLocalPos.x, _orgLocalPos.y+ rec.rect.height * random, _orgLocalPos.z);
+			return new Vector3(_orgLocalPos.x, _orgLocalPos.y+ rec.rect.height * offsetRatio, _orgLocalPos.z);
 		}else if(effect== SlideDirection.bottomToTop) {
-			return new Vector3(_orgLocalPos.x, _orgLocalPos.y-rec.rect.height * random, _orgLocalPos.z);
+			return new Vector3(_orgLocalPos.x, _orgLocalPos.y-rec.rect.height * offsetRatio, _orgLocalPos.z);
 		}
 		return Vector3.zero;
 	}

@@ -41,7 +41,7 @@ public partial class UIZoomEffect : MonoBehaviour {
 		{
 			if (disableCanvasWhenShow)
 			{
-				destroyThMe();
+				enableRaycaster();
 			}
 		});
 	}
@@ -68,7 +68,7 @@ public partial class UIZoomEffect : MonoBehaviour {
 	/// <summary>
 	/// Turns the parent GraphicRaycaster back on; it throws if no parent has one.
 	/// </summary>
-	void destroyThMe(){
+	void enableRaycaster(){
 		GraphicRaycaster gr = GetComponentInParent<GraphicRaycaster> ();
 		gr.enabled = true;
 	}
