@@ -11,7 +11,7 @@ public partial class Alert : MonoBehaviour
 	public static Alert create(string desc, System.Action okHandler = null, System.Action cancelHandler = null, bool haveCancelBtn = false)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/Alert");
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 		
 		Alert p = go.GetComponent<Alert>();
 		p.transform.Find("Panel/Text").GetComponent<Text>().text = desc;

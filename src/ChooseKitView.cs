@@ -19,7 +19,7 @@ public class ChooseKitView : MonoBehaviour {
 	
 	public static ChooseKitView create(bool forLeague = false) {
 		GameObject prefab = Resources.Load<GameObject>("ui/ChooseKitView");
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 		ChooseKitView view = go.GetComponent<ChooseKitView>();
 		view.forLeague = forLeague;
 		return view;

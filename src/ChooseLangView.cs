@@ -6,7 +6,7 @@ public class ChooseLangView : MonoBehaviour {
     public static ChooseLangView create()
     {
         GameObject prefab = Resources.Load<GameObject>("ui/league/ChooseLangView");
-        GameObject gameObj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject gameObj = GameObject.Instantiate(prefab);
         ChooseLangView view = gameObj.GetComponent<ChooseLangView>();
         return view;
     }

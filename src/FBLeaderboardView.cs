@@ -25,8 +25,8 @@ public class FBLeaderboardView : MonoBehaviour {
 	bool _destroyed;
 
 	public static FBLeaderboardView create(Action closeCallBack){
-		GameObject res = (GameObject)Resources.Load<GameObject> ("ui/FBLeaderboardView");
-		GameObject go = (GameObject)Instantiate (res);
+		GameObject res = Resources.Load<GameObject> ("ui/FBLeaderboardView");
+		GameObject go = Instantiate (res);
 
 		FBLeaderboardView ui = go.GetComponent<FBLeaderboardView> ();
 		ui.closeCallBack = closeCallBack;

@@ -210,10 +210,8 @@ public class FBManager1 : MonoBehaviour {
 	{		
 		showDebug ("try to set score "+_score);
 		
-		Dictionary<string, string> data;    
-		Dictionary<string, string> tmp = new Dictionary<string, string>();
-		tmp.Add("score", _score.ToString());
-		data = tmp;
+		Dictionary<string, string> data = new Dictionary<string, string>();
+		data.Add("score", _score.ToString());
 		
 		Facebook.Unity.FB.API ("/me/scores", Facebook.Unity.HttpMethod.POST, setScoreCallback, data);
 	}

@@ -34,7 +34,7 @@ public class FBScoreRender : ARender
 			transform.Find("Panel/nameTxt").GetComponent<Text>().text = scoreData.name;
 			transform.Find("Panel/dateTxt").GetComponent<Text>().text = scoreData.date;
 			transform.Find("Panel/scoreInfo/scoreTxt").GetComponent<Text>().text = scoreData.score.ToString();
-			transform.Find("Panel/orderTxt").GetComponent<Text>().text = ((int) scoreData.order).ToString();
+			transform.Find("Panel/orderTxt").GetComponent<Text>().text = scoreData.order.ToString();
 			
 			StartCoroutine(loadIcon());
 			

@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
  */
 public class InitLang : MonoBehaviour
 {
-    public InitLang(){}
     void Start()
     {
         // The language is guessed from the device only when no langID is saved. Only Simplified

@@ -14,7 +14,7 @@ public class PurchaseView : MonoBehaviour
 	public static PurchaseView create(bool needRestroStartPageWhenDestroy = false)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/PurchaseView");
-		GameObject view = Instantiate(prefab) as GameObject;
+		GameObject view = Instantiate(prefab);
 
 		PurchaseView p = view.GetComponent<PurchaseView>();
 		p.needRestroStartPageWhenDestroy = needRestroStartPageWhenDestroy;

@@ -67,7 +67,7 @@ public class SimpleVList : MonoBehaviour
 		}
 		for (int i = 0; i < _dataProvider.Count; i++)
 		{
-			GameObject o = Instantiate(renderPrefab) as GameObject;
+			GameObject o = Instantiate(renderPrefab);
 			o.transform.SetParent(transform, false);
 			o.transform.SetAsLastSibling();
 			ARender render = o.GetComponent<ARender>();

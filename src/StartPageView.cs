@@ -36,7 +36,7 @@ public class StartPageView : MonoBehaviour {
 	
 	public static StartPageView create(){
 		var p = Resources.Load<GameObject> ("ui/StartPageView");
-		var g = GameObject.Instantiate (p) as GameObject;
+		var g = GameObject.Instantiate (p);
 		return g.GetComponent<StartPageView>();
 
 	}

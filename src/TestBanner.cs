@@ -7,7 +7,7 @@ public class TestBanner : MonoBehaviour {
 
 	public static TestBanner create(){
 		GameObject skin = Resources.Load<GameObject>("ui/league/TestBanner");
-		GameObject go= GameObject.Instantiate(skin) as GameObject;
+		GameObject go= GameObject.Instantiate(skin);
 		return go.GetComponent<TestBanner>();
 	}
 

@@ -30,8 +30,7 @@ public class UAManager : MonoBehaviour
 
     void init()
     {
-        string id = null;
-        id = androidGameId;
+        string id = androidGameId;
         // Initialises only once, and only where ads are supported.
         if (Advertisement.isSupported && !Advertisement.isInitialized)
             Advertisement.Initialize(id);
