@@ -331,12 +331,12 @@ public class FBManager1 : MonoBehaviour {
 			// Each entry must have "score" and a "user" object holding "id" and "name".
 			foreach(IDictionary sDic in scores)
 			{
-				FBScoreVO s = new FBScoreVO();
-				s.score = int.Parse(sDic["score"].ToString());
+				FBScoreVO vo = new FBScoreVO();
+				vo.score = int.Parse(sDic["score"].ToString());
 				IDictionary uDic = (IDictionary)sDic["user"]; 
-				s.id = uDic["id"].ToString();
-				s.name = uDic["name"].ToString();
-				friendScores.Add(s);
+				vo.id = uDic["id"].ToString();
+				vo.name = uDic["name"].ToString();
+				friendScores.Add(vo);
 			}
 			
 			var handlerArr = new List<Action<List<FBScoreVO>>>();

@@ -5,11 +5,11 @@ public class TestList : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	    List<int> a = new List<int>{1,2,3 };
-        // b is its own copy, so the two writes below don't touch each other.
-        List<int> b = new List<int>(a);
-        b[0] = 10;
-        a[1] = 20;
+	    List<int> original = new List<int>{1,2,3 };
+        // copy is its own list, so the two writes below don't touch each other.
+        List<int> copy = new List<int>(original);
+        copy[0] = 10;
+        original[1] = 20;
         Debug.Log("a");
 	}
 	
