@@ -19,9 +19,9 @@ public class GZip
 		return compress;
 	}
 
-	public static byte[] Decompress(byte[] press)
+	public static byte[] Decompress(byte[] compressed)
 	{		
-		GZipInputStream gs = new GZipInputStream(new MemoryStream(press));		
+		GZipInputStream gs = new GZipInputStream(new MemoryStream(compressed));		
 		MemoryStream ms = new MemoryStream();
 		int writeSize = 0;
 		byte[] writeData = new byte[4096];

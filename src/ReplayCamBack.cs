@@ -77,8 +77,8 @@ public class ReplayCamBack : ABaseCam {
 			originPos = ReplayManager.instance.friendsForReplay[ReplayManager.data.goalMan].transform.position;
 		}
 		Quaternion targetRotation = Quaternion.Euler (35, orgRotate.y, 0);
-		Vector3 temp = targetRotation * Vector3.forward;
-		Vector3 targetPosition = originPos + (-temp) * toCamDis;
+		Vector3 viewDir = targetRotation * Vector3.forward;
+		Vector3 targetPosition = originPos + (-viewDir) * toCamDis;
 
 		transform.rotation = Quaternion.Lerp (transform.rotation, targetRotation, Time.deltaTime);
 		transform.position = Vector3.Lerp (transform.position, targetPosition, Time.deltaTime);

@@ -57,11 +57,11 @@ public class ReplayLoader : MonoBehaviour {
                 bytes = GZip.Decompress(bytes);
 
                 yield return null;
-                CompleteReplayData ReplayData = CookieForReplay.DeserializeObject(bytes, typeof(CompleteReplayData)) as CompleteReplayData;
+                CompleteReplayData replay = CookieForReplay.DeserializeObject(bytes, typeof(CompleteReplayData)) as CompleteReplayData;
 
                 if (callBack != null)
                 {
-                    callBack(ReplayData.data);
+                    callBack(replay.data);
                 }
             }
             else
@@ -85,16 +85,16 @@ public class ReplayLoader : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.1f);
 
-        CompleteReplayData ReplayData = CookieForReplay.loadReplay(replayName);
+        CompleteReplayData replay = CookieForReplay.loadReplay(replayName);
 
         if (callBack != null)
         {
-            callBack(ReplayData != null ? ReplayData.data : null);
+            callBack(replay != null ? replay.data : null);
         }
 
         callBack = null;
 
-        if (ReplayData == null)
+        if (replay == null)
         {
             Destroy(loading.gameObject);
         }

@@ -302,25 +302,25 @@ public class ReplayManager : MonoBehaviour {
 			}
 		}
 
-		int num = enemeysForReplay.Count;
+		int count = enemeysForReplay.Count;
 
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < count; i++) {
 			// Relies on the recorded order of enemeys and friends matching the order replay
 			// objects were built in.
 			setTrans (enemeysForReplay [i], f.enemeys [i], enemeysAni [i]);
 			enemeysAni [i].forceSetAni (f.enemeys [i].aniDex, f.enemeys [i].aniFrame);
 		}
 
-		num = friendsForReplay.Count;
-		for (int i = 0; i < num; i++) {
+		count = friendsForReplay.Count;
+		for (int i = 0; i < count; i++) {
 			setTrans (friendsForReplay [i], f.friends [i], friendsAni[i]);
 			friendsAni [i].forceSetAni (f.friends [i].aniDex, f.friends [i].aniFrame);
 		}
-		List<ReplayEventData> l = ReplayManager.data.events.FindAll(p=>p.frame == value);
-		num = l.Count;
+		List<ReplayEventData> frameEvents = ReplayManager.data.events.FindAll(p=>p.frame == value);
+		count = frameEvents.Count;
 
-		for (int i = 0; i < num; i++) {
-			ReplayEventData e = l [i];
+		for (int i = 0; i < count; i++) {
+			ReplayEventData e = frameEvents [i];
 			handleEvent (e);
 		}
 
@@ -383,9 +383,9 @@ public class ReplayManager : MonoBehaviour {
 		t.rotation = vo.rotation;
 
 		if (ani != null) {
-			GameObject o = ani.getCurrentAniParentObj ();
-			if (o != null) {
-				o.transform.localScale = new Vector3 (vo.scaleX, 1, 1);
+			GameObject aniParent = ani.getCurrentAniParentObj ();
+			if (aniParent != null) {
+				aniParent.transform.localScale = new Vector3 (vo.scaleX, 1, 1);
 			}
 		}
 	}
@@ -494,9 +494,9 @@ public class ReplayManager : MonoBehaviour {
 		vo.aniDex = ani.currentAni;
 		vo.aniFrame = ani.currentFrame;
 
-		GameObject o = ani.getCurrentAniParentObj ();
-		if (o != null) {
-			vo.scaleX = o.transform.localScale.x;
+		GameObject aniParent = ani.getCurrentAniParentObj ();
+		if (aniParent != null) {
+			vo.scaleX = aniParent.transform.localScale.x;
 		} else {
 			vo.scaleX = 1;
 		}
@@ -522,21 +522,21 @@ public class ReplayManager : MonoBehaviour {
 	}
 
 	private void showEffect(int type) {
-		GameObject t = null;
+		GameObject effectPrefab = null;
 		switch (type) {
 		case ReplayEventType.GET_BALL:
 			
 			break;
 		case ReplayEventType.SHOOT_ME:
-			t = Resources.Load<GameObject> ("prefabs/ShootEffect");
+			effectPrefab = Resources.Load<GameObject> ("prefabs/ShootEffect");
 			SoundManager.playSound (SoundManager.instance.kickBallSound, 0f, 1f, 1f);
 			break;
 		default:
 			break;
 		}
 
-		if (t != null) {
-			GameObject go = Instantiate (t);
+		if (effectPrefab != null) {
+			GameObject go = Instantiate (effectPrefab);
 			go.transform.position = ballForReplay.transform.position;
 
 			// The effect removes itself after 1.2 seconds.

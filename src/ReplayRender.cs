@@ -74,14 +74,14 @@ public class ReplayRender : ARender
 
         float h = GetComponent<LayoutElement>().preferredHeight;
 
-        int tt = 10;
-        for (int i = 0; i <= tt; i++)
+        int steps = 10;
+        for (int i = 0; i <= steps; i++)
         {
             yield return null;
 
-            float temp = (tt - i) * 1.0f / tt * h;
+            float height = (steps - i) * 1.0f / steps * h;
 
-            GetComponent<LayoutElement>().preferredHeight = temp;
+            GetComponent<LayoutElement>().preferredHeight = height;
         }
         Destroy(gameObject);
     }

@@ -6,15 +6,15 @@ using UnityEngine.SceneManagement;
 
 public class ReplayView : MonoBehaviour
 {
-    public int num = 0;//replay num    
+    public int replayCount = 0;//replay num    
 
     public static ReplayView create()
     {
         GameObject res = Resources.Load<GameObject>("ui/replay/ReplayView");
 
-        GameObject obj = GameObject.Instantiate(res);
+        GameObject go = GameObject.Instantiate(res);
 
-        ReplayView view = obj.GetComponent<ReplayView>();
+        ReplayView view = go.GetComponent<ReplayView>();
 
         return view;
     }
@@ -40,7 +40,7 @@ public class ReplayView : MonoBehaviour
         {
             transform.Find("Panel/hint2").gameObject.SetActive(true);
 
-            num = 0;
+            replayCount = 0;
         }
         else
         {
@@ -50,7 +50,7 @@ public class ReplayView : MonoBehaviour
 
             GetComponentInChildren<SimpleVList>().dataProvider = DataProviderUtil.getDataProvier(fs);
 
-            num = fs.Count;
+            replayCount = fs.Count;
         }
 
         refreshReplayNum();
@@ -105,7 +105,7 @@ public class ReplayView : MonoBehaviour
     
     public void playAll()
     {
-        if (num <= 0)
+        if (replayCount <= 0)
         {
             return;
         }
@@ -138,11 +138,11 @@ public class ReplayView : MonoBehaviour
 
     public void onDeleteReplay()
     {
-        num--;
+        replayCount--;
 
-        if (num < 0)
+        if (replayCount < 0)
         {
-            num = 0;
+            replayCount = 0;
         }
 
         refreshReplayNum();
@@ -150,7 +150,7 @@ public class ReplayView : MonoBehaviour
 
     private void refreshReplayNum()
     {
-        transform.Find("Panel/top").GetComponentInChildren<Text>().text = LM.getText("replays") + "(" + num + "/" + CookieForReplay.MAX_REPLAYS + ")";
+        transform.Find("Panel/top").GetComponentInChildren<Text>().text = LM.getText("replays") + "(" + replayCount + "/" + CookieForReplay.MAX_REPLAYS + ")";
 
         List<ReplaySimpleData> fs = CookieForReplay.getReplayList();
 
