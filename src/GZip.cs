@@ -15,8 +15,7 @@ public class GZip
 		// Close flushes the gzip trailer into ms, so ToArray gives a complete stream only after
 		// this call.
 		gs.Close ();
-		byte[] compress = ms.ToArray ();
-		return compress;
+		return ms.ToArray ();
 	}
 
 	public static byte[] Decompress(byte[] compressed)
@@ -31,7 +30,6 @@ public class GZip
 		{
 			ms.Write (writeData, 0, writeSize);
 		}
-		byte[] decompress = ms.ToArray ();
-		return decompress;
+		return ms.ToArray ();
 	}
 }

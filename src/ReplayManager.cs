@@ -320,8 +320,7 @@ public class ReplayManager : MonoBehaviour {
 		count = frameEvents.Count;
 
 		for (int i = 0; i < count; i++) {
-			ReplayEventData e = frameEvents [i];
-			handleEvent (e);
+			handleEvent (frameEvents [i]);
 		}
 
 		// Fires on frames 0 and 1.
@@ -509,8 +508,7 @@ public class ReplayManager : MonoBehaviour {
 	}
 
 	private FrameData getFrame() {
-		FrameData failema = new FrameData ();
-		return failema;
+		return new FrameData ();
 	}
 
 	#region  事件
