@@ -35,191 +35,191 @@ public class NewsLangConfig {
 			record = vo.records[vo.records.Count - 1];
 			gap = record.myTeamGoals - record.opponentGoals;
 		}
-		List<NewsWithPriority> array = new List<NewsWithPriority>();
+		List<NewsWithPriority> candidates = new List<NewsWithPriority>();
 		if (vo.records.Count == 0) {
-			array.Add(new NewsWithPriority(1, true));
+			candidates.Add(new NewsWithPriority(1, true));
 		}
 		if (record != null && vo.records.Count == 1 && record.points == 3 && record.playerGoals > 0) {
-			array.Add(new NewsWithPriority(2, true));
+			candidates.Add(new NewsWithPriority(2, true));
 		}
 		if (record != null && record.points == 3 && record.playerGoals > 0) {
-			array.Add(new NewsWithPriority(3));
+			candidates.Add(new NewsWithPriority(3));
 		}
 		if (record != null && record.playerGoals > 3) { 
-			array.Add(new NewsWithPriority(4));
+			candidates.Add(new NewsWithPriority(4));
 		}
 	 	if (record != null && record.playerGoals == 3) { 
-			array.Add(new NewsWithPriority(5));
+			candidates.Add(new NewsWithPriority(5));
 		}
 		if (gRounds == 3) {
-			array.Add(new NewsWithPriority(6));
+			candidates.Add(new NewsWithPriority(6));
 		} 
 		if (gRounds == 5) {
-			array.Add(new NewsWithPriority(7));
+			candidates.Add(new NewsWithPriority(7));
 		}
 		if (gRounds == 8) {
-			array.Add(new NewsWithPriority(8));
+			candidates.Add(new NewsWithPriority(8));
 		}
 		if (record != null && gRounds >= 2 && record.playerGoals > 0 && vo.records.Count >= 5 && vo.playerGoals >= 5) {
-			array.Add(new NewsWithPriority(9));
+			candidates.Add(new NewsWithPriority(9));
 		}
 		if (record != null && gRounds >= 2 && vo.round >= 6 && vo.playerGoals >= vo.round * 1.5f) {
-			array.Add(new NewsWithPriority(10));
+			candidates.Add(new NewsWithPriority(10));
 		}
 		if (record != null && gRounds >= 2 && vo.round >= 10 && vo.playerGoals >= vo.round) {
-			array.Add(new NewsWithPriority(11));
+			candidates.Add(new NewsWithPriority(11));
 		}
 		if (record != null && record.points == 3 && record.playerGoals >= 4) {
-			array.Add(new NewsWithPriority(12));
+			candidates.Add(new NewsWithPriority(12));
 		}
 		if (record != null && order <= 1 && record.playerGoals > 0 && vo.round >= 8) {
-			array.Add(new NewsWithPriority(13));
+			candidates.Add(new NewsWithPriority(13));
 		}
 		if (record != null && wRounds >= 3 && record.playerGoals > 0 && vo.round >= 8) {
-			array.Add(new NewsWithPriority(14));
+			candidates.Add(new NewsWithPriority(14));
 		}
 		if (record != null && gap >= 3 && record.playerGoals > 0 && vo.round >= 4) {
-			array.Add(new NewsWithPriority(15));
+			candidates.Add(new NewsWithPriority(15));
 		}
 		if (record != null && wRounds == 2 && record.playerGoals > 0) {
-			array.Add(new NewsWithPriority(16));
+			candidates.Add(new NewsWithPriority(16));
 		}
 		if (record != null && wRounds == 3 && record.playerGoals > 0) {
-			array.Add(new NewsWithPriority(17));
+			candidates.Add(new NewsWithPriority(17));
 		}
 		if (record != null && wRounds == 4 && record.playerGoals > 0) {
-			array.Add(new NewsWithPriority(18));
+			candidates.Add(new NewsWithPriority(18));
 		}
 		// The lookbacks at Count − 2 and Count − 3 need at least 3 records. The guards on this
 		// rule and the one at Count >= 4 keep the index in range.
 		if (record != null && record.playerGoals > 0 && vo.records.Count >= 6 && 
 			vo.records[vo.records.Count - 2].playerGoals + vo.records[vo.records.Count - 3].playerGoals == 0) {
-			array.Add(new NewsWithPriority(19));
+			candidates.Add(new NewsWithPriority(19));
 		}
 		if (record != null && record.points == 3 && record.playerGoals > 0) {
-			array.Add(new NewsWithPriority(20));
+			candidates.Add(new NewsWithPriority(20));
 		}
 		if (wRounds > 5) {
-			array.Add(new NewsWithPriority(21));
+			candidates.Add(new NewsWithPriority(21));
 		}
 		if (gRounds > 8) {
-			array.Add(new NewsWithPriority(22));
+			candidates.Add(new NewsWithPriority(22));
 		}
 		if (record != null && vo.records.Count >= 8 && record.playerGoals > 0 && isTop ) {
-			array.Add(new NewsWithPriority(23));
+			candidates.Add(new NewsWithPriority(23));
 		}
 		if (record != null && vo.records.Count >= 8 && record.playerGoals == 0 && isTop ) {
-			array.Add(new NewsWithPriority(24));
+			candidates.Add(new NewsWithPriority(24));
 		}
 		if (record != null && vo.records.Count >= 4 && record.points == 3 &&  vo.records[vo.records.Count - 2].points + vo.records[vo.records.Count - 3].points == 0) {
-			array.Add(new NewsWithPriority(25));
+			candidates.Add(new NewsWithPriority(25));
 		}
 		if (record != null && record.playerGoals > 0 && record.points == 3) {
-			array.Add(new NewsWithPriority(26));
+			candidates.Add(new NewsWithPriority(26));
 		}
 		if (record != null && vo.records.Count >= 5 && record.playerGoals > 0 && !isTop && isTopInTeam) {
-			array.Add(new NewsWithPriority(27));
+			candidates.Add(new NewsWithPriority(27));
 		}
 		if (record != null && vo.records.Count >= 9 && record.playerGoals > 0 && isTopInTeam) {
-			array.Add(new NewsWithPriority(28));
+			candidates.Add(new NewsWithPriority(28));
 		}
 		if (record != null && record.playerGoals > 0 && record.assist > 0 && record.points == 3) {
-			array.Add(new NewsWithPriority(29));
+			candidates.Add(new NewsWithPriority(29));
 		}
 		if (record != null && vo.records.Count == 1 && record.points == 3 && record.playerGoals == 0) {
-			array.Add(new NewsWithPriority(100, true));
+			candidates.Add(new NewsWithPriority(100, true));
 		}
 		if (record != null && vo.records.Count == 1 && record.points != 3 && record.playerGoals > 0) {
-			array.Add(new NewsWithPriority(101, true));
+			candidates.Add(new NewsWithPriority(101, true));
 		}
 		if (record != null && record.points != 3 && record.playerGoals > 0) {
-			array.Add(new NewsWithPriority(102));
+			candidates.Add(new NewsWithPriority(102));
 		}
 		if (record != null && record.points != 3 && record.playerGoals == 0 && vo.records.Count >= 2) {
-			array.Add(new NewsWithPriority(103));
+			candidates.Add(new NewsWithPriority(103));
 		}
 		if (record != null && drawRounds == 2 && vo.round >= 3 && record.assist == 0 && record.points != 3) {
-			array.Add(new NewsWithPriority(104));
+			candidates.Add(new NewsWithPriority(104));
 		} 
 		if (record != null && drawRounds == 3 && record.assist == 0 && record.points != 3) {
-			array.Add(new NewsWithPriority(105));
+			candidates.Add(new NewsWithPriority(105));
 		} 
 		if (record != null && drawRounds == 4 && record.assist == 0 && record.points != 3) {
-			array.Add(new NewsWithPriority(106));
+			candidates.Add(new NewsWithPriority(106));
 		} 
 		if (uwRounds == 2 && order != 1) {
-			array.Add(new NewsWithPriority(107));
+			candidates.Add(new NewsWithPriority(107));
 		} 
 		if (uwRounds == 3 && order != 1) {
-			array.Add(new NewsWithPriority(108));
+			candidates.Add(new NewsWithPriority(108));
 		} 
 		if (uwRounds == 4 && order != 1) {
-			array.Add(new NewsWithPriority(109));
+			candidates.Add(new NewsWithPriority(109));
 		} 
 		if (record != null && record.points == 1) {
-			array.Add(new NewsWithPriority(110));
+			candidates.Add(new NewsWithPriority(110));
 		}
 		if (gap <= -3) {
-			array.Add(new NewsWithPriority(111));
+			candidates.Add(new NewsWithPriority(111));
 		}
 		if (record != null && record.points == 3 && record.playerGoals == 0 && ugRounds <= 1) {
-			array.Add(new NewsWithPriority(112));
+			candidates.Add(new NewsWithPriority(112));
 		} 
 		if (record != null && vo.records.Count >= 8 && record.points == 0 && order > 3) {
-			array.Add(new NewsWithPriority(113));
+			candidates.Add(new NewsWithPriority(113));
 		} 
 		if (uwRounds >= 5 && order > 3) {
-			array.Add(new NewsWithPriority(114));
+			candidates.Add(new NewsWithPriority(114));
 		} 
 		if (ugRounds >= 6) {
-			array.Add(new NewsWithPriority(115));
+			candidates.Add(new NewsWithPriority(115));
 		} 
 		if (drawRounds >= 2) {
-			array.Add(new NewsWithPriority(116));
+			candidates.Add(new NewsWithPriority(116));
 		} 
 		if (record != null && vo.records.Count == 1 && record.points == 0 && record.playerGoals == 0 && record.assist <= 1) {
-			array.Add(new NewsWithPriority(117));
+			candidates.Add(new NewsWithPriority(117));
 		}
 		if (record != null && record.points == 1 && record.myTeamGoals == 0 && vo.records.Count >= 2 && gap >= -2) {
-			array.Add(new NewsWithPriority(118));
+			candidates.Add(new NewsWithPriority(118));
 		}
 		if (record != null && vo.records.Count >= 8 && record.points == 0 && StatisticsUtil.isInDegrade(vo.myTeam)) {
-			array.Add(new NewsWithPriority(119));
+			candidates.Add(new NewsWithPriority(119));
 		} 
 		if (record != null && vo.difficulty < 5 && vo.records.Count >= 10 && record.points != 3 && order > 3) {
-			array.Add(new NewsWithPriority(120));
+			candidates.Add(new NewsWithPriority(120));
 		} 
 		if (record != null && vo.records.Count >= 3 && record.points != 3 && !vo.isSkillFull && !GameSession.finishTrain && record.playerGoals == 0) {
-			array.Add(new NewsWithPriority(121));
+			candidates.Add(new NewsWithPriority(121));
 		} 
 		if (record != null && vo.records.Count > 1 && record.points == 3 && record.playerGoals == 0 && record.assist > 0) {
-			array.Add(new NewsWithPriority(122));
+			candidates.Add(new NewsWithPriority(122));
 		}
 		if (record != null && vo.records.Count > 1 && record.points != 3 && record.playerGoals == 0 && record.assist > 0) {
-			array.Add(new NewsWithPriority(123));
+			candidates.Add(new NewsWithPriority(123));
 		}
 		if (record != null && vo.records.Count >= 8 && record.playerGoals == 0 && record.assist > 0 && assistOrder > 0 && assistOrder <= 3) {
-			array.Add(new NewsWithPriority(124));
+			candidates.Add(new NewsWithPriority(124));
 		}
 		if (record != null && record.points != 0 && record.playerGoals < 3 && record.assist >= 3) {
-			array.Add(new NewsWithPriority(125));
+			candidates.Add(new NewsWithPriority(125));
 		}
 		// If the only matching news was the last one shown, no news is returned and _lastID
 		// resets, so that item can be picked next time.
-		array = array.FindAll(p => { //去掉上一条播放过的新闻
+		candidates = candidates.FindAll(p => { //去掉上一条播放过的新闻
 			return p.id != _lastID;
 		});
-		if (array.Count == 0) {
+		if (candidates.Count == 0) {
 			_lastID = -1;
 			return null;
 		}
-		List<NewsWithPriority> highPriorityList = array.FindAll(p => {
+		List<NewsWithPriority> highPriorityList = candidates.FindAll(p => {
 			return p.highPriority == true;
 		});
 		// High-priority items always win when present. Otherwise any candidate is picked
 		// uniformly.
 		if (highPriorityList.Count == 0) {
-			highPriorityList = array;
+			highPriorityList = candidates;
 		} 
 		NewsWithPriority newsVO = highPriorityList[Random.Range(0, highPriorityList.Count)];
 		_lastID = newsVO.id;
