@@ -232,7 +232,7 @@ public class Ball : MonoBehaviour {
 				if(ReplayManager.instance!=null){
 					// Events are tagged with the index of the last recorded frame so replays play
 					// the sound at that frame.
-					ReplayEventData d = new ReplayEventData((int)ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"groundHitBallSound",groundRate);
+					ReplayEventData d = new ReplayEventData(ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"groundHitBallSound",groundRate);
 					ReplayManager.instance.addEvent(d);
 				}
 			}
@@ -248,7 +248,7 @@ public class Ball : MonoBehaviour {
                 SoundManager.playSound(SoundManager.instance.barHitBallSound, 0, sRate, 1);
 				//replay
 				if(ReplayManager.instance!=null){
-					ReplayEventData d = new ReplayEventData((int)ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"barHitBallSound",sRate*0.6f);
+					ReplayEventData d = new ReplayEventData(ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"barHitBallSound",sRate*0.6f);
 					ReplayManager.instance.addEvent(d);
 				}
             }
@@ -261,7 +261,7 @@ public class Ball : MonoBehaviour {
 				// Only hits on non-friendly players are recorded for replay and counted as a
 				// player hit.
 				if(ReplayManager.instance!=null && player!=null && !player.isFriend){
-					ReplayEventData d = new ReplayEventData((int)ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"bodyHitBallSound",sRate*0.5f);
+					ReplayEventData d = new ReplayEventData(ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"bodyHitBallSound",sRate*0.5f);
 					ReplayManager.instance.addEvent(d);
 				}
 
@@ -285,7 +285,7 @@ public class Ball : MonoBehaviour {
                 SoundManager.playSound(SoundManager.instance.keeperHitBallSound, 0, sRate * 0.8f, 1);
 				//replay
 				if(ReplayManager.instance!=null){
-					ReplayEventData d = new ReplayEventData((int)ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"keeperHitBallSound",sRate*0.8f);
+					ReplayEventData d = new ReplayEventData(ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"keeperHitBallSound",sRate*0.8f);
 					ReplayManager.instance.addEvent(d);
 				}
             }
@@ -295,7 +295,7 @@ public class Ball : MonoBehaviour {
 				SoundManager.playSound(SoundManager.instance.netHitBallSound, 0, sRate * 0.25f, 1);
 				//replay
 				if(ReplayManager.instance!=null){
-					ReplayEventData d = new ReplayEventData((int)ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"netHitBallSound",sRate*0.25f);
+					ReplayEventData d = new ReplayEventData(ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"netHitBallSound",sRate*0.25f);
 					ReplayManager.instance.addEvent(d);
 				}
 				}
@@ -306,7 +306,7 @@ public class Ball : MonoBehaviour {
 				SoundManager.playSound(SoundManager.instance.modelHitBallSound, 0, sRate, 1);
 				//replay
 				if(ReplayManager.instance!=null){
-					ReplayEventData d = new ReplayEventData((int)ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"modelHitBallSound",sRate);
+					ReplayEventData d = new ReplayEventData(ReplayEventType.ballSound,ReplayManager.data.frames.Count-1,"modelHitBallSound",sRate);
 					ReplayManager.instance.addEvent(d);
 				}
             }
