@@ -30,8 +30,8 @@ class ReplayAllControler : MonoBehaviour {
 		}
 	}
 
-	private void onSceneLoaded(Scene arg0, LoadSceneMode arg1) {
-		if (arg0.name != "KickScene") {
+	private void onSceneLoaded(Scene scene, LoadSceneMode mode) {
+		if (scene.name != "KickScene") {
 			Destroy (this.gameObject);
 		}
 	}

@@ -26,9 +26,9 @@ public class ReplayView : MonoBehaviour
         refreshView();
     }
 
-    void onSceneLoaded(Scene arg0, LoadSceneMode arg1)
+    void onSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (arg0.name == "ReplayScene")
+        if (scene.name == "ReplayScene")
         {
             GetComponent<Canvas>().enabled = true;
         }
