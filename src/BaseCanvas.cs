@@ -20,7 +20,7 @@ public class BaseCanvas : MonoBehaviour {
 
 	}
 
-    void onLevelLoaded(Scene arg0, LoadSceneMode arg1)
+    void onLevelLoaded(Scene scene, LoadSceneMode mode)
     {
         if (UICamera.Instance != null)
         {
