@@ -134,6 +134,21 @@ public class KickTests
 	}
 
 	[Fact]
+	public void ABallThatComesDownOnTheRoofOfTheNetIsAMissInALevelWithATeammate()
+	{
+		// level 9 has a teammate, so a ball at rest out of everyone's reach ends nothing by itself
+		StartLevel(9);
+		Aim(GameConfig.doorPos, 0.8f);
+		Tap(-40);
+		var ball = GameObject.Find("Ball").GetComponent<Rigidbody>();
+		WaitFor(() => !ball.isKinematic);
+		ball.transform.position = GameConfig.doorPos + new Vector3(1, 5, 1.5f);
+		ball.velocity = Vector3.down;
+		WaitFor(() => GameSession.instance.isEnd);
+		Assert.False(GameSession.instance.isGoal);
+	}
+
+	[Fact]
 	public void ABigBallLeftUntouchedGivesTheZeroPowerShot()
 	{
 		StartLevel(1);
